@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FlameSortLayer : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+}

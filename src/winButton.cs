@@ -1,0 +1,17 @@
+/*
+ * Pressing Q calls die on every DestroyBrick in the scene.
+ */
+using UnityEngine;
+
+public class winButton : MonoBehaviour {
+
+	// Update is called once per frame
+	void Update () {
+		if(Input.GetKeyDown("q")) {
+			DestroyBrick[] allbricks = FindObjectsOfType<DestroyBrick>();
+			foreach(DestroyBrick i in allbricks) {
+				i.die();
+			}
+		}
+	}
+}
