@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 public class Achievements : MonoBehaviour
 {
+	public enum achievementTitles { OFFERPAIN = 12 } // "watch 25 ads"
 	public static Dictionary<int,Cheevo> achievements;
 	public static List<Cheevo> inProgressAchievements;
 	public static Queue<Cheevo> completeAchievements;

@@ -51,8 +51,10 @@ public class Egg : MonoBehaviour , IAbility {
 		
 		m.materials = mats;
 		
-		Invoke( "explode", 2f + Random.value);
+		Invoke( "explodeLit", 2f + Random.value);
 	}
+
+	void explodeLit() { explode(ball); }
 
 	public void explode(Ball b) {
 		lit = false;

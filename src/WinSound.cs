@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class WinSound : MonoBehaviour {
+
+	public AudioClip[] sounds;
+
+	public AudioClip sound()
+	{
+		return sounds[Random.Range(0, sounds.Length)];
+	}
+}

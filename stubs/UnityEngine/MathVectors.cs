@@ -1,0 +1,134 @@
+// Stand-in for the Unity engine: Vector2 and Vector3 value types.
+using System;
+using System.Globalization;
+
+namespace UnityEngine {
+
+public struct Vector2 : IEquatable<Vector2> {
+	public float x, y;
+	public Vector2(float x, float y) { this.x = x; this.y = y; }
+
+	public static Vector2 zero => new Vector2(0, 0);
+	public static Vector2 one => new Vector2(1, 1);
+	public static Vector2 up => new Vector2(0, 1);
+	public static Vector2 down => new Vector2(0, -1);
+	public static Vector2 left => new Vector2(-1, 0);
+	public static Vector2 right => new Vector2(1, 0);
+
+	public float this[int i] {
+		get => i == 0 ? x : i == 1 ? y : throw new IndexOutOfRangeException();
+		set { if (i == 0) x = value; else if (i == 1) y = value; else throw new IndexOutOfRangeException(); }
+	}
+	public void Set(float nx, float ny) { x = nx; y = ny; }
+	public float magnitude => (float)Math.Sqrt(x * x + y * y);
+	public float sqrMagnitude => x * x + y * y;
+	public Vector2 normalized { get { var v = this; v.Normalize(); return v; } }
+	public void Normalize() { float m = magnitude; if (m > 1e-5f) { x /= m; y /= m; } else { x = 0; y = 0; } }
+
+	public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
+	public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+	public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+	public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) => a + (b - a) * t;
+	public static Vector2 MoveTowards(Vector2 cur, Vector2 target, float maxDelta) {
+		Vector2 d = target - cur; float m = d.magnitude;
+		return m <= maxDelta || m == 0 ? target : cur + d / m * maxDelta;
+	}
+	public static Vector2 ClampMagnitude(Vector2 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
+	public static float Angle(Vector2 from, Vector2 to) {
+		float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+		if (d < 1e-15f) return 0;
+		return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
+	}
+	public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
+	public static Vector2 Min(Vector2 a, Vector2 b) => new Vector2(Math.Min(a.x, b.x), Math.Min(a.y, b.y));
+	public static Vector2 Max(Vector2 a, Vector2 b) => new Vector2(Math.Max(a.x, b.x), Math.Max(a.y, b.y));
+
+	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+	public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
+	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+	public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
+	public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
+	public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
+	public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
+	public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+	public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+
+	public bool Equals(Vector2 o) => x.Equals(o.x) && y.Equals(o.y);
+	public override bool Equals(object o) => o is Vector2 v && Equals(v);
+	public override int GetHashCode() => HashCode.Combine(x, y);
+	public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+	public string ToString(string format) => string.Format(CultureInfo.InvariantCulture, "({0}, {1})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture));
+}
+
+public struct Vector3 : IEquatable<Vector3> {
+	public float x, y, z;
+	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+	public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
+
+	public static Vector3 zero => new Vector3(0, 0, 0);
+	public static Vector3 one => new Vector3(1, 1, 1);
+	public static Vector3 up => new Vector3(0, 1, 0);
+	public static Vector3 down => new Vector3(0, -1, 0);
+	public static Vector3 left => new Vector3(-1, 0, 0);
+	public static Vector3 right => new Vector3(1, 0, 0);
+	public static Vector3 forward => new Vector3(0, 0, 1);
+	public static Vector3 back => new Vector3(0, 0, -1);
+
+	public float this[int i] {
+		get => i == 0 ? x : i == 1 ? y : i == 2 ? z : throw new IndexOutOfRangeException();
+		set { if (i == 0) x = value; else if (i == 1) y = value; else if (i == 2) z = value; else throw new IndexOutOfRangeException(); }
+	}
+	public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
+	public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+	public float sqrMagnitude => x * x + y * y + z * z;
+	public Vector3 normalized => Normalize(this);
+	public void Normalize() { this = Normalize(this); }
+	public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
+
+	public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+	public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+	public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
+	public static Vector3 MoveTowards(Vector3 cur, Vector3 target, float maxDelta) {
+		Vector3 d = target - cur; float m = d.magnitude;
+		return m <= maxDelta || m == 0 ? target : cur + d / m * maxDelta;
+	}
+	public static Vector3 ClampMagnitude(Vector3 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
+	public static float Angle(Vector3 from, Vector3 to) {
+		float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+		if (d < 1e-15f) return 0;
+		return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
+	}
+	public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+	public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
+	public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
+	public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
+	public static Vector3 SmoothDamp(Vector3 cur, Vector3 target, ref Vector3 vel, float smoothTime) =>
+		SmoothDamp(cur, target, ref vel, smoothTime, float.PositiveInfinity, Time.deltaTime);
+	public static Vector3 SmoothDamp(Vector3 cur, Vector3 target, ref Vector3 vel, float smoothTime, float maxSpeed, float deltaTime) {
+		float vx = vel.x, vy = vel.y, vz = vel.z;
+		var r = new Vector3(Mathf.SmoothDamp(cur.x, target.x, ref vx, smoothTime, maxSpeed, deltaTime),
+			Mathf.SmoothDamp(cur.y, target.y, ref vy, smoothTime, maxSpeed, deltaTime),
+			Mathf.SmoothDamp(cur.z, target.z, ref vz, smoothTime, maxSpeed, deltaTime));
+		vel = new Vector3(vx, vy, vz);
+		return r;
+	}
+
+	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+	public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+	public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+	public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+	public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
+	public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+	public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
+	public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+
+	public bool Equals(Vector3 o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z);
+	public override bool Equals(object o) => o is Vector3 v && Equals(v);
+	public override int GetHashCode() => HashCode.Combine(x, y, z);
+	public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+	public string ToString(string format) => string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture), z.ToString(format, CultureInfo.InvariantCulture));
+}
+}

@@ -1,0 +1,98 @@
+// Stand-in for the Unity engine: Rigidbody2D (moved by Physics2D.Simulate), its enums, and the 3D
+// Rigidbody, which only keeps its values.
+namespace UnityEngine {
+
+public enum ForceMode2D { Force = 0, Impulse = 1 }
+
+[System.Flags]
+public enum RigidbodyConstraints2D {
+	None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4,
+	FreezePosition = 3, FreezeAll = 7
+}
+
+public class Rigidbody2D : Component {
+	public Vector2 velocity;
+	public float angularVelocity; // degrees per second
+	public float gravityScale = 1;
+	public float drag;
+	public float angularDrag = 0.05f;
+	public float mass = 1;
+	public bool isKinematic;
+	public RigidbodyConstraints2D constraints;
+
+	Vector2 force;
+	float torque;
+
+	public Vector2 position {
+		get { return transform.position; }
+		set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
+	}
+
+	public float rotation {
+		get { return transform.eulerAngles.z; }
+		set { Vector3 e = transform.eulerAngles; transform.rotation = Quaternion.Euler(e.x, e.y, value); }
+	}
+
+	public void AddForce(Vector2 f) { AddForce(f, ForceMode2D.Force); }
+	public void AddForce(Vector2 f, ForceMode2D mode) {
+		if (mode == ForceMode2D.Impulse)
+			velocity += f / mass;
+		else
+			force += f;
+	}
+
+	public void AddForceAtPosition(Vector2 f, Vector2 point) { AddForceAtPosition(f, point, ForceMode2D.Force); }
+	public void AddForceAtPosition(Vector2 f, Vector2 point, ForceMode2D mode) {
+		Vector2 r = point - position;
+		float t = r.x * f.y - r.y * f.x;
+		AddForce(f, mode);
+		if (mode == ForceMode2D.Impulse)
+			angularVelocity += t / Inertia() * Mathf.Rad2Deg;
+		else
+			torque += t;
+	}
+
+	// Rotational inertia from the first collider of the body (solid disc or box), else the mass.
+	float Inertia() {
+		foreach (Collider2D c in gameObject.GetComponentsInChildren<Collider2D>()) {
+			if (c.attachedRigidbody != this)
+				continue;
+			Collider2D.Shape s = c.WorldShape();
+			if (s.circle)
+				return mass * s.r * s.r / 2;
+			return mass * (4 * s.hx * s.hx + 4 * s.hy * s.hy) / 12;
+		}
+		return mass;
+	}
+
+	// One step: dynamic bodies take gravity, forces and drag; kinematic ones move by their velocity.
+	internal void Step(float dt) {
+		if (!isKinematic) {
+			velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+			velocity *= 1f / (1f + drag * dt);
+			if (torque != 0)
+				angularVelocity += torque / Inertia() * Mathf.Rad2Deg * dt;
+			angularVelocity *= 1f / (1f + angularDrag * dt);
+		}
+		force = Vector2.zero;
+		torque = 0;
+		if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0)
+			velocity.x = 0;
+		if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0)
+			velocity.y = 0;
+		if ((constraints & RigidbodyConstraints2D.FreezeRotation) != 0)
+			angularVelocity = 0;
+		if (velocity != Vector2.zero)
+			position += velocity * dt;
+		if (angularVelocity != 0)
+			transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;
+	}
+}
+
+// The 3D body only keeps its values.
+public class Rigidbody : Component {
+	public Vector3 angularVelocity;
+	public bool isKinematic;
+	public bool freezeRotation;
+}
+}
