@@ -61,7 +61,7 @@ public static class FrontScenes {
 		return m;
 	}
 
-	// The scene camera: tagged MainCamera, orthographic (10 world units = 1000 px across... 12.8 high),
+	// The scene camera: tagged MainCamera, orthographic, 12.8 units high (100 screen pixels a unit),
 	// with the Shake the scripts reach through Shake.instance and the Animation ChooseWorld plays.
 	public static GameObject Camera(string name = "Camera") {
 		GameObject go = Make.Obj(name, null, "MainCamera");

@@ -179,7 +179,7 @@ public static class MenuScenes {
 		for (int row = 0; row < 5; row++) {
 			for (int col = 0; col < 6; col++) {
 				GameObject peg = Make.Obj("Peg", p, "dampen");
-				peg.transform.localPosition = new Vector3(-2.5f + col + (row % 2) * 0.5f, 1.5f - row * 1.1f, 0);
+				peg.transform.localPosition = new Vector3(-2.37f + col + (row % 2) * 0.5f, 1.5f - row * 1.1f, 0);
 				peg.AddComponent<CircleCollider2D>().radius = 0.1f;
 			}
 		}
@@ -236,8 +236,10 @@ public static class MenuScenes {
 
 		GameObject root = Make.Obj("Wheel");
 		Rigidbody2D r = root.AddComponent<Rigidbody2D>();
+		root.AddComponent<CircleCollider2D>().radius = 2.5f;
+		r.mass = 5;
 		r.gravityScale = 0;
-		r.angularDrag = 0.8f;
+		r.angularDrag = 1;
 		r.constraints = RigidbodyConstraints2D.FreezePosition;
 		bonusWheel w = root.AddComponent<bonusWheel>();
 		w.wedgeMaterials = new Material[] { FrontScenes.Mat("gradient"), FrontScenes.Mat("rainbow") };

@@ -43,7 +43,7 @@ public class Rotate : MonoBehaviour {
 		{
 			float rotateValueDegrees = dir * rotateIntervalDegrees * (Time.deltaTime / waitTime);
       		Vector3 distToRotateBy = new Vector3(0.0f, 0.0f, rotateValueDegrees);
-			degreesTillStop -= rotateValueDegrees;
+			degreesTillStop -= Mathf.Abs(rotateValueDegrees);
 			transform.Rotate(distToRotateBy);
 		} else if (!waiting) {
 			transform.rotation = Quaternion.Euler(0, 0, Mathf.RoundToInt((transform.rotation.eulerAngles.z / rotateIntervalDegrees)) * rotateIntervalDegrees);

@@ -95,6 +95,7 @@ public class TutorialWindow : MonoBehaviour {
 			GameManager.Save();
 		}
 		ChooseSmashy.locked = false;
+		ChooseWorld.able = true;
 
 		// A character menu still open under the window keeps the level waiting until it closes.
 		if(ChooseSmashy.instance == null)

@@ -1,0 +1,734 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Obj = UnityEngine.Object;
+
+// Jobs 24-30 of JOBS.md: switches and gates, moving obstacles, special bricks, fields and pushers,
+// other controls, debug keys, sound and music. Obstacles are added to a level scene as its scene
+// data would hold them, before the level's first frame. The level's bricks fill y 1.3 to 2.9; the
+// ball waits at (0, -0.75) without gravity until the launch.
+public class ObstacleTests : GameTest {
+	const string Level = "level_1_4"; // past the tutorial levels: nothing holds the start back
+
+	// --- helpers ---------------------------------------------------------------------------------
+
+	// Loads the level with what build adds, and runs it until its bricks are in (levelStart).
+	static void Play(Action build = null, string scene = Level) {
+		Host.LoadScene(scene);
+		if (build != null)
+			Host.Build(build);
+		bool started = false;
+		GameplayManager.instance.levelStart += () => started = true;
+		for (int i = 0; i < 600 && !started; i++)
+			Host.Step();
+		Assert.True(started);
+	}
+
+	static GameObject Go(string name, float x, float y, GameObject parent = null, string layer = null) {
+		GameObject go = new GameObject(name);
+		if (parent != null)
+			go.transform.SetParent(parent.transform, false);
+		go.transform.position = new Vector3(x, y, 0);
+		if (layer != null)
+			go.layer = LayerMask.NameToLayer(layer);
+		return go;
+	}
+
+	static GameObject Box(GameObject go, bool trigger, float size = 1) {
+		BoxCollider2D c = go.AddComponent<BoxCollider2D>();
+		c.isTrigger = trigger;
+		c.size = new Vector2(size, size);
+		return go;
+	}
+
+	static T Circle<T>(GameObject go, float radius, bool trigger) where T : Component {
+		CircleCollider2D c = go.AddComponent<CircleCollider2D>();
+		c.radius = radius;
+		c.isTrigger = trigger;
+		return go.AddComponent<T>();
+	}
+
+	static DestroyBrick Brick(GameObject prefab, float x, float y) {
+		return ((GameObject)Obj.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity)).GetComponent<DestroyBrick>();
+	}
+
+	static DestroyBrick BrickAt(float x, float y) {
+		return Obj.FindObjectsOfType<DestroyBrick>().FirstOrDefault(b => Vector2.Distance(b.transform.position, new Vector2(x, y)) < 0.1f);
+	}
+
+	static Ball Smashy { get { return LineSpawn.instance.firstball; } }
+
+	// Puts the waiting ball at (x, y), then runs the frames.
+	static void Put(float x, float y, float seconds = 1 / 60f) {
+		Smashy.rigid.position = new Vector2(x, y);
+		Smashy.rigid.velocity = Vector2.zero;
+		Host.Run(seconds);
+	}
+
+	// Hits what is at (x, y) with the ball, and takes it back to its place.
+	static void Hit(float x, float y) {
+		Put(x, y);
+		Put(0, -0.75f);
+	}
+
+	// A finger touching the screen at (x0, y0), dragged to (x1, y1) and lifted unless held. World
+	// x = (x / 360 - 1) * 3.6, y = (y / 640 - 1) * 6.4: 200 is -4.4 (below the dotted line).
+	static void Touch(float x0, float y0, float x1, float y1, bool lift = true) {
+		Host.Touch(TouchPhase.Began, new Vector2(x0, y0));
+		Host.Touch(TouchPhase.Moved, new Vector2(x1, y1));
+		if (lift)
+			Host.Touch(TouchPhase.Ended, new Vector2(x1, y1));
+		Host.Run((lift ? 3 : 2) / 60f);
+	}
+
+	static void Launch() { Touch(160, 200, 560, 200); }
+
+	static void Angle(float degrees, Transform t) {
+		Assert.Equal(0, ((t.eulerAngles.z - degrees) % 360 + 540) % 360 - 180, 0);
+	}
+
+	static List<AudioClip> Heard() {
+		return AudioManager.instance.GetComponentsInChildren<AudioSource>().SelectMany(s => s.playedClips).ToList();
+	}
+
+	// A switch as a level holds it: a trigger with its button (a child mesh) and its animation.
+	static PressSwitch Switch(float x, float y, float time, GameObject receiver, params GameObject[] extras) {
+		GameObject go = Box(Go("Switch", x, y), true);
+		go.AddComponent<Animation>();
+		Go("Button", x, y, go).AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+		PressSwitch s = go.AddComponent<PressSwitch>();
+		s.switchReceiverObject = receiver;
+		s.extras = extras;
+		s.unlockTime = time;
+		s.buttonGreen = new Material((Shader)null);
+		s.press = new AudioClip("press");
+		return s;
+	}
+
+	// A gate: its bar ("Cylinder") and the middle that tells whether the ball went through.
+	static SmashyGate Gate(float x, float y) {
+		GameObject go = Go("Gate", x, y);
+		Box(Go("Cylinder", x, y, go), false);
+		Box(Go("Middle", x, y, go), true).AddComponent<GateMiddle>();
+		return go.AddComponent<SmashyGate>();
+	}
+
+	static bool Shut(SmashyGate gate) {
+		GameObject bar = gate.transform.Find("Cylinder").gameObject;
+		return bar.activeSelf && bar.GetComponent<BoxCollider2D>().enabled;
+	}
+
+	// --- 24 switches and gates -------------------------------------------------------------------
+
+	[Fact]
+	public void Switch_hit_by_the_ball_moves_the_block_and_opens_the_gate_until_it_times_out() {
+		SwitchBlock block = null;
+		SmashyGate gate = null;
+		PressSwitch sw = null;
+		Play(() => {
+			block = Go("Block", 2, 4).AddComponent<SwitchBlock>();
+			block.finalpos = new Vector3(-2, 5, 0);
+			block.finalrot = 90;
+			gate = Gate(0, 4.5f);
+			sw = Switch(2, -3, 4, block.gameObject, gate.gameObject);
+		});
+		Put(2, -3);
+		Put(0, -0.75f, 3.2f);
+		Assert.True(sw.switchActive);
+		Assert.Contains(sw.press, Heard());
+		Assert.Equal(new Vector3(-2, 5, 0), block.transform.position);
+		Angle(90, block.transform);
+		Assert.False(Shut(gate));
+
+		Host.Run(4);
+		Assert.False(sw.switchActive);
+		Assert.Equal(new Vector3(2, 4, 0), block.transform.position);
+		Angle(0, block.transform);
+		Assert.True(Shut(gate));
+		NoErrors();
+	}
+
+	[Theory]
+	[InlineData(true, 90)]
+	[InlineData(false, 180)]
+	public void Switch_hit_again_while_on_restarts_its_time_and_signals_again_unless_blocked(bool blocked, float turned) {
+		MultiSwitchBlock turner = null;
+		PressSwitch sw = null;
+		Play(() => {
+			turner = Go("Turner", -2, 4).AddComponent<MultiSwitchBlock>();
+			sw = Switch(2, -3, 5, turner.gameObject);
+			sw.blockSwitchSignalIfAlreadyOn = blocked;
+		});
+		Put(2, -3);
+		Put(0, -0.75f, 1);
+		Hit(2, -3);
+		Host.Run(4.5f); // 5.5 s after the first hit: still on
+		Assert.True(sw.switchActive);
+		Angle(turned, turner.transform);
+		Host.Run(4);
+		Assert.False(sw.switchActive);
+		Angle(turned - 90, turner.transform);
+	}
+
+	[Fact]
+	public void Gate_of_two_switches_opens_on_the_second_and_stays_open_while_the_ball_is_inside() {
+		SmashyGate gate = null;
+		SwitchBlock block = null;
+		Play(() => {
+			gate = Gate(0, 4.5f);
+			gate.switchMin = 2;
+			gate.keepOpenIfSmashyInside = true;
+			GameObject middle = gate.transform.Find("Middle").gameObject;
+			middle.AddComponent<buttonCheck>();
+			block = Go("Block", 2, 4).AddComponent<SwitchBlock>();
+			block.finalpos = new Vector3(-2, 4, 0);
+			block.positionCheck = middle;
+			Switch(2, -3, 3.5f, gate.gameObject, block.gameObject);
+			Switch(-2, -3, 3.5f, gate.gameObject);
+		});
+		Hit(2, -3);
+		Assert.True(Shut(gate));
+		Hit(-2, -3);
+		Assert.False(Shut(gate));
+		Put(0, 4.2f);
+		Put(0, 5.6f, 6); // through the gate; both switches time out meanwhile
+		Assert.False(Shut(gate));
+		Assert.Equal(new Vector3(-2, 4, 0), block.transform.position);
+		Put(0, 4.2f);
+		Put(0, 3.3f, 3.5f); // back out below
+		Assert.True(Shut(gate));
+		Assert.Equal(new Vector3(2, 4, 0), block.transform.position);
+		NoErrors();
+	}
+
+	// --- 25 moving obstacles ---------------------------------------------------------------------
+
+	static string Pose(Transform t) { return t.position + " " + t.eulerAngles; }
+
+	[Fact]
+	public void Moving_obstacles_start_with_the_level_or_the_launch_and_move_as_set() {
+		Transform[] onStart = null, onLaunch = null;
+		Rigidbody2D loose = null, oneSided = null;
+		Animator anim = null;
+		Host.LoadScene(Level);
+		Host.Build(() => {
+			Move move = Go("Move", 0, 4).AddComponent<Move>();
+			move.horizontalSpeed = 1;
+			move.horizontalBoundary = 3;
+			MoveSwitch ms = Go("MoveSwitch", 0, 5).AddComponent<MoveSwitch>();
+			ms.horizontalSpeed = ms.verticalSpeed = 1;
+			ms.horizontalBoundary = ms.verticalBoundary = 3;
+			RotateSimple rs = Go("RotateSimple", 2, 0).AddComponent<RotateSimple>();
+			rs.rotateSpeed = 5;
+			Spin spin = Go("Spin", 0, 1).AddComponent<Spin>();
+			spin.spin = new Vector3(0, 0, 1);
+			onStart = new Component[] { move, ms, rs, spin, Go("Steel", 0, 3.5f).AddComponent<MoveSteelBrick>(),
+				Go("Rotate", -2, 0).AddComponent<Rotate>() }.Select(c => c.transform).ToArray();
+			MovePlatform mp = Go("Platform", 3, -1).AddComponent<MovePlatform>();
+			mp.speed = mp.moveDist = 1;
+			onLaunch = new[] { mp.transform, Go("Invaders", 1, -1).AddComponent<SpaceInvaders>().transform };
+			DelayAnimation da = Go("Delayed", 0, 0).AddComponent<DelayAnimation>();
+			da.waitExtraTime = 0.5f;
+			da.offset = 0.25f;
+			anim = da.gameObject.AddComponent<Animator>();
+			Go("Ragdoll", 0, 0).AddComponent<ragdollPleaseWOrk>();
+			loose = Brick(CommonPrefabs.Brick, -3, 4.5f).gameObject.AddComponent<Rigidbody2D>();
+			loose.gravityScale = 0;
+			oneSided = Brick(CommonPrefabs.OneSidedBrick, 3, 4.5f).GetComponent<Rigidbody2D>();
+		});
+		string[] start = onStart.Select(Pose).ToArray(), launch = onLaunch.Select(Pose).ToArray();
+		Host.Run(0.2f);
+		Assert.Equal(start, onStart.Select(Pose));
+		Assert.True(loose.isKinematic);
+		Assert.Empty(anim.triggers);
+
+		Host.Run(1.5f); // the bricks are in: levelStart
+		for (int i = 0; i < onStart.Length; i++)
+			Assert.NotEqual(start[i], Pose(onStart[i]));
+		Assert.Equal(launch, onLaunch.Select(Pose));
+		Assert.False(loose.isKinematic);
+		Assert.True(oneSided.isKinematic);
+		Assert.Equal(new[] { "start" }, anim.triggers);
+		Assert.Equal(0.25f, anim.GetFloat("offset"));
+		Assert.Null(anim.GetComponent<DelayAnimation>());
+
+		Launch();
+		Host.Run(1);
+		for (int i = 0; i < onLaunch.Length; i++)
+			Assert.NotEqual(launch[i], Pose(onLaunch[i]));
+		NoErrors();
+	}
+
+	[Theory]
+	[InlineData(false, -2.5f, -1.5f)] // wraps round to the other side
+	[InlineData(true, 1.5f, 2.6f)]    // turns back
+	public void Move_past_its_boundary_wraps_round_or_turns_back(bool reverse, float min, float max) {
+		Move move = null;
+		Play(() => {
+			move = Go("Move", 2, 4).AddComponent<Move>();
+			move.horizontalSpeed = 2;
+			move.horizontalBoundary = 2.5f;
+			move.reverse = reverse;
+		});
+		Host.Run(0.5f);
+		Assert.InRange(move.transform.position.x, min, max);
+	}
+
+	[Fact]
+	public void Rotate_turns_its_interval_waits_and_turns_back_to_rest() {
+		Rotate r = null;
+		Play(() => {
+			r = Go("Rotate", -2, 4).AddComponent<Rotate>();
+			r.rotateIntervalDegrees = 90;
+			r.rotateTime = r.waitTime = 0.5f;
+		});
+		Host.Run(0.6f);
+		Angle(90, r.transform);
+		Host.Run(1.1f);
+		Angle(0, r.transform);
+	}
+
+	[Fact]
+	public void Chain_waits_three_seconds_then_shuttles_between_the_middle_and_the_left_wall() {
+		Transform chain = null;
+		Play(() => {
+			chain = Go("Chain", -3, 4).AddComponent<ChainMove>().transform;
+			Go("Link", -3.36f, 4, chain.gameObject);
+			Go("Link", -2.64f, 4, chain.gameObject);
+		});
+		Host.Run(2.4f);
+		Assert.Equal(-3, chain.position.x, 3);
+		Host.Run(3); // moved right until its right end passed the middle; waits there
+		Assert.Equal(-0.72f, chain.position.x, 1);
+		Host.Run(4);
+		Assert.InRange(chain.position.x, -2.8f, -1.5f);
+		Host.Run(3); // back at the left wall
+		Assert.Equal(-3.04f, chain.position.x, 1);
+	}
+
+	[Fact]
+	public void Steel_brick_turns_back_at_a_metal_brick() {
+		MoveSteelBrick steel = null;
+		Play(() => {
+			GameObject go = Box(Go("Steel", 0, 4), true);
+			go.AddComponent<Rigidbody2D>().isKinematic = true;
+			steel = go.AddComponent<MoveSteelBrick>();
+			Box(Go("Metal", 2, 4), false).tag = "metal";
+		});
+		Host.Run(1);
+		Assert.Equal(-1, steel.direction);
+		Assert.InRange(steel.transform.position.x, -0.5f, 1);
+	}
+
+	[Fact]
+	public void Scales_tip_when_a_side_loses_its_bricks() {
+		EgyptianScale scale = null;
+		eqyptianScale2 seesaw = null;
+		Play(() => {
+			scale = Go("Scale", -2, 4).AddComponent<EgyptianScale>();
+			scale.side1 = Go("Side1", -3, 4, scale.gameObject);
+			scale.side2 = Go("Side2", -1, 4, scale.gameObject);
+			scale.top = Go("Top", -2, 5, scale.gameObject);
+			scale.area = new Vector2(2, 2);
+			scale.speed = 10;
+			seesaw = Go("Seesaw", 2, 4).AddComponent<eqyptianScale2>();
+			seesaw.side1 = Go("Side1", 1, 4, seesaw.gameObject);
+			seesaw.side2 = Go("Side2", 3, 4, seesaw.gameObject);
+			seesaw.speed = 1;
+			foreach (GameObject side in new[] { scale.side1, scale.side2, seesaw.side1, seesaw.side2 })
+				for (int i = 0; i < 2; i++)
+					Go("Weight", 0, 0, side);
+		});
+		Obj.Destroy(scale.side2.transform.GetChild(0).gameObject);
+		Obj.Destroy(seesaw.side1.transform.GetChild(0).gameObject);
+		Host.Run(2);
+		Assert.Equal(5, scale.side1.transform.position.y, 1);
+		Assert.Equal(3, scale.side2.transform.position.y, 1);
+		Angle(-13, scale.top.transform);
+		Angle(30, seesaw.transform);
+	}
+
+	[Fact]
+	public void Snake_moves_its_head_a_step_inside_its_area_and_the_body_follows() {
+		SnakeScript snake = null;
+		Play(() => {
+			snake = Go("Snake", 0, 4).AddComponent<SnakeScript>();
+			snake.area = new Vector2(3, 3);
+			snake.xSnapSize = snake.ySnapSize = 0.5f;
+			snake.delay = 0.25f;
+			snake.stepsTillChangeDirection = 2;
+			for (int i = 0; i < 3; i++)
+				Go("Segment", -0.5f * i, 4, snake.gameObject);
+		});
+		UnityEngine.Random.seed = 7;
+		Transform head = snake.transform.GetChild(0);
+		for (int move = 0; move < 12; move++) {
+			Vector3[] before = snake.transform.Cast<Transform>().Select(t => t.position).ToArray();
+			for (int i = 0; i < 150 && head.position == before[0]; i++)
+				Host.Step();
+			Host.Step(); // the body follows a frame later
+			Assert.Equal(0.5f, Vector3.Distance(before[0], head.position), 3);
+			Assert.InRange(head.position.x, -1.5f, 1.5f);
+			Assert.InRange(head.position.y, 2.5f, 5.5f);
+			Assert.Equal(before[0], snake.transform.GetChild(1).position);
+			Assert.Equal(before[1], snake.transform.GetChild(2).position);
+		}
+	}
+
+	// --- 26 special bricks -----------------------------------------------------------------------
+
+	// Level 3-10's bricks: gold at (-2.4, 1.5), (-1.2, 2.1), (0, 2.7); exploding (-2.4, 2.1);
+	// tough (2.4, 2.7); one-sided (-2.4, 2.7); mirage (2.4, 1.5); the rest plain.
+	const string Bricks = "level_3_10";
+
+	[Fact]
+	public void Special_bricks_each_break_their_own_way() {
+		Play(null, Bricks);
+		Hit(2.4f, 2.7f);
+		Assert.NotNull(BrickAt(2.4f, 2.7f)); // tough: a second hit breaks it
+		Hit(-2.4f, 2.7f);
+		Assert.NotNull(BrickAt(-2.4f, 2.7f)); // one-sided: a plain hit doesn't
+		Hit(2.4f, 1.5f);
+		Assert.Null(BrickAt(2.4f, 1.5f)); // mirage: glass
+		Assert.NotNull(GameObject.Find("BreakGlass(Clone)"));
+		Assert.Contains(AudioManager.instance.sfx[15], Heard());
+		Hit(0, 2.7f);
+		Assert.Null(BrickAt(0, 2.7f));
+		Assert.NotNull(GameObject.Find("Coin(Clone)")); // gold: a coin
+		Hit(2.4f, 2.7f);
+		Assert.Null(BrickAt(2.4f, 2.7f));
+		Hit(-2.4f, 2.1f);
+		Host.Run(0.2f); // the explosion takes its neighbours, all but the one-sided one
+		Assert.True(new[] { -2.4f, -1.2f }.All(x => BrickAt(x, 2.1f) == null && BrickAt(x, 1.5f) == null));
+		Assert.NotNull(BrickAt(-2.4f, 2.7f));
+		NoErrors();
+	}
+
+	[Theory]
+	[InlineData(2.4f, 2.7f, 2, false, true)]  // tough
+	[InlineData(-2.4f, 2.7f, 2, false, true)] // one-sided
+	[InlineData(0, 4, 1, true, false)]        // metal
+	[InlineData(0, 4, 2, true, true)]
+	public void A_hit_of_strength_two_breaks_a_tough_one_sided_or_metal_brick_at_once(float x, float y, int special, bool metal, bool breaks) {
+		Play(() => {
+			if (metal)
+				Brick(CommonPrefabs.Brick, x, y).tag = "metal";
+		}, Bricks);
+		Smashy.special = special;
+		Hit(x, y);
+		Assert.Equal(breaks, BrickAt(x, y) == null);
+	}
+
+	[Theory]
+	[InlineData(false, 3, false)]
+	[InlineData(true, 0.3f, false)]
+	[InlineData(true, 3, true)]
+	public void Explosive_brick_goes_off_on_a_hard_knock_once_the_ball_is_launched(bool launched, float speed, bool boom) {
+		Rigidbody2D crate = null;
+		Play(() => {
+			DestroyBrick bomb = Brick(CommonPrefabs.ExplodeBrick, 0, 4.5f);
+			bomb.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+			bomb.gameObject.AddComponent<ExplodeOnImpact>();
+			crate = Brick(CommonPrefabs.Brick, 0, 4.95f).gameObject.AddComponent<Rigidbody2D>();
+			crate.gravityScale = 0;
+		});
+		if (launched)
+			Launch();
+		crate.velocity = new Vector2(0, -speed);
+		Host.Run(0.3f);
+		Assert.Equal(boom, BrickAt(0, 4.5f) == null);
+	}
+
+	// --- 27 fields and pushers -------------------------------------------------------------------
+
+	[Fact]
+	public void Fields_pull_the_ball_a_tap_bounces_it_and_a_net_it_touched_goes() {
+		GameObject net = null;
+		Play(() => {
+			Circle<GravityField>(Go("Field", 2, -3, null, "wall"), 1.5f, true).force = 1;
+			net = Box(Go("Net", -2, -3), false);
+			net.AddComponent<SafetyNet>();
+		});
+		Put(1, -3, 0.25f);
+		Assert.True(Smashy.rigid.velocity.x > 0.5f);
+
+		Put(-2, -3);
+		Put(0, -0.75f, 0.9f);
+		Assert.True(net != null);
+		Host.Run(0.2f);
+		Assert.True(net == null);
+
+		TapTrampoline tap = null;
+		Host.Build(() => {
+			tap = Box(Go("Tap", 0, -0.75f, null, "trampoline"), true).AddComponent<TapTrampoline>();
+			tap.strength = 12;
+		});
+		Host.Run(2 / 60f);
+		Assert.Equal(12, Smashy.rigid.velocity.y, 1);
+		Assert.True(tap == null);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Gravity_field_pushes_out_when_set_to_and_a_pull_gives_up_for_a_second_after_eight() {
+		GravityField pull = null;
+		Play(() => {
+			Circle<GravityField>(Go("Push", -2, -3, null, "wall"), 1.5f, true).push = true;
+			pull = Circle<GravityField>(Go("Pull", 2, -3, null, "wall"), 1.5f, true);
+			pull.force = 1;
+		});
+		GameObject.Find("Push").GetComponent<GravityField>().force = 1;
+		Put(-1, -3, 0.25f);
+		Assert.True(Smashy.rigid.velocity.x > 0.5f);
+		Put(2, -3, 8.2f); // held in the middle
+		Put(1, -3, 0.25f);
+		Assert.Equal(0, Smashy.rigid.velocity.x);
+		Host.Run(0.8f);
+		Assert.True(Smashy.rigid.velocity.x > 0.5f);
+	}
+
+	[Theory]
+	[InlineData(0, -6)]
+	[InlineData(12, -2)]
+	public void Blizzard_blows_from_the_launch_softer_on_Dunkey_and_silences_the_music_while_there(int smashy, float wind) {
+		GameManager.unlockedsmashies[smashy] = true;
+		GameManager.currentSmashy = smashy;
+		GameManager.Save();
+		Blizzard blizzard = null;
+		Music music = null;
+		Play(() => {
+			music = Go("Music", 0, 0).AddComponent<Music>();
+			music.source = music.gameObject.AddComponent<AudioSource>();
+			blizzard = Go("Blizzard", 0, 0).AddComponent<Blizzard>();
+			blizzard.gameObject.AddComponent<AreaEffector2D>();
+			blizzard.blizzard = blizzard.gameObject.AddComponent<AudioSource>();
+		});
+		AreaEffector2D box = blizzard.GetComponent<AreaEffector2D>();
+		Assert.Equal(0, music.source.volume);
+		Assert.Equal(0, box.forceMagnitude);
+		Launch();
+		Assert.Equal(wind, box.forceMagnitude);
+		Obj.Destroy(blizzard.gameObject);
+		Host.Step();
+		Assert.Equal(1, music.source.volume);
+	}
+
+	[Fact]
+	public void Push_sends_the_ball_up_at_a_quarter_of_its_strength_from_its_rim_and_goes() {
+		Play();
+		Host.Build(() => Circle<Push>(Go("Push", 0, -3), 1, false).strength = 10);
+		Host.Step();
+		Put(0.5f, -3);
+		Assert.Equal(new Vector2(0, 2.5f), Smashy.rigid.velocity);
+		Host.Run(0.1f);
+		Assert.Null(GameObject.Find("Push"));
+	}
+
+	[Fact]
+	public void Forcefield_adds_to_the_first_body_it_touches_by_where_it_is_and_goes() {
+		Play();
+		Host.Build(() => Box(Go("Forcefield", -1, -1.75f), true, 3).AddComponent<forcefield>());
+		Host.Step();
+		Assert.Equal(new Vector2(5, 10), Smashy.rigid.velocity);
+		Assert.Null(GameObject.Find("Forcefield"));
+	}
+
+	[Fact]
+	public void Cloud_puffs_when_the_ball_enters_it_while_trampolines_are_left() {
+		Play();
+		Animation cloud = Find<CloudBounce>().GetComponent<Animation>();
+		Hit(0, -5.3f);
+		Assert.Equal(new[] { "cloudpuff" }, cloud.played);
+		GameplayManager.instance.trampolinesLeft = 0;
+		Hit(0, -5.3f);
+		Assert.Single(cloud.played);
+	}
+
+	[Fact]
+	public void Ball_near_the_last_brick_zooms_the_camera_in_and_slows_the_game() {
+		Play();
+		Smashy.gameObject.AddComponent<LastBrickZoom>();
+		Host.Step();
+		Vector3 brick = GameObject.FindGameObjectWithTag("brick").transform.position;
+		Put(brick.x, brick.y - 1);
+		Assert.Equal(-2.5f, GameObject.Find("Camera").transform.position.z, 3);
+		Assert.Equal(0.5f, Time.timeScale);
+	}
+
+	[Fact]
+	public void Pachinko_pocket_slides_between_the_walls_at_a_quarter_of_its_speed() {
+		for (int i = 1; i <= 4; i++)
+			GameManager.unlockedsmashies[i] = true;
+		GameManager.Save();
+		Load("pachinko");
+		Rigidbody2D pocket = Find<NewSmashyPocket>().GetComponent<Rigidbody2D>();
+		float min = 0, max = 0;
+		for (int i = 0; i < 600; i++) {
+			Host.Step();
+			Assert.Equal(1, Mathf.Abs(pocket.velocity.x), 3);
+			min = Mathf.Min(min, pocket.position.x);
+			max = Mathf.Max(max, pocket.position.x);
+		}
+		Assert.InRange(min, -2.7f, -2);
+		Assert.InRange(max, 2, 2.7f);
+	}
+
+	// --- 28 other controls -----------------------------------------------------------------------
+
+	[Fact]
+	public void Steve_paddle_launches_the_ball_down_follows_the_finger_and_bounces_the_ball() {
+		GameManager.unlockedsmashies[7] = true;
+		GameManager.currentSmashy = 7;
+		GameManager.Save();
+		Play();
+		PaddleControl paddle = Find<PaddleControl>();
+		Host.Touch(TouchPhase.Began, new Vector2(360, 500));
+		Host.Step();
+		Assert.True(LevelManager.instance.start);
+		Assert.Equal(-10, Smashy.rigid.velocity.y, 1);
+		Host.Run(0.6f);
+		Assert.Equal(0, paddle.transform.position.x, 1);
+		Assert.Contains(AudioManager.instance.sfx[21], Heard());
+		Assert.True(Smashy.rigid.velocity.y > 0);
+		Host.Touch(TouchPhase.Moved, new Vector2(500, 300));
+		Host.Step();
+		Assert.Equal(1.4f, paddle.transform.position.x, 1);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Alternative_line_grows_a_tilted_trampoline_at_the_finger_and_launches_on_release() {
+		LineSpawnAlt alt = null;
+		Play(() => {
+			alt = Go("LineSpawnAlt", 0, 0).AddComponent<LineSpawnAlt>();
+			alt.trampoline = LineSpawn.instance.trampoline;
+			alt.dottedline = LineSpawn.instance.dottedline;
+			alt.minTrampSize = 0.5f;
+			alt.trampSize = 2;
+			alt.chargeTime = 0.5f;
+			alt.rSensitivity = 10;
+			alt.power = 4;
+		});
+		Touch(360, 200, 360, 100, false);
+		Transform tram = alt.currentTram.transform;
+		Assert.Equal(-4.4f, tram.position.y, 3);
+		Assert.True(tram.localScale.x > 0.5f);
+		Angle(10, tram);
+		Assert.Single(Obj.FindObjectsOfType<Trampoline>());
+		Host.Touch(TouchPhase.Ended, new Vector2(360, 100));
+		Host.Step();
+		Assert.True(LevelManager.instance.start);
+		Assert.Equal(3, Smashy.rigid.velocity.y, 1);
+	}
+
+	[Theory]
+	[InlineData(420, false)] // drawn too short: dropped
+	[InlineData(600, true)]
+	public void Ixrolia_line_slows_time_while_drawn_and_keeps_the_trampoline_unless_too_short(float x1, bool kept) {
+		IxroliaSpawn ix = null;
+		Play(() => {
+			LineSpawn.instance.enabled = false;
+			ix = Go("Ixrolia", 0, 0).AddComponent<IxroliaSpawn>();
+			ix.trampoline = LineSpawn.instance.trampoline;
+			ix.dottedline = LineSpawn.instance.dottedline;
+			ix.source = ix.gameObject.AddComponent<AudioSource>();
+			ix.slow = 0.3f;
+		});
+		Touch(360, 200, x1, 200, false);
+		Assert.Equal(0.3f, Time.timeScale);
+		Trampoline t = ix.tramComponent;
+		Assert.Equal(ix.lineend, t.lineend);
+		Host.Touch(TouchPhase.Ended, new Vector2(x1, 200));
+		Host.Step();
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(kept, t != null);
+	}
+
+	[Fact]
+	public void Touch_force_pad_moves_to_the_finger_grows_and_flings_the_ball_on_release() {
+		TouchForceManager pad = null;
+		Play(() => {
+			LineSpawn.instance.enabled = false;
+			pad = Box(Go("Pad", 0, -3), true).AddComponent<TouchForceManager>();
+			pad.transform.localScale = new Vector3(2, 1, 1);
+			pad.touchForce = 0.5f;
+			pad.strength = 10;
+			pad.dottedline = LineSpawn.instance.dottedline;
+		});
+		Put(0.2f, -4.3f);
+		Touch(360, 200, 460, 150, false);
+		Assert.Equal(-4.4f, pad.transform.position.y, 3);
+		Assert.Equal(2.5f, pad.transform.localScale.x, 3);
+		Host.Touch(TouchPhase.Ended, new Vector2(460, 150));
+		Host.Run(3 / 60f);
+		Assert.True(Smashy.rigid.velocity.y > 0);
+		Assert.Equal(9.8f, Smashy.rigid.velocity.magnitude, 1);
+		Assert.Equal(new Vector3(1, -0.1f, 1), pad.transform.localScale);
+		NoErrors();
+	}
+
+	// --- 29 debug keys ---------------------------------------------------------------------------
+
+	[Fact]
+	public void Debug_keys_reload_and_win_and_the_frame_rate_shows() {
+		Play();
+		GameObject fps = Go("FPS", 0, 0);
+		Text text = Go("Text", 0, 0, fps).AddComponent<Text>();
+		fps.AddComponent<ShowFPS>();
+		LevelManager first = LevelManager.instance;
+		Host.Run(0.6f);
+		Assert.Equal("60.00 FPS", text.text);
+
+		Host.Key(KeyCode.Space);
+		Host.Run(2 / 60f);
+		Assert.NotSame(first, LevelManager.instance);
+		Assert.Equal(Level, Application.loadedLevelName);
+		Assert.True(fps != null);
+
+		Host.Run(1.5f);
+		Host.Key(KeyCode.Q);
+		Host.Run(0.1f);
+		Assert.Empty(Obj.FindObjectsOfType<DestroyBrick>());
+		Assert.True(LevelManager.instance.end);
+		NoErrors();
+	}
+
+	// --- 30 sound and music ----------------------------------------------------------------------
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void Sounds_and_music_follow_the_settings(bool on) {
+		GameManager.settings[1] = GameManager.settings[2] = GameManager.settings[3] = on;
+		GameManager.Save();
+		Music music = null;
+		Play(() => {
+			music = Go("Music", 0, 0).AddComponent<Music>();
+			music.source = music.gameObject.AddComponent<AudioSource>();
+		});
+		int before = Heard().Count;
+		AudioManager.instance.playSound(3);
+		AudioManager.instance.playCombo(2);
+		AudioManager.instance.playStars(1);
+		Host.Step();
+		Assert.Equal(on ? 3 : 0, Heard().Count - before);
+		Assert.Equal(on ? 1 : 0, music.source.volume);
+	}
+
+	[Theory]
+	[InlineData(new[] { 1 }, new[] { 1 })]
+	[InlineData(new[] { 1, 2 }, new[] { 2 })]
+	[InlineData(new[] { 1, 2, 3 }, new[] { 1, 3 })]
+	[InlineData(new[] { 9, 8, 7 }, new[] { 7 })]
+	public void Combo_sounds_at_once_play_as_one_group(int[] combos, int[] played) {
+		Play();
+		AudioClip[] clips = AudioManager.instance.combos;
+		foreach (int c in combos)
+			AudioManager.instance.playCombo(c);
+		Host.Run(0.05f);
+		Assert.Equal(played.Select(i => clips[i]), Heard().Where(clips.Contains));
+	}
+}
