@@ -12,8 +12,8 @@ public static class FrontScenes {
 	public static AudioClip TitleMusic;
 
 	public static void Register() {
-		TitleMusic = Clip("title music");
-		WorldMusic = Clips("world music ", 4);
+		TitleMusic = CommonPrefabs.Clip("title music");
+		WorldMusic = CommonPrefabs.Clips("world music", 4);
 		Host.AddScene("pretitle", Pretitle);
 		Host.AddScene("title", Title);
 		Host.AddScene("worlds", Worlds);
@@ -36,29 +36,10 @@ public static class FrontScenes {
 
 	// --- pieces -------------------------------------------------------------------------------
 
-	public static AudioClip Clip(string name) {
-		AudioClip a = new AudioClip();
-		a.name = name;
-		return a;
-	}
-
-	public static AudioClip[] Clips(string prefix, int n) {
-		AudioClip[] a = new AudioClip[n];
-		for (int i = 0; i < n; i++)
-			a[i] = Clip(prefix + i);
-		return a;
-	}
-
 	public static Sprite Sprite(string name) {
 		Sprite s = new Sprite();
 		s.name = name;
 		return s;
-	}
-
-	public static Material Mat(string name) {
-		Material m = new Material(Shader.Find("Standard"));
-		m.name = name;
-		return m;
 	}
 
 	// The scene camera: tagged MainCamera, orthographic, 12.8 units high (100 screen pixels a unit),
@@ -154,7 +135,7 @@ public static class FrontScenes {
 		title.AddComponent<BoxCollider2D>();
 		title.AddComponent<MyV4VC>();
 		Titlepage tp = title.AddComponent<Titlepage>();
-		tp.crumble = Clip("crumble");
+		tp.crumble = CommonPrefabs.Clip("crumble");
 		tp.explosion = CommonPrefabs.Explosion;
 		tp.music = ms;
 		tp.brickanim = brickanim;
@@ -192,7 +173,7 @@ public static class FrontScenes {
 		cw.sliderrigid = objects.AddComponent<Rigidbody2D>();
 		cw.sliderrigid.gravityScale = 0;
 		cw.sliderrigid.drag = 1;
-		Material planetMat = Mat("planet");
+		Material planetMat = CommonPrefabs.Mat("planet");
 		for (int i = 0; i < PlanetNames.Length; i++) {
 			GameObject p = Make.Obj(PlanetNames[i], objects, "Planet");
 			p.transform.localPosition = new Vector3(i * cw.distanceBetween, 0, 0);
@@ -203,13 +184,13 @@ public static class FrontScenes {
 			Make.Obj("locked", p).SetActive(false);
 			Make.Obj("NewPlanet", p);
 		}
-		cw.greyout = Mat("greyout");
+		cw.greyout = CommonPrefabs.Mat("greyout");
 		cw.bgparticle = Make.Obj("BGParticle");
 		cw.bgparticle.AddComponent<ParticleSystem>();
 		cw.bgparticle.SetActive(false);
-		cw.menuScrollSFX = Clip("menu scroll");
-		cw.buttonFX = Clip("button");
-		cw.unlockworldFX = Clip("unlock world");
+		cw.menuScrollSFX = CommonPrefabs.Clip("menu scroll");
+		cw.buttonFX = CommonPrefabs.Clip("button");
+		cw.unlockworldFX = CommonPrefabs.Clip("unlock world");
 		cw.music = WorldMusic;
 		cw.tutorialWindow = CommonPrefabs.TutorialWindow;
 		cw.audioManager = CommonPrefabs.AudioManager;
@@ -331,9 +312,9 @@ public static class FrontScenes {
 		CutsceneFunctions cf = root.AddComponent<CutsceneFunctions>();
 		cf.t = Label("Text", root);
 		cf.flamey = Make.Add<Animator>("Flamey", root);
-		cf.textFX = Clips("type ", 3);
+		cf.textFX = CommonPrefabs.Clips("type", 3);
 		cf.source = root.AddComponent<AudioSource>();
-		cf.shutFX = Clip("shut");
+		cf.shutFX = CommonPrefabs.Clip("shut");
 		Animation a = root.AddComponent<Animation>();
 		a.clip = new AnimationClip();
 		a.clip.name = "cutscene2";

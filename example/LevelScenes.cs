@@ -98,6 +98,7 @@ public static class LevelScenes {
 		GameObject gui = Hud(gm);
 		Controller();
 		Energy();
+		Store();
 		return gui;
 	}
 
@@ -219,6 +220,16 @@ public static class LevelScenes {
 		Text tip = Make.Text("Tip", go);
 		CommonPrefabs.Anim(tip.gameObject, "none", "popup");
 		es.提示 = tip;
+	}
+
+	// The store (IAPManager): it hands the catalogue to the billing plug-in, whose prices the
+	// character window shows, and the win screen's trial bar buys through it. It lives on.
+	static void Store() {
+		if (GameObject.Find("IAPManager") == null) {
+			GameObject go = Make.Obj("IAPManager");
+			go.AddComponent<Soomla.Store.Example.IAPManager>();
+			FrontScenes.Persist(go);
+		}
 	}
 
 	// Three rows of five bricks. Every level has plain bricks; from level 2 a gold one in each row,

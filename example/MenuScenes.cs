@@ -27,7 +27,7 @@ public static class MenuScenes {
 		cl.sliderrigid = slider.AddComponent<Rigidbody2D>();
 		cl.sliderrigid.isKinematic = true;
 		cl.text = FrontScenes.Label("Text", canvas);
-		cl.greyout = FrontScenes.Mat("greyout");
+		cl.greyout = CommonPrefabs.Mat("greyout");
 		cl.names = Names(1);
 		cl.names2 = Names(2);
 		cl.names3 = Names(3);
@@ -50,9 +50,9 @@ public static class MenuScenes {
 		cl.backgrounds = new Sprite[4];
 		for (int i = 0; i < 4; i++)
 			cl.backgrounds[i] = FrontScenes.Sprite("background " + (i + 1));
-		cl.menuScrollSFX = FrontScenes.Clip("menu scroll");
-		cl.buttonFX = FrontScenes.Clip("button");
-		cl.barup = FrontScenes.Clip("bar up");
+		cl.menuScrollSFX = CommonPrefabs.Clip("menu scroll");
+		cl.buttonFX = CommonPrefabs.Clip("button");
+		cl.barup = CommonPrefabs.Clip("bar up");
 		cl.music = FrontScenes.WorldMusic;
 		cl.coinbar = CoinBar(canvas);
 
@@ -94,7 +94,7 @@ public static class MenuScenes {
 		GameObject bar = Make.Obj("BonusBar", canvas);
 		BonusBar bb = bar.AddComponent<BonusBar>();
 		bar.AddComponent<Animator>();
-		bb.coinFX = FrontScenes.Clip("coin");
+		bb.coinFX = CommonPrefabs.Clip("coin");
 		bar.AddComponent<Button>().onClick.AddListener(bb.goToCoinLevel);
 		GameObject holder = Make.Obj("Holder", bar);
 		GameObject sub = Make.Obj("Bar", holder);
@@ -144,12 +144,12 @@ public static class MenuScenes {
 		trophy.AddComponent<Animation>();
 		pm.trophy = trophy.transform;
 		pm.lastTrophy = Make.Obj("LastTrophy", root);
-		pm.pachinkoMusic = FrontScenes.Clip("pachinko music");
+		pm.pachinkoMusic = CommonPrefabs.Clip("pachinko music");
 		pm.normalMusic = FrontScenes.WorldMusic[0];
-		pm.chaching = FrontScenes.Clip("chaching");
-		pm.winFX = FrontScenes.Clip("win");
-		pm.notifySFX = FrontScenes.Clip("notify");
-		pm.smashyCries = FrontScenes.Clips("cry ", 13);
+		pm.chaching = CommonPrefabs.Clip("chaching");
+		pm.winFX = CommonPrefabs.Clip("win");
+		pm.notifySFX = CommonPrefabs.Clip("notify");
+		pm.smashyCries = CommonPrefabs.Clips("cry", 13);
 		pm.tutorialWindow = CommonPrefabs.TutorialWindow;
 		// Peg boards, one for each count of unlocked smashies; empty ones fall back to the first.
 		pm.pegs = new GameObject[13];
@@ -242,8 +242,8 @@ public static class MenuScenes {
 		r.angularDrag = 1;
 		r.constraints = RigidbodyConstraints2D.FreezePosition;
 		bonusWheel w = root.AddComponent<bonusWheel>();
-		w.wedgeMaterials = new Material[] { FrontScenes.Mat("gradient"), FrontScenes.Mat("rainbow") };
-		w.spinTicks = FrontScenes.Clips("tick ", 3);
+		w.wedgeMaterials = new Material[] { CommonPrefabs.Mat("gradient"), CommonPrefabs.Mat("rainbow") };
+		w.spinTicks = CommonPrefabs.Clips("tick", 3);
 		w.wheelRadius = 2.5f;
 		w.iconRadius = 0.7f;
 		GameObject wedge = Host.NewPrefab("Wedge");
@@ -253,7 +253,7 @@ public static class MenuScenes {
 		GameObject icon = Host.NewPrefab("WedgeIcon");
 		icon.AddComponent<SpriteRenderer>();
 		w.defaultWedgeImage = icon;
-		w.selectedMaterial = FrontScenes.Mat("selected");
+		w.selectedMaterial = CommonPrefabs.Mat("selected");
 		int[] coins = { 10, 25, 0, 50, 15, 100 };
 		for (int i = 0; i < coins.Length; i++) {
 			wedgePiece p = new wedgePiece(FrontScenes.Sprite("prize " + i), 60);
@@ -265,7 +265,7 @@ public static class MenuScenes {
 				p.prize.AddListener(w.testHoitHoi);
 			w.wedges.Add(p);
 		}
-		root.AddComponent<wheelSwipe>().spinTick = FrontScenes.Clip("tick");
+		root.AddComponent<wheelSwipe>().spinTick = CommonPrefabs.Clip("tick");
 
 		// Outside the wheel: bonusWheel rebuilds the wheel's own children.
 		GameObject canvas = Make.Obj("Canvas");

@@ -7,6 +7,7 @@ public class TutorialWindow : MonoBehaviour {
 	public Text body;
 
 	private int tutorial = -1;
+	private bool dunkey;
 
 	// The first three levels' windows.
 	public void BuildTutorial()
@@ -62,6 +63,7 @@ public class TutorialWindow : MonoBehaviour {
 
 	public void dunky()
 	{
+		dunkey = true;
 		fill("驴", "驴 是免费的伙伴, 不需要购买!");
 	}
 
@@ -75,6 +77,11 @@ public class TutorialWindow : MonoBehaviour {
 	public void close()
 	{
 		AudioManager.instance.playSound(19);
+		// Dunkey is free: closing his window claims him (ChooseSmashy's pay button, hidden for him).
+		if(dunkey && ChooseSmashy.instance != null)
+		{
+			ChooseSmashy.instance.pressPAYBUTTON();
+		}
 		release();
 	}
 

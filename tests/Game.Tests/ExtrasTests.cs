@@ -38,12 +38,11 @@ public class ExtrasTests : GameTest {
 	}
 
 	// Plays the level, breaks every brick (debug key Q) and waits for the win screen's bars.
-	static EndLevelUI Win(string level) {
+	static void Win(string level) {
 		Load(level, 1);
 		Launch();
 		Host.Key(KeyCode.Q);
 		Host.Run(9);
-		return Find<EndLevelUI>();
 	}
 
 	static GameObject Bar(string name) { return GameObject.Find("WinLevel(Clone)/Canvas/" + name + "(Clone)"); }

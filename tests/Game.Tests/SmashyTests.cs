@@ -273,14 +273,14 @@ public class SmashyTests : GameTest {
 		Assert.Equal(2.99.ToString("n2"), cs.price.text);
 
 		Swipe();
-		Assert.Equal("面具", cs.text.text == "未解锁" ? "面具" : cs.text.text);
+		Assert.Equal(10, GameManager.currentSmashy);
 		Assert.Equal(0.99.ToString("n2"), cs.price.text);
 		NoErrors();
 	}
 
 	// --- job 16: powers -------------------------------------------------------------------------
 
-	// A bounce off the trampoline's centre fires the smashy's power (Steve bounces on his paddle).
+	// A bounce (outside the sweet spot) fires the smashy's power; Steve bounces on his paddle instead.
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
@@ -342,7 +342,7 @@ public class SmashyTests : GameTest {
 			Host.Run(0.3f);
 			Tap(360, 910);
 		}
-		Assert.True(Until(() => Super(smashy, Ball()), 1.5f));
+		Assert.True(Until(() => Super(smashy, Ball()), 1f));
 		NoErrors();
 	}
 
@@ -362,16 +362,104 @@ public class SmashyTests : GameTest {
 		Play(Bunny, bought: true);
 		Bounce(260, 460, 480); // a low centred bounce: two eggs, and the super charged
 		Bounce(260, 460, 480); // the super lights them
+		float lit = Time.time;
 		Egg egg = UnityEngine.Object.FindObjectsOfType<Egg>().Where(e => e.ball != null).OrderBy(e => e.transform.position.x).First();
 		Draw(0, 120, 250); // sends the left one straight up beside the bricks, clear of them
 		Vector3 at = egg.transform.position;
 
 		Assert.True(Until(() => { if (egg != null) at = egg.transform.position; return egg == null; }, 3.5f));
+		Assert.InRange(Time.time - lit, 2f, 3.1f); // its own fuse, not a brick
 		GameObject blast = GameObject.Find("ExplosionQuick(Clone)");
 		Assert.NotNull(blast);
 		Assert.InRange(at.y, -5f, 1f);
 		Assert.True(Vector2.Distance(at, blast.transform.position) < 0.5f);
 		NoErrors();
+	}
+
+	// A cactus riding a brick falls when the brick breaks; a trampoline loads it, and the next thing
+	// it touches sets off a ring of spikes.
+	[Fact]
+	public void ACactusOnABrick_FallsWhenItsBrickBreaks_AndBurstsAfterATrampoline() {
+		Host.AddScene("cactus_1_4", () => {
+			LevelScenes.Level(1, 4);
+			Cactus(GameObject.Find("Bricks").transform.GetChild(1).gameObject); // row 1, x -1.2
+		});
+		Play(Bomby, bought: true, level: "cactus_1_4");
+		CactusBrick cactus = Find<CactusBrick>();
+		Centred(); // Bomby's blast breaks the bricks around the middle one
+		Assert.True(Until(() => !cactus.GetComponent<Rigidbody2D>().isKinematic, 2));
+		Assert.True(cactus.collider.enabled);
+
+		Draw(140, 320, 300); // under the falling cactus, clear of the ball
+		Assert.True(Until(() => cactus.loaded, 2));
+		Assert.True(Until(() => cactus == null, 3));
+		Assert.True(Count("Spike(Clone)") >= 20);
+		NoErrors();
+	}
+
+	// The cactus brick: Cacty's ball without his power, held over the brick and still (kinematic).
+	static void Cactus(GameObject brick) {
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(CommonPrefabs.Smashies[5]);
+		SmashyCactus power = go.GetComponent<SmashyCactus>();
+		CactusBrick cb = go.AddComponent<CactusBrick>();
+		cb.shrapnel = power.shrapnel;
+		UnityEngine.Object.DestroyImmediate(power);
+		go.GetComponent<Rigidbody2D>().isKinematic = true;
+		cb.brick = brick;
+		cb.collider = go.GetComponent<CircleCollider2D>();
+		cb.collider2 = go.transform.GetChild(2).GetComponent<CircleCollider2D>();
+		cb.aura = go.AddComponent<SpriteRenderer>();
+		cb.aura.enabled = false;
+		Make.Obj("Particles", go).AddComponent<ParticleSystem>();
+		cb.cry = cb.cry2 = cb.extraSound = CommonPrefabs.Clip("cry");
+	}
+
+	// No smashy carries SmashyLine; here Flamey does: it lowers the dotted line, keeps trampolines
+	// half a second, and each bounce raises the line and fixes the ball's speed at 13.
+	[Fact]
+	public void SmashyLine_RaisesTheDottedLineOnEveryBounce() {
+		Carry<SmashyLine>();
+		try {
+			Play(Flamey, bought: true);
+			Transform line = GameObject.Find("dottedline").transform;
+			Assert.Equal(-1f, line.position.y);
+			Assert.Equal(0.5f, Trampoline.killspeed);
+
+			Draw(260, 460, 300); // starts play, but is gone before the ball comes down
+			Assert.True(Until(() => Ball().rigid.velocity.y < 0 && Ball().transform.position.y < -2.5f, 3));
+			OffCentre(); // drawn just in time
+			Assert.Equal(-0.5f, line.position.y, 3);
+			Assert.InRange(Ball().rigid.velocity.magnitude, 12.5f, 13.01f);
+			NoErrors();
+		} finally {
+			Trampoline.killspeed = 7f;
+		}
+	}
+
+	// No smashy carries SmashyShelly either: on a bounce it sends the ball along the trampoline the
+	// finger is drawing, at twice the speed.
+	[Fact]
+	public void SmashyShelly_SendsTheBallAlongTheTrampolineBeingDrawn() {
+		Carry<SmashyShelly>();
+		Play(Flamey, bought: true);
+		int left = GameplayManager.instance.trampolinesLeft;
+		Draw(260, 460, 300); // starts play; the ball falls back onto it
+		Host.Touch(TouchPhase.Began, new Vector2(200, 200));
+		Host.Touch(TouchPhase.Moved, new Vector2(500, 260)); // a tilted one, held
+		Host.Run(0.1f);
+		Transform held = LineSpawn.instance.currentTram.transform;
+
+		Assert.True(Until(() => GameplayManager.instance.trampolinesLeft < left, 2));
+		Vector2 v = Ball().rigid.velocity;
+		Assert.True(Vector2.Angle(v, held.up) < 1);
+		Assert.True(v.magnitude > 15);
+		NoErrors();
+	}
+
+	static void Carry<T>() where T : Component {
+		GameObject flamey = CommonPrefabs.Smashies[Flamey];
+		UnityEngine.Object.DestroyImmediate(flamey.GetComponent<SmashyFire>());
+		flamey.AddComponent<T>();
 	}
 
 	static bool Power(int smashy, Ball b) {
@@ -381,7 +469,7 @@ public class SmashyTests : GameTest {
 			case 2: return b.transform.localScale.x > 1.8f && b.myCollider.isTrigger; // puffed up
 			case 7: return b.GetComponent<SmashyBreakout>().speed > 10 && b.rigid.velocity.y > 0;
 			case 8: return Count("Egg(Clone)") == 2;
-			case 9: return Count("GreedyCoin(Clone)") > 0; // the bricks it hits drop coins
+			case 9: return b.GetComponent<SmashyGreedy>().coinCollider.enabled; // grabs coins at the brick it hits
 			case 10: return !b.GetComponent<SmashySpooly>().m.activeSelf && !b.myCollider.enabled; // a ghost
 		}
 		throw new ArgumentException("no power case for " + smashy);
@@ -404,11 +492,11 @@ public class SmashyTests : GameTest {
 	static bool Super(int smashy, Ball b) {
 		switch (smashy) {
 			case 0: return b.rigid.velocity.magnitude > 35 && b.lavaImmune && b.special == 2;
-			case 1: return Count("BombyBigExplosion(Clone)") > 0;
+			case 1: return Count("BombyBigExplosion(Clone)") > 0 || Armed(b.GetComponent<SmashyBomb>()); // at once, not after a fuse
 			case 2: return b.transform.localScale.x > 2.5f && b.rigid.gravityScale < 0;
 			case 3: return Projectile.explode && Count("Shrapnel(Clone)") > 0;
 			case 4: return b.special == 2 && !b.GetComponent<SmashyTwo>().mesh.enabled;
-			case 5: return Count("Spike(Clone)") > 10;
+			case 5: return b.special == 2 && Projectile.cactusMega; // the long burst of spikes
 			case 6: return b.special == 2 && b.transform.Find("Lightning").gameObject.activeSelf;
 			case 8: return UnityEngine.Object.FindObjectsOfType<Egg>().Any(e => e.ball != null);
 			case 9: return Count("GreedyCoin(Clone)") >= 10 && UnityEngine.Object.FindObjectsOfType<DestroyBrick>().Length == 0;
@@ -419,16 +507,20 @@ public class SmashyTests : GameTest {
 		throw new ArgumentException("no super case for " + smashy);
 	}
 
+	static bool Armed(SmashyBomb bomb) {
+		return bomb.body.sharedMaterials[0] == bomb.redMat;
+	}
+
 	// --- helpers --------------------------------------------------------------------------------
 
 	// Plays level 1-4 with this smashy; the save is written first because LevelManager reloads it.
-	static void Play(int smashy, bool bought = false, int hearts = 3) {
+	static void Play(int smashy, bool bought = false, int hearts = 3, string level = "level_1_4") {
 		GameManager.unlockedsmashies[smashy] = true;
 		GameManager.boughtsmashies[smashy] = bought;
 		GameManager.smashyhearts[smashy] = hearts;
 		GameManager.currentSmashy = smashy;
 		GameManager.Save();
-		Load("level_1_4", 4f);
+		Load(level, 4f);
 	}
 
 	static ChooseSmashy Open() {
@@ -493,26 +585,5 @@ public class SmashyTests : GameTest {
 
 	static int Count(string name) {
 		return UnityEngine.Object.FindObjectsOfType<GameObject>().Count(g => g.name == name);
-	}
-}
-public class SmashyDebug : GameTest {
-	readonly Xunit.Abstractions.ITestOutputHelper o;
-	public SmashyDebug(Xunit.Abstractions.ITestOutputHelper o) { this.o = o; }
-	[Theory]
-	[InlineData(1, true)]
-	[InlineData(9, false)]
-	public void Dbg(int s, bool centre) {
-		GameManager.unlockedsmashies[s] = true; GameManager.boughtsmashies[s] = true; GameManager.currentSmashy = s; GameManager.Save();
-		Host.LoadScene("level_1_4"); Host.Run(4f);
-		Ball b = LineSpawn.instance.firstball;
-		int t = GameplayManager.instance.trampolinesLeft;
-		if (centre) { Host.Touch(TouchPhase.Began, new Vector2(260, 300)); Host.Touch(TouchPhase.Moved, new Vector2(460, 300)); Host.Touch(TouchPhase.Ended, new Vector2(460, 300)); }
-		else { Host.Touch(TouchPhase.Began, new Vector2(300, 300)); Host.Touch(TouchPhase.Moved, new Vector2(560, 300)); Host.Touch(TouchPhase.Ended, new Vector2(560, 300)); }
-		for (int i = 0; i < 400; i++) {
-			Host.Step();
-			if (GameplayManager.instance.trampolinesLeft != t) { o.WriteLine(i + " BOUNCE " + b.transform.position); t = GameplayManager.instance.trampolinesLeft; if (centre) { centre = false; Host.Touch(TouchPhase.Began, new Vector2(300, 300)); Host.Touch(TouchPhase.Moved, new Vector2(560, 300)); Host.Touch(TouchPhase.Ended, new Vector2(560, 300)); } }
-			if (i % 5 == 0) o.WriteLine(i + " " + b.transform.position + " v " + b.rigid.velocity + " sc " + b.transform.localScale + " coins " + UnityEngine.Object.FindObjectsOfType<GameObject>().Count(g => g.name == "GreedyCoin(Clone)") + " big " + UnityEngine.Object.FindObjectsOfType<GameObject>().Count(g => g.name == "BombyBigExplosion(Clone)") + " bricks " + GameplayManager.instance.bricks + (s == 9 ? " cc " + b.GetComponent<SmashyGreedy>().coinCollider.enabled : ""));
-		}
-		foreach (var e in Host.Exceptions) o.WriteLine(e.ToString());
 	}
 }
