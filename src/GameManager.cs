@@ -132,143 +132,108 @@ public static class GameManager {
 		{
 			update = true;
 		}
-		coins = PlayerPrefs.GetInt("coins", coins);
-		currentworld = PlayerPrefs.GetInt("currentworld", currentworld);
-		currentSmashy = PlayerPrefs.GetInt("currentsmashy", currentSmashy);
-		previousSmashy = PlayerPrefs.GetInt("previoussmashy", previousSmashy);
-		trialSmashy = PlayerPrefs.GetInt("trialsmashy", trialSmashy);
-		pachinkoSmashy = PlayerPrefs.GetInt("pachinkosmashy", pachinkoSmashy);
-		revive_timer = new DateTime(long.Parse(PlayerPrefs.GetString("revivetimer", "" + revive_timer.Ticks)));
-		fucked = getBool("fucked", fucked);
-		adAccumulator = PlayerPrefs.GetInt("adaccumulator", adAccumulator);
-		last_ad = PlayerPrefs.GetInt("lastad", last_ad);
-		coinsSpentOnPachinko = PlayerPrefs.GetInt("coinsspentonpachinko", coinsSpentOnPachinko);
-
-		for (int w = 0; w < WORLDS; w++)
-		{
-			currentlevel[w] = PlayerPrefs.GetInt("currentlevel" + w, currentlevel[w]);
-			unlockedworlds[w] = getBool("unlockedworlds" + w, unlockedworlds[w]);
-			for (int l = 0; l < LEVELS; l++)
-			{
-				string wl = w + "_" + l;
-				highscores[w, l] = PlayerPrefs.GetInt("highscores" + wl, highscores[w, l]);
-				stars[w, l] = PlayerPrefs.GetInt("stars" + wl, stars[w, l]);
-				unlockedlevels[w, l] = getBool("unlockedlevels" + wl, unlockedlevels[w, l]);
-				watched_ad[w, l] = getBool("watchedad" + wl, watched_ad[w, l]);
-				CHALLENGES[w, l] = PlayerPrefs.GetInt("challenges" + wl, CHALLENGES[w, l]);
-				currentChallenges[w, l] = getBool("currentchallenges" + wl, currentChallenges[w, l]);
-				for (int s = 0; s < smashies.Length; s++)
-				{
-					smashystars[s, w, l] = PlayerPrefs.GetInt("smashystars" + s + "_" + wl, smashystars[s, w, l]);
-				}
-			}
-			for (int g = 0; g < beatbonuslevel.GetLength(1); g++)
-			{
-				beatbonuslevel[w, g] = getBool("beatbonuslevel" + w + "_" + g, beatbonuslevel[w, g]);
-			}
-		}
-		for (int s = 0; s < smashies.Length; s++)
-		{
-			unlockedsmashies[s] = getBool("unlockedsmashies" + s, unlockedsmashies[s]);
-			boughtsmashies[s] = getBool("boughtsmashies" + s, boughtsmashies[s]);
-			smashyhearts[s] = PlayerPrefs.GetInt("smashyhearts" + s, smashyhearts[s]);
-			smashyMAXhearts[s] = PlayerPrefs.GetInt("smashymaxhearts" + s, smashyMAXhearts[s]);
-			smashylove[s] = PlayerPrefs.GetInt("smashylove" + s, smashylove[s]);
-			activeChallenges[s] = PlayerPrefs.GetInt("activechallenges" + s, activeChallenges[s]);
-		}
-		for (int i = 0; i < settings.Length; i++)
-		{
-			settings[i] = getBool("settings" + i, settings[i]);
-		}
-		for (int i = 0; i < tutorials.Length; i++)
-		{
-			tutorials[i] = getBool("tutorials" + i, tutorials[i]);
-		}
-		for (int i = 0; i < FLAGS.Length; i++)
-		{
-			FLAGS[i] = getBool("flags" + i, FLAGS[i]);
-		}
-		for (int i = 0; i < achievements.Length; i++)
-		{
-			achievements[i] = PlayerPrefs.GetInt("achievements" + i, achievements[i]);
-		}
+		keepAll(false);
 		loaded = true;
 	}
 
 	public static void Save()
 	{
 		PlayerPrefs.SetInt("version", VERSION);
-		PlayerPrefs.SetInt("coins", coins);
-		PlayerPrefs.SetInt("currentworld", currentworld);
-		PlayerPrefs.SetInt("currentsmashy", currentSmashy);
-		PlayerPrefs.SetInt("previoussmashy", previousSmashy);
-		PlayerPrefs.SetInt("trialsmashy", trialSmashy);
-		PlayerPrefs.SetInt("pachinkosmashy", pachinkoSmashy);
-		PlayerPrefs.SetString("revivetimer", "" + revive_timer.Ticks);
-		setBool("fucked", fucked);
-		PlayerPrefs.SetInt("adaccumulator", adAccumulator);
-		PlayerPrefs.SetInt("lastad", last_ad);
-		PlayerPrefs.SetInt("coinsspentonpachinko", coinsSpentOnPachinko);
+		keepAll(true);
+		PlayerPrefs.Save(); // to disk now: a phone may end the game without it quitting
+	}
+
+	// Every saved field under its key: written when saving, else read over its current value.
+	static bool saving;
+
+	static void keepAll(bool save)
+	{
+		saving = save;
+		coins = keep("coins", coins);
+		currentworld = keep("currentworld", currentworld);
+		currentSmashy = keep("currentsmashy", currentSmashy);
+		previousSmashy = keep("previoussmashy", previousSmashy);
+		trialSmashy = keep("trialsmashy", trialSmashy);
+		pachinkoSmashy = keep("pachinkosmashy", pachinkoSmashy);
+		revive_timer = new DateTime(long.Parse(keep("revivetimer", "" + revive_timer.Ticks)));
+		fucked = keep("fucked", fucked);
+		adAccumulator = keep("adaccumulator", adAccumulator);
+		last_ad = keep("lastad", last_ad);
+		coinsSpentOnPachinko = keep("coinsspentonpachinko", coinsSpentOnPachinko);
 
 		for (int w = 0; w < WORLDS; w++)
 		{
-			PlayerPrefs.SetInt("currentlevel" + w, currentlevel[w]);
-			setBool("unlockedworlds" + w, unlockedworlds[w]);
+			currentlevel[w] = keep("currentlevel" + w, currentlevel[w]);
+			unlockedworlds[w] = keep("unlockedworlds" + w, unlockedworlds[w]);
 			for (int l = 0; l < LEVELS; l++)
 			{
 				string wl = w + "_" + l;
-				PlayerPrefs.SetInt("highscores" + wl, highscores[w, l]);
-				PlayerPrefs.SetInt("stars" + wl, stars[w, l]);
-				setBool("unlockedlevels" + wl, unlockedlevels[w, l]);
-				setBool("watchedad" + wl, watched_ad[w, l]);
-				PlayerPrefs.SetInt("challenges" + wl, CHALLENGES[w, l]);
-				setBool("currentchallenges" + wl, currentChallenges[w, l]);
+				highscores[w, l] = keep("highscores" + wl, highscores[w, l]);
+				stars[w, l] = keep("stars" + wl, stars[w, l]);
+				unlockedlevels[w, l] = keep("unlockedlevels" + wl, unlockedlevels[w, l]);
+				watched_ad[w, l] = keep("watchedad" + wl, watched_ad[w, l]);
+				CHALLENGES[w, l] = keep("challenges" + wl, CHALLENGES[w, l]);
+				currentChallenges[w, l] = keep("currentchallenges" + wl, currentChallenges[w, l]);
 				for (int s = 0; s < smashies.Length; s++)
 				{
-					PlayerPrefs.SetInt("smashystars" + s + "_" + wl, smashystars[s, w, l]);
+					smashystars[s, w, l] = keep("smashystars" + s + "_" + wl, smashystars[s, w, l]);
 				}
 			}
 			for (int g = 0; g < beatbonuslevel.GetLength(1); g++)
 			{
-				setBool("beatbonuslevel" + w + "_" + g, beatbonuslevel[w, g]);
+				beatbonuslevel[w, g] = keep("beatbonuslevel" + w + "_" + g, beatbonuslevel[w, g]);
 			}
 		}
 		for (int s = 0; s < smashies.Length; s++)
 		{
-			setBool("unlockedsmashies" + s, unlockedsmashies[s]);
-			setBool("boughtsmashies" + s, boughtsmashies[s]);
-			PlayerPrefs.SetInt("smashyhearts" + s, smashyhearts[s]);
-			PlayerPrefs.SetInt("smashymaxhearts" + s, smashyMAXhearts[s]);
-			PlayerPrefs.SetInt("smashylove" + s, smashylove[s]);
-			PlayerPrefs.SetInt("activechallenges" + s, activeChallenges[s]);
+			unlockedsmashies[s] = keep("unlockedsmashies" + s, unlockedsmashies[s]);
+			boughtsmashies[s] = keep("boughtsmashies" + s, boughtsmashies[s]);
+			smashyhearts[s] = keep("smashyhearts" + s, smashyhearts[s]);
+			smashyMAXhearts[s] = keep("smashymaxhearts" + s, smashyMAXhearts[s]);
+			smashylove[s] = keep("smashylove" + s, smashylove[s]);
+			activeChallenges[s] = keep("activechallenges" + s, activeChallenges[s]);
 		}
 		for (int i = 0; i < settings.Length; i++)
 		{
-			setBool("settings" + i, settings[i]);
+			settings[i] = keep("settings" + i, settings[i]);
 		}
 		for (int i = 0; i < tutorials.Length; i++)
 		{
-			setBool("tutorials" + i, tutorials[i]);
+			tutorials[i] = keep("tutorials" + i, tutorials[i]);
 		}
 		for (int i = 0; i < FLAGS.Length; i++)
 		{
-			setBool("flags" + i, FLAGS[i]);
+			FLAGS[i] = keep("flags" + i, FLAGS[i]);
 		}
 		for (int i = 0; i < achievements.Length; i++)
 		{
-			PlayerPrefs.SetInt("achievements" + i, achievements[i]);
+			achievements[i] = keep("achievements" + i, achievements[i]);
 		}
-		PlayerPrefs.Save(); // to disk now: a phone may end the game without it quitting
 	}
 
-	static bool getBool(string key, bool value)
+	static int keep(string key, int value)
 	{
-		return PlayerPrefs.GetInt(key, value ? 1 : 0) == 1;
+		if (saving)
+		{
+			PlayerPrefs.SetInt(key, value);
+			return value;
+		}
+		return PlayerPrefs.GetInt(key, value);
 	}
 
-	static void setBool(string key, bool value)
+	static bool keep(string key, bool value)
 	{
-		PlayerPrefs.SetInt(key, value ? 1 : 0);
+		return keep(key, value ? 1 : 0) == 1;
+	}
+
+	static string keep(string key, string value)
+	{
+		if (saving)
+		{
+			PlayerPrefs.SetString(key, value);
+			return value;
+		}
+		return PlayerPrefs.GetString(key, value);
 	}
 
 	public static void unlockAll()
@@ -387,15 +352,7 @@ public static class GameManager {
 
 	public static int getSmashiesDead()
 	{
-		int count = 0;
-		for (int s = 0; s < smashies.Length; s++)
-		{
-			if (unlockedsmashies[s] && smashyhearts[s] <= 0)
-			{
-				count++;
-			}
-		}
-		return count;
+		return howManySmashiesUnlocked() - getSmashiesAlive();
 	}
 
 	public static void refreshAllHearts()
