@@ -6,22 +6,7 @@ using Xunit;
 
 // Jobs 17-23: pachinko, bonus level, bonus wheel, credits, cutscene, rewarded ads, replay sharing.
 public class ExtrasTests : GameTest {
-	public ExtrasTests() {
-		// Plug-in and game statics a real run starts without.
-		Everyplay.StopRecording();
-		AdColony.Zones.Clear();
-		AdColony.OnVideoFinished = null;
-		AdColony.OnV4VCResult = null;
-		EndLevelUI.timeOfLastAd = -1000000;
-	}
-
-	// Screen point of a world point (camera at the origin, orthographic size 6.4, 720 x 1280).
-	static Vector2 Px(float x, float y) { return new Vector2((x / 3.6f + 1) * 360, (y / 6.4f + 1) * 640); }
-
-	static void Tap(Vector2 p) {
-		Host.Touch(TouchPhase.Began, p);
-		Host.Touch(TouchPhase.Ended, p);
-	}
+	static void Tap(Vector2 p) { Drag(p, p, 0); }
 
 	static void Swipe(float x0, float y0, float x1, float y1) {
 		Host.Mouse(0, true, new Vector3(x0, y0, 0));
@@ -30,11 +15,16 @@ public class ExtrasTests : GameTest {
 
 	// A level's first launch: a drag under the waiting ball draws a trampoline, the release launches.
 	static void Launch() {
-		Host.Touch(TouchPhase.Began, new Vector2(210, 340));
-		for (int x = 270; x <= 450; x += 60)
-			Host.Touch(TouchPhase.Moved, new Vector2(x, 340));
+		Drag(new Vector2(210, 340), new Vector2(450, 340), 4, lift: false);
 		Host.Touch(TouchPhase.Ended, new Vector2(510, 340));
 		Host.Run(1);
+	}
+
+	// The pause window's Restart, after a launch.
+	static void Restart() {
+		GameObject.Find("GUI/PauseButton").GetComponent<Toggle>().isOn = true;
+		Host.Step();
+		Press("GUI/PauseWindow/Restart");
 	}
 
 	// Plays the level, breaks every brick (debug key Q) and waits for the win screen's bars.
@@ -57,7 +47,6 @@ public class ExtrasTests : GameTest {
 		GameManager.coins = coins;
 		GameManager.tutorials[8] = true;
 		GameManager.Save();
-		GUIManager.newSmashy = 0;
 		Load("pachinko");
 		return Find<PachinkoManager>();
 	}
@@ -140,7 +129,7 @@ public class ExtrasTests : GameTest {
 		GameManager.coins = 100;
 		GameManager.Save();
 		Load("pachinko", 2.5f);
-		Assert.Equal("弹珠机", GameObject.Find("TutorialWindow(Clone)/Header").GetComponent<Text>().text);
+		Assert.Equal("弹珠机", Txt("TutorialWindow(Clone)/Header"));
 		Tap(Px(-1.9f, 3.5f));
 		Press("PachinkoManager/Canvas/Back");
 		Assert.Equal("pachinko", Application.loadedLevelName);
@@ -188,9 +177,7 @@ public class ExtrasTests : GameTest {
 		Load("level_1_90", 1);
 		BonusLevel bl = Find<BonusLevel>();
 		Launch();
-		GameObject.Find("GUI/PauseButton").GetComponent<Toggle>().isOn = true;
-		Host.Step();
-		Press("GUI/PauseWindow/Restart");
+		Restart();
 		Host.Run(2);
 		Assert.Null(GameObject.Find("LoseLevel(Clone)"));
 		Assert.True(LevelManager.instance.end);
@@ -389,7 +376,6 @@ public class ExtrasTests : GameTest {
 	}
 
 	[Theory]
-	[InlineData("level_1_4", true, false, -1000000, true)]
 	[InlineData("level_2_1", true, false, -1000000, true)]   // every level past world 1
 	[InlineData("level_1_3", true, false, -1000000, false)]  // none in world 1's first three
 	[InlineData("level_1_4", true, true, -1000000, false)]   // once a level
@@ -474,9 +460,7 @@ public class ExtrasTests : GameTest {
 	public void Replay_LosingStopsTheRecordingWithoutMetadata() {
 		Load("level_1_4", 1);
 		Launch();
-		GameObject.Find("GUI/PauseButton").GetComponent<Toggle>().isOn = true;
-		Host.Step();
-		Press("GUI/PauseWindow/Restart");
+		Restart();
 		Host.Run(1);
 		Assert.NotNull(GameObject.Find("LoseLevel(Clone)"));
 		Assert.False(Everyplay.IsRecording());

@@ -13,17 +13,10 @@ public class FrontTests : GameTest {
 
 	// --- helpers ---------------------------------------------------------------------------------
 
-	// The worlds screen, with the statics an earlier scene may have left (a settings panel open,
-	// a world being unlocked) back at their start values; the screen reads the save in Awake.
+	// The worlds screen; it reads the save in Awake.
 	static void Worlds(float seconds = 1) {
 		GameManager.Save();
-		ResetStatics();
 		Load("worlds", seconds);
-	}
-
-	static void ResetStatics() {
-		ChooseWorld.able = true;
-		ChooseWorld.unlock = 0;
 	}
 
 	// The level select of a world, with the bonus bar's count as the title screen sets it.
@@ -39,10 +32,6 @@ public class FrontTests : GameTest {
 		return GameObject.Find("ChooseWorld/Objects").transform.GetChild(world);
 	}
 
-	static string Txt(string path) {
-		return GameObject.Find(path).GetComponent<Text>().text;
-	}
-
 	static void Flip(string path) {
 		Toggle t = GameObject.Find(path).GetComponent<Toggle>();
 		t.isOn = !t.isOn;
@@ -51,10 +40,7 @@ public class FrontTests : GameTest {
 
 	// A finger dragged across the screen from x0 to x1 at mid height, then lifted.
 	static void Swipe(float x0, float x1) {
-		Host.Touch(TouchPhase.Began, new Vector2(x0, 640));
-		for (int i = 1; i <= 8; i++)
-			Host.Touch(TouchPhase.Moved, new Vector2(x0 + (x1 - x0) * i / 8, 640));
-		Host.Touch(TouchPhase.Ended, new Vector2(x1, 640));
+		Drag(new Vector2(x0, 640), new Vector2(x1, 640), 8);
 		Host.Run(10 / 60f);
 	}
 
@@ -183,7 +169,6 @@ public class FrontTests : GameTest {
 	[Fact]
 	public void Worlds_RelayLoadsTheWorldsFirstLevelAndEscapeExits() {
 		GameManager.stars[0, 29] = 3;
-		LevelManager.RELAY_MODE = false;
 		Worlds();
 		Host.Key(KeyCode.Escape);
 		Host.Step();
@@ -194,7 +179,6 @@ public class FrontTests : GameTest {
 		Assert.True(LevelManager.RELAY_MODE);
 		Assert.Equal("level_1_1", Application.loadedLevelName);
 		NoErrors();
-		LevelManager.RELAY_MODE = false; // a static: the tests after this one play no relay
 	}
 
 	[Fact]
@@ -232,7 +216,6 @@ public class FrontTests : GameTest {
 
 	[Fact]
 	public void Settings_TogglesAreAppliedAndSavedOnOk() {
-		ResetStatics();
 		Load("title", 5.6f);
 		Press("ChooseWorld/Canvas/gear");
 		Assert.False(ChooseWorld.able);
@@ -319,7 +302,6 @@ public class FrontTests : GameTest {
 	// first not yet done (with its progress).
 	[Fact]
 	public void Achievements_ListShowsRowsWithDoneOnesMarked() {
-		Achievements.inProgressAchievements = null;
 		GameManager.achievements[0] = -1;
 		GameManager.achievements[7] = -1;
 		GameManager.achievements[8] = 30;
@@ -341,9 +323,7 @@ public class FrontTests : GameTest {
 	// screen's bar shows it, and tapping the bar pays its 75 coins.
 	[Fact]
 	public void Achievements_WinScreenBarPaysForOneCompletedInPlay() {
-		Achievements.inProgressAchievements = null;
 		GameManager.tutorials[2] = true;
-		GUIManager.smashymenu = false;
 		GameManager.Save();
 		Load("level_1_3", 1.5f);
 		Host.Key(KeyCode.Q);
@@ -366,7 +346,6 @@ public class FrontTests : GameTest {
 	// Counts added in play complete an entry on the next Initialize; redeeming it pays its value once.
 	[Fact]
 	public void Achievements_CountedProgressCompletesAndRedeemsOnce() {
-		Achievements.inProgressAchievements = null;
 		Achievements.Begin();
 		Achievements.addToAchievement(12, 24);
 		Achievements.addToAchievementGroup(1, 20);

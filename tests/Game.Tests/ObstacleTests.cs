@@ -22,15 +22,11 @@ public class ObstacleTests : GameTest {
 			Host.Build(build);
 		bool started = false;
 		GameplayManager.instance.levelStart += () => started = true;
-		for (int i = 0; i < 600 && !started; i++)
-			Host.Step();
-		Assert.True(started);
+		Assert.True(Until(() => started, 10));
 	}
 
 	static GameObject Go(string name, float x, float y, GameObject parent = null, string layer = null) {
-		GameObject go = new GameObject(name);
-		if (parent != null)
-			go.transform.SetParent(parent.transform, false);
+		GameObject go = Make.Obj(name, parent);
 		go.transform.position = new Vector3(x, y, 0);
 		if (layer != null)
 			go.layer = LayerMask.NameToLayer(layer);
@@ -77,10 +73,7 @@ public class ObstacleTests : GameTest {
 	// A finger touching the screen at (x0, y0), dragged to (x1, y1) and lifted unless held. World
 	// x = (x / 360 - 1) * 3.6, y = (y / 640 - 1) * 6.4: 200 is -4.4 (below the dotted line).
 	static void Touch(float x0, float y0, float x1, float y1, bool lift = true) {
-		Host.Touch(TouchPhase.Began, new Vector2(x0, y0));
-		Host.Touch(TouchPhase.Moved, new Vector2(x1, y1));
-		if (lift)
-			Host.Touch(TouchPhase.Ended, new Vector2(x1, y1));
+		Drag(new Vector2(x0, y0), new Vector2(x1, y1), 1, lift);
 		Host.Run((lift ? 3 : 2) / 60f);
 	}
 
@@ -367,8 +360,7 @@ public class ObstacleTests : GameTest {
 		Transform head = snake.transform.GetChild(0);
 		for (int move = 0; move < 12; move++) {
 			Vector3[] before = snake.transform.Cast<Transform>().Select(t => t.position).ToArray();
-			for (int i = 0; i < 150 && head.position == before[0]; i++)
-				Host.Step();
+			Until(() => head.position != before[0], 2.5f);
 			Host.Step(); // the body follows a frame later
 			Assert.Equal(0.5f, Vector3.Distance(before[0], head.position), 3);
 			Assert.InRange(head.position.x, -1.5f, 1.5f);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -14,17 +13,6 @@ public class PlayTests : GameTest {
 
 	// --- helpers ---------------------------------------------------------------------------------
 
-	public PlayTests() {
-		EndLevelUI.tries = 0;
-		EndLevelUI.timeOfLastAd = -1000000;
-		LevelManager.RELAY_MODE = false;
-		LevelManager.RELAY_DEAD = new bool[GameManager.smashies.Length];
-		GUIManager.newSmashy = 0;
-		ChooseSmashy.locked = false;
-		Trampoline.killspeed = 7f;
-		Analytics.events.Clear();
-	}
-
 	static GameplayManager GM { get { return GameplayManager.instance; } }
 	static LevelManager LM { get { return LevelManager.instance; } }
 
@@ -37,28 +25,18 @@ public class PlayTests : GameTest {
 		Load(level, 1);
 	}
 
-	// A finger drawn from one world point to another (100 pixels a unit, camera at the origin),
-	// held `hold` seconds at the end, then lifted.
+	// A finger drawn from one world point to another, held `hold` seconds at the end, then lifted.
 	static void Draw(float x0, float y0, float x1, float y1, float hold = 0) {
-		Func<float, float, Vector2> px = (x, y) => new Vector2((x + 3.6f) * 100, (y + 6.4f) * 100);
-		Host.Touch(TouchPhase.Began, px(x0, y0));
-		for (int i = 1; i <= 5; i++)
-			Host.Touch(TouchPhase.Moved, px(x0 + (x1 - x0) * i / 5, y0 + (y1 - y0) * i / 5));
+		Drag(Px(x0, y0), Px(x1, y1), 5, lift: false);
 		Host.Run(6 / 60f + hold);
-		Host.Touch(TouchPhase.Ended, px(x1, y1));
+		Host.Touch(TouchPhase.Ended, Px(x1, y1));
 		Host.Run(2 / 60f);
-	}
-
-	static bool StepUntil(Func<bool> done, float seconds = 4) {
-		for (int i = 0; i < seconds * 60 && !done(); i++)
-			Host.Step();
-		return done();
 	}
 
 	// A bounce on the trampoline: steps until one is spent.
 	static void Bounce() {
 		int left = GM.trampolinesLeft;
-		Assert.True(StepUntil(() => GM.trampolinesLeft < left));
+		Assert.True(Until(() => GM.trampolinesLeft < left));
 	}
 
 	static void HitAll(Ball b) {
@@ -69,7 +47,7 @@ public class PlayTests : GameTest {
 	// All the bricks broken by the waiting ball, then the win screen run to its end.
 	static EndLevelUI Win() {
 		HitAll(Find<Ball>());
-		Assert.True(StepUntil(() => Find<EndLevelUI>() != null));
+		Assert.True(Until(() => Find<EndLevelUI>() != null));
 		Host.Run(14);
 		return Find<EndLevelUI>();
 	}
@@ -108,7 +86,7 @@ public class PlayTests : GameTest {
 		Assert.NotNull(b.power);           // a centre hit charged the super
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Trampoline>());
 
-		Assert.True(StepUntil(() => GM.bricks < 15));
+		Assert.True(Until(() => GM.bricks < 15));
 		Assert.Equal(100, GM.score);
 		Assert.Equal("100", GM.scoreText.text);
 		Assert.NotNull(GameObject.FindGameObjectWithTag("coin")); // the gold brick's coin
@@ -118,7 +96,7 @@ public class PlayTests : GameTest {
 		Assert.False(GameplayManager.ace);
 
 		HitAll(b);
-		Assert.True(StepUntil(() => Find<EndLevelUI>() != null));
+		Assert.True(Until(() => Find<EndLevelUI>() != null));
 		Assert.True(LM.end);
 		Assert.Null(Find<LoseLevel>());
 		NoErrors();
@@ -271,7 +249,7 @@ public class PlayTests : GameTest {
 		GM.trampolinesLeft = 1;
 		Draw(-1.5f, -3, 1.5f, -3);
 		Bounce();
-		Assert.True(StepUntil(() => Find<LoseLevel>() != null, 6));
+		Assert.True(Until(() => Find<LoseLevel>() != null, 6));
 		LoseLevel lose = Find<LoseLevel>();
 		Assert.Contains("endlevel", lose.GetComponent<Animator>().triggers);
 		Assert.Equal(1, EndLevelUI.tries);
@@ -378,7 +356,7 @@ public class PlayTests : GameTest {
 	public void WinScreen_CountsPointsAwardsStarsAndSaves() {
 		Play("level_1_2");
 		HitAll(Find<Ball>());
-		Assert.True(StepUntil(() => Find<EndLevelUI>() != null));
+		Assert.True(Until(() => Find<EndLevelUI>() != null));
 		EndLevelUI ui = Find<EndLevelUI>();
 		HashSet<string> shown = new HashSet<string>();
 		for (int i = 0; i < 14 * 60; i++) {

@@ -10,15 +10,6 @@ public class SmashyTests : GameTest {
 	const int Flamey = 0, Bomby = 1, Puffy = 2, Bunny = 8, Greedy = 9, Dunkey = 12;
 	const string Window = "ChooseSmashy(Clone)/Canvas/";
 
-	public SmashyTests() {
-		// What the game keeps in statics between levels starts as on a fresh run.
-		ChooseSmashy.locked = false;
-		LevelManager.RELAY_MODE = false;
-		GUIManager.newSmashy = 0;
-		EndLevelUI.tries = 0;
-		Trampoline.killspeed = 7f;
-	}
-
 	// --- job 11: the character window ---------------------------------------------------------
 
 	[Fact]
@@ -112,7 +103,7 @@ public class SmashyTests : GameTest {
 			Assert.Equal(3, hearts.childCount);
 			Assert.Equal("grey heart", hearts.GetChild(2).GetComponentInChildren<MeshRenderer>().sharedMaterial.name);
 			Assert.Equal("heart", hearts.GetChild(1).GetComponentInChildren<MeshRenderer>().sharedMaterial.name);
-			Assert.Equal("炸弹 碎了!", GameObject.Find("Energy/HeartBroken").GetComponent<Text>().text);
+			Assert.Equal("炸弹 碎了!", Txt("Energy/HeartBroken"));
 		}
 		NoErrors();
 	}
@@ -207,9 +198,7 @@ public class SmashyTests : GameTest {
 
 	[Fact]
 	public void Dunkey_IsFree() {
-		Play(Flamey);
-		GameManager.currentSmashy = Dunkey; // the window opens on the smashy last looked at
-		ChooseSmashy cs = Open();
+		ChooseSmashy cs = OpenOn(Dunkey);
 		Assert.Equal("未解锁", cs.text.text);
 		Assert.False(cs.paybutton.activeSelf);
 
@@ -224,9 +213,7 @@ public class SmashyTests : GameTest {
 
 	[Fact]
 	public void Bomby_IsUnlockedByThreeRewardedVideos() {
-		Play(Flamey);
-		GameManager.currentSmashy = Bomby;
-		ChooseSmashy cs = Open();
+		ChooseSmashy cs = OpenOn(Bomby);
 		int videos = AndroidJavaClass.calls.Count;
 
 		for (int i = 0; i < 3; i++) {
@@ -247,9 +234,7 @@ public class SmashyTests : GameTest {
 	// Billing never answers: pressing Pay, or the overlay's "buy all", leaves everything locked.
 	[Fact]
 	public void EveryPayment_AnswersUnpaid_AndTheSmashiesStayLocked() {
-		Play(Flamey);
-		GameManager.currentSmashy = Puffy;
-		Open();
+		OpenOn(Puffy);
 		int calls = AndroidJavaClass.calls.Count;
 
 		Press(Window + "Pay");
@@ -267,9 +252,7 @@ public class SmashyTests : GameTest {
 
 	[Fact]
 	public void TheCatalogue_PricesAreShown() {
-		Play(Flamey);
-		GameManager.currentSmashy = Greedy;
-		ChooseSmashy cs = Open();
+		ChooseSmashy cs = OpenOn(Greedy);
 		Assert.Equal(2.99.ToString("n2"), cs.price.text);
 
 		Swipe();
@@ -419,21 +402,17 @@ public class SmashyTests : GameTest {
 	[Fact]
 	public void SmashyLine_RaisesTheDottedLineOnEveryBounce() {
 		Carry<SmashyLine>();
-		try {
-			Play(Flamey, bought: true);
-			Transform line = GameObject.Find("dottedline").transform;
-			Assert.Equal(-1f, line.position.y);
-			Assert.Equal(0.5f, Trampoline.killspeed);
+		Play(Flamey, bought: true);
+		Transform line = GameObject.Find("dottedline").transform;
+		Assert.Equal(-1f, line.position.y);
+		Assert.Equal(0.5f, Trampoline.killspeed);
 
-			Draw(260, 460, 300); // starts play, but is gone before the ball comes down
-			Assert.True(Until(() => Ball().rigid.velocity.y < 0 && Ball().transform.position.y < -2.5f, 3));
-			OffCentre(); // drawn just in time
-			Assert.Equal(-0.5f, line.position.y, 3);
-			Assert.InRange(Ball().rigid.velocity.magnitude, 12.5f, 13.01f);
-			NoErrors();
-		} finally {
-			Trampoline.killspeed = 7f;
-		}
+		Draw(260, 460, 300); // starts play, but is gone before the ball comes down
+		Assert.True(Until(() => Ball().rigid.velocity.y < 0 && Ball().transform.position.y < -2.5f, 3));
+		OffCentre(); // drawn just in time
+		Assert.Equal(-0.5f, line.position.y, 3);
+		Assert.InRange(Ball().rigid.velocity.magnitude, 12.5f, 13.01f);
+		NoErrors();
 	}
 
 	// No smashy carries SmashyShelly either: on a bounce it sends the ball along the trampoline the
@@ -444,8 +423,7 @@ public class SmashyTests : GameTest {
 		Play(Flamey, bought: true);
 		int left = GameplayManager.instance.trampolinesLeft;
 		Draw(260, 460, 300); // starts play; the ball falls back onto it
-		Host.Touch(TouchPhase.Began, new Vector2(200, 200));
-		Host.Touch(TouchPhase.Moved, new Vector2(500, 260)); // a tilted one, held
+		Drag(new Vector2(200, 200), new Vector2(500, 260), 1, lift: false); // a tilted one, held
 		Host.Run(0.1f);
 		Transform held = LineSpawn.instance.currentTram.transform;
 
@@ -529,12 +507,16 @@ public class SmashyTests : GameTest {
 		return Find<ChooseSmashy>();
 	}
 
+	// The window opened in play with Flamey, on this smashy (it opens on the smashy last looked at).
+	static ChooseSmashy OpenOn(int smashy) {
+		Play(Flamey);
+		GameManager.currentSmashy = smashy;
+		return Open();
+	}
+
 	// A finger dragged leftwards across the carousel brings the next smashy to the middle.
 	static void Swipe() {
-		Host.Touch(TouchPhase.Began, new Vector2(500, 700));
-		for (int i = 1; i <= 12; i++)
-			Host.Touch(TouchPhase.Moved, new Vector2(500 - 30 * i, 700));
-		Host.Touch(TouchPhase.Ended, new Vector2(140, 700));
+		Drag(new Vector2(500, 700), new Vector2(140, 700), 12);
 		Host.Run(2f);
 	}
 
@@ -551,9 +533,7 @@ public class SmashyTests : GameTest {
 	}
 
 	static void Draw(float x1, float x2, float y) {
-		Host.Touch(TouchPhase.Began, new Vector2(x1, y));
-		Host.Touch(TouchPhase.Moved, new Vector2(x2, y));
-		Host.Touch(TouchPhase.Ended, new Vector2(x2, y));
+		Drag(new Vector2(x1, y), new Vector2(x2, y), 1);
 	}
 
 	// Draws a trampoline (screen pixels) and waits for the bounce that spends it.
@@ -568,19 +548,9 @@ public class SmashyTests : GameTest {
 	static void OffCentre() { Bounce(300, 560, 300); }
 
 	static void Tap(float x, float y) {
-		Host.Touch(TouchPhase.Began, new Vector2(x, y));
-		Host.Touch(TouchPhase.Ended, new Vector2(x, y));
+		Drag(new Vector2(x, y), new Vector2(x, y), 0);
 		Host.Step();
 		Host.Step();
-	}
-
-	static bool Until(Func<bool> done, float seconds) {
-		for (float t = 0; t < seconds; t += 1f / 60f) {
-			if (done())
-				return true;
-			Host.Step();
-		}
-		return done();
 	}
 
 	static int Count(string name) {
