@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using VolumetricLines;
 
@@ -172,6 +173,18 @@ public static class CommonPrefabs {
 			m[i] = Mat(materials[i]);
 		r.sharedMaterials = m;
 		return r;
+	}
+
+	// An AchievementNode on go with its texts and background (cc: the background of a done one).
+	public static AchievementNode Achievement(GameObject go, Color cc) {
+		AchievementNode n = go.AddComponent<AchievementNode>();
+		n.value = Make.Text("Value", go);
+		n.name = Make.Text("Name", go);
+		n.description = Make.Text("Description", go);
+		n.requirement = Make.Text("Requirement", go);
+		n.bg = Make.Add<Image>("Background", go);
+		n.cc = cc;
+		return n;
 	}
 
 	static GameObject Inactive(GameObject go) {
@@ -881,13 +894,7 @@ public static class CommonPrefabs {
 
 		GameObject cheevo = Bar("CheevoBar");
 		Make.Button("Button", cheevo, null);
-		AchievementNode node = cheevo.AddComponent<AchievementNode>();
-		node.value = Make.Text("Value", cheevo);
-		node.name = Make.Text("Name", cheevo);
-		node.description = Make.Text("Description", cheevo);
-		node.requirement = Make.Text("Requirement", cheevo);
-		node.bg = Make.Add<Image>("Background", cheevo);
-		node.cc = Color.green;
+		Achievement(cheevo, Color.green);
 		ui.cheevoBar = cheevo;
 
 		GameObject trial = Bar("TrialBar");
@@ -923,17 +930,22 @@ public static class CommonPrefabs {
 		GameObject go = Make.Obj("NextBar", parent);
 		Anim(go, "none", "popup");
 		NextBar nb = go.AddComponent<NextBar>();
-		Button next = Make.Button("Next", go, nb.nextButton);
-		nb.next = Make.Text("Text", next.gameObject, "下一关");
-		Button menu = Make.Button("Menu", go, nb.menu);
-		nb.menubutton = menu.gameObject.AddComponent<Image>();
-		Button again = Make.Button("Restart", go, nb.restart);
-		nb.tryagain = again.gameObject.AddComponent<Image>();
-		nb.pachinko = Anim(Make.Obj("Pachinko", go), "none", "widen");
+		NextBarParts(nb, go, nb.nextButton, nb.menu, nb.restart);
+		return go;
+	}
+
+	// The NextBar's buttons (wired to next, menu and restart), its pachinko animator and sounds.
+	static void NextBarParts(NextBar nb, GameObject parent, UnityAction next, UnityAction menu, UnityAction restart) {
+		Button nextButton = Make.Button("Next", parent, next);
+		nb.next = Make.Text("Text", nextButton.gameObject, "下一关");
+		Button menuButton = Make.Button("Menu", parent, menu);
+		nb.menubutton = menuButton.gameObject.AddComponent<Image>();
+		Button againButton = Make.Button("Restart", parent, restart);
+		nb.tryagain = againButton.gameObject.AddComponent<Image>();
+		nb.pachinko = Anim(Make.Obj("Pachinko", parent), "none", "widen");
 		nb.chaching = Clip("chaching");
 		nb.c = Clip("dead");
 		nb.blue = Color.blue;
-		return go;
 	}
 
 	// --- lose screen ----------------------------------------------------------------------------
@@ -949,16 +961,7 @@ public static class CommonPrefabs {
 		GameObject canvas = Make.Obj("Canvas", go);
 		canvas.AddComponent<Canvas>();
 		Make.Text("Header", canvas, "失败!");
-		Button next = Make.Button("Next", canvas, ll.next);
-		nb.next = Make.Text("Text", next.gameObject, "下一关");
-		Button menu = Make.Button("Menu", canvas, ll.menu);
-		nb.menubutton = menu.gameObject.AddComponent<Image>();
-		Button again = Make.Button("Restart", canvas, ll.restart);
-		nb.tryagain = again.gameObject.AddComponent<Image>();
-		nb.pachinko = Anim(Make.Obj("Pachinko", canvas), "none", "widen");
-		nb.chaching = Clip("chaching");
-		nb.c = Clip("dead");
-		nb.blue = Color.blue;
+		NextBarParts(nb, canvas, ll.next, ll.menu, ll.restart);
 		return go;
 	}
 }

@@ -36,12 +36,6 @@ public static class FrontScenes {
 
 	// --- pieces -------------------------------------------------------------------------------
 
-	public static Sprite Sprite(string name) {
-		Sprite s = new Sprite();
-		s.name = name;
-		return s;
-	}
-
 	// The scene camera: tagged MainCamera, orthographic, 12.8 units high (100 screen pixels a unit),
 	// with the Shake the scripts reach through Shake.instance and the Animation ChooseWorld plays.
 	public static GameObject Camera(string name = "Camera") {
@@ -83,10 +77,6 @@ public static class FrontScenes {
 		GameObject l = Make.Obj("Directional Light", style);
 		l.AddComponent<Light>();
 		l.AddComponent<Fucked>();
-	}
-
-	public static Text Label(string name, GameObject parent, string text = "") {
-		return Make.Text(name, parent, text);
 	}
 
 	// --- pretitle -------------------------------------------------------------------------------
@@ -139,7 +129,7 @@ public static class FrontScenes {
 		tp.explosion = CommonPrefabs.Explosion;
 		tp.music = ms;
 		tp.brickanim = brickanim;
-		tp.smashyBrick = Sprite("smashy brick");
+		tp.smashyBrick = Make.Sprite("smashy brick");
 		Persist(title);
 	}
 
@@ -157,9 +147,9 @@ public static class FrontScenes {
 		GameObject canvas = Make.Obj("Canvas", root);
 		GameObject gear = Make.Button("gear", canvas, null).gameObject;
 		GameObject trophy = Make.Button("Trophy", canvas, null).gameObject;
-		cw.header = Label("Header", canvas);
-		cw.text = Label("Name", canvas);
-		cw.points = Label("Points", canvas);
+		cw.header = Make.Text("Header", canvas);
+		cw.text = Make.Text("Name", canvas);
+		cw.points = Make.Text("Points", canvas);
 		cw.button = Make.Button("Play", canvas, cw.pressButton).gameObject;
 		cw.button.AddComponent<Animation>();
 		cw.relaybutton = Make.Button("Relay", canvas, cw.pressRelay).gameObject;
@@ -227,7 +217,7 @@ public static class FrontScenes {
 		st.sfx = SettingToggle("SFX Toggle", holder, "SFX", st.toggleSFX);
 		st.music = SettingToggle("Music Toggle", holder, "Music", st.toggleMusic);
 		st.combo = SettingToggle("ComboSFX Toggle", holder, "Combo SFX", st.toggleCombo);
-		st.restoretext = Label("Text", Make.Button("Restore", holder, st.restorePurchases).gameObject, "Restore");
+		st.restoretext = Make.Text("Text", Make.Button("Restore", holder, st.restorePurchases).gameObject, "Restore");
 		Make.Button("Feedback", holder, st.SendEmail);
 		Make.Button("Credits", holder, st.watchCredits);
 		Make.Button("Clear", holder, st.clearButton);
@@ -253,19 +243,13 @@ public static class FrontScenes {
 
 	static Toggle SettingToggle(string name, GameObject parent, string label, UnityAction<bool> onChange) {
 		Toggle t = Make.Toggle(name, parent, onChange);
-		Label("Label", t.gameObject, label);
+		Make.Text("Label", t.gameObject, label);
 		return t;
 	}
 
 	static GameObject AchievementNode() {
 		GameObject p = Host.NewPrefab("AchievementNode");
-		AchievementNode n = p.AddComponent<AchievementNode>();
-		n.bg = Make.Add<Image>("Background", p);
-		n.value = Label("Value", p);
-		n.name = Label("Name", p);
-		n.description = Label("Description", p);
-		n.requirement = Label("Requirement", p);
-		n.cc = new Color(0.5f, 0.8f, 0.4f, 1);
+		CommonPrefabs.Achievement(p, new Color(0.5f, 0.8f, 0.4f, 1));
 		return p;
 	}
 
@@ -274,7 +258,7 @@ public static class FrontScenes {
 		GameObject g = Make.Obj("270Club");
 		SHARE270CLUB club = g.AddComponent<SHARE270CLUB>();
 		club.everything = everything;
-		club.text = Label("Text", g, "270");
+		club.text = Make.Text("Text", g, "270");
 		club.sharebutton = Make.Button("Share", g, club.PressButton).gameObject;
 		Make.Button("Back", g, club.exit);
 		g.SetActive(false);
@@ -296,8 +280,8 @@ public static class FrontScenes {
 		name.AddComponent<Text>();
 		cr.name = name;
 		cr.steve = Make.Obj("Steve", root);
-		cr.text = Label("Heading", root, "制作人员");
-		cr.story = Label("Story", root, "...");
+		cr.text = Make.Text("Heading", root, "制作人员");
+		cr.story = Make.Text("Story", root, "...");
 		cr.smashycredits = (string[])SmashyCredits.Clone();
 		Make.Button("Back", root, cr.title);
 	}
@@ -310,14 +294,11 @@ public static class FrontScenes {
 		lava.AddComponent<ParticleSystem>().enableEmission = false;
 		GameObject root = Make.Obj("Cutscene");
 		CutsceneFunctions cf = root.AddComponent<CutsceneFunctions>();
-		cf.t = Label("Text", root);
+		cf.t = Make.Text("Text", root);
 		cf.flamey = Make.Add<Animator>("Flamey", root);
 		cf.textFX = CommonPrefabs.Clips("type", 3);
 		cf.source = root.AddComponent<AudioSource>();
 		cf.shutFX = CommonPrefabs.Clip("shut");
-		Animation a = root.AddComponent<Animation>();
-		a.clip = new AnimationClip();
-		a.clip.name = "cutscene2";
-		a.playAutomatically = true;
+		CommonPrefabs.Anima(root, "cutscene2", true);
 	}
 }

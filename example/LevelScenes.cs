@@ -29,7 +29,7 @@ public static class LevelScenes {
 
 	// A normal level (or the boss level, 3-31).
 	public static void Level(int world, int level) {
-		GameObject gui = Common(world);
+		Common(world);
 		int trampolines = 8 + level % 3;
 		Data(trampolines, trampolines - 2, trampolines - 5, 2);
 		Bricks(world, level);
@@ -66,8 +66,7 @@ public static class LevelScenes {
 		CommonPrefabs.Layers();
 
 		// LevelManager first: its Awake loads the save the others read when they wake.
-		GameObject lmgo = Make.Obj("LevelManager");
-		LevelManager lm = lmgo.AddComponent<LevelManager>();
+		LevelManager lm = Make.Add<LevelManager>("LevelManager");
 		lm.winlui = CommonPrefabs.WinScreen;
 		lm.loselui = CommonPrefabs.LoseScreen;
 		lm.audioManager = CommonPrefabs.AudioManager;
@@ -85,8 +84,7 @@ public static class LevelScenes {
 
 		Walls();
 
-		GameObject gmgo = Make.Obj("GameplayManager");
-		GameplayManager gm = gmgo.AddComponent<GameplayManager>();
+		GameplayManager gm = Make.Add<GameplayManager>("GameplayManager");
 		gm.explosion = CommonPrefabs.Explosion;
 		gm.explosionQ = CommonPrefabs.ExplosionQuick;
 		gm.coin = CommonPrefabs.Coin;
@@ -269,9 +267,9 @@ public static class LevelScenes {
 		Make.Obj("Arrow", go);
 		MiddleBounceTutorial t = go.AddComponent<MiddleBounceTutorial>();
 		t.sprite = go.AddComponent<SpriteRenderer>();
-		t.arrow = new Sprite { name = "arrow" };
-		t.check = new Sprite { name = "check" };
-		t.x = new Sprite { name = "x" };
+		t.arrow = Make.Sprite("arrow");
+		t.check = Make.Sprite("check");
+		t.x = Make.Sprite("x");
 		t.good = CommonPrefabs.Clip("good");
 		t.bad = CommonPrefabs.Clip("bad");
 	}

@@ -36,4 +36,10 @@ public static class Make {
 			t.onValueChanged.AddListener(onChange);
 		return t;
 	}
+
+	public static Sprite Sprite(string name) {
+		Sprite s = new Sprite();
+		s.name = name;
+		return s;
+	}
 }

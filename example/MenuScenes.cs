@@ -26,7 +26,7 @@ public static class MenuScenes {
 		cl.slider = slider.transform;
 		cl.sliderrigid = slider.AddComponent<Rigidbody2D>();
 		cl.sliderrigid.isKinematic = true;
-		cl.text = FrontScenes.Label("Text", canvas);
+		cl.text = Make.Text("Text", canvas);
 		cl.greyout = CommonPrefabs.Mat("greyout");
 		cl.names = Names(1);
 		cl.names2 = Names(2);
@@ -49,7 +49,7 @@ public static class MenuScenes {
 		cl.bg = Make.Add<SpriteRenderer>("Background", root);
 		cl.backgrounds = new Sprite[4];
 		for (int i = 0; i < 4; i++)
-			cl.backgrounds[i] = FrontScenes.Sprite("background " + (i + 1));
+			cl.backgrounds[i] = Make.Sprite("background " + (i + 1));
 		cl.menuScrollSFX = CommonPrefabs.Clip("menu scroll");
 		cl.buttonFX = CommonPrefabs.Clip("button");
 		cl.barup = CommonPrefabs.Clip("bar up");
@@ -60,7 +60,7 @@ public static class MenuScenes {
 		GameObject header = Make.Obj("Menu", canvas);
 		Menu m = header.AddComponent<Menu>();
 		Make.Button("Button", header, cl.BackToWorld);
-		m.stars = FrontScenes.Label("Stars", header);
+		m.stars = Make.Text("Stars", header);
 		m.glow = Make.Add<Image>("Glow", header);
 		m.challenge_notification = Make.Obj("ChallengeNotification", header);
 		m.challenge_notification.SetActive(false);
@@ -79,9 +79,9 @@ public static class MenuScenes {
 		LevelButton lb = p.AddComponent<LevelButton>();
 		lb.image = Make.Add<Image>("Image", p);
 		lb.image.gameObject.AddComponent<Shadow>();
-		lb.text = FrontScenes.Label("Number", p);
-		lb.text2 = FrontScenes.Label("Name", p);
-		lb.challenge = FrontScenes.Label("Challenge", p);
+		lb.text = Make.Text("Number", p);
+		lb.text2 = Make.Text("Name", p);
+		lb.challenge = Make.Text("Challenge", p);
 		lb.stars = new SpriteRenderer[3];
 		for (int i = 0; i < 3; i++)
 			lb.stars[i] = Make.Add<SpriteRenderer>("Star" + (i + 1), p);
@@ -99,7 +99,7 @@ public static class MenuScenes {
 		GameObject holder = Make.Obj("Holder", bar);
 		GameObject sub = Make.Obj("Bar", holder);
 		Make.Obj("Sparkle", sub).AddComponent<ParticleSystem>();
-		FrontScenes.Label("Stars", holder, "0/12");
+		Make.Text("Stars", holder, "0/12");
 		return bar;
 	}
 
@@ -116,19 +116,19 @@ public static class MenuScenes {
 		pm.particleManager = CommonPrefabs.ParticleManager;
 		pm.moneyslot = Make.Add<Animation>("MoneySlot", root);
 		GameObject canvas = Make.Obj("Canvas", root);
-		pm.coins = FrontScenes.Label("Coins", canvas);
+		pm.coins = Make.Text("Coins", canvas);
 		pm.button = Make.Add<Animator>("CoinButton", canvas);
 		Make.Button("Back", canvas, pm.backToMenu);
 
 		// The window that says there are too few coins.
 		GameObject window = Make.Obj("Window", canvas);
 		pm.window = window.AddComponent<Animation>();
-		FrontScenes.Label("Text", window);
+		Make.Text("Text", window);
 		Make.Button("Close", window, () => pm.windowAnimate(true));
 		Make.Button("Retry", window, pm.retryButton);
 
 		pm.winbar = Make.Obj("WinBar", canvas);
-		pm.flavor = FrontScenes.Label("Flavor", pm.winbar);
+		pm.flavor = Make.Text("Flavor", pm.winbar);
 		Make.Button("Menu", pm.winbar, pm.backToMenu);
 		pm.winbar.SetActive(false);
 		pm.losebar = Make.Obj("LoseBar", canvas);
@@ -256,7 +256,7 @@ public static class MenuScenes {
 		w.selectedMaterial = CommonPrefabs.Mat("selected");
 		int[] coins = { 10, 25, 0, 50, 15, 100 };
 		for (int i = 0; i < coins.Length; i++) {
-			wedgePiece p = new wedgePiece(FrontScenes.Sprite("prize " + i), 60);
+			wedgePiece p = new wedgePiece(Make.Sprite("prize " + i), 60);
 			p.prize = new UnityEvent();
 			int n = coins[i];
 			if (n > 0)
