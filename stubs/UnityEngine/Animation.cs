@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: Animation, AnimationState, AnimationClip, Animator and
 // RuntimeAnimatorController. Nothing is animated; they remember what was played, triggered or set,
 // and a playing clip's events (Host.AddClipEvent) are sent as messages when its time passes them.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -25,10 +24,6 @@ public class AnimationState {
 	internal bool fresh;
 
 	public float length { get { return Host.ClipLength(name, clip); } }
-	public float normalizedTime {
-		get { return length > 0 ? time / length : 0; }
-		set { time = value * length; }
-	}
 }
 
 // Advances one playing clip and sends its events to the GameObject.
@@ -53,15 +48,13 @@ internal static class ClipPlayer {
 	}
 }
 
-public sealed class Animation : Behaviour, IEnumerable {
+public sealed class Animation : Behaviour {
 	public AnimationClip clip;
 	public bool playAutomatically = true;
 	// What was played, in order (stand-in only).
 	public List<string> played = new List<string>();
 	Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 	AnimationState current;
-
-	public AnimationState this[string name] { get { return State(name); } }
 
 	AnimationState State(string name) {
 		AnimationState s;
@@ -95,18 +88,8 @@ public sealed class Animation : Behaviour, IEnumerable {
 		current = null;
 	}
 
-	public void Stop(string name) {
-		AnimationState s = State(name);
-		s.enabled = false;
-		s.time = 0;
-	}
-
-	public bool isPlaying { get { return current != null && current.enabled; } }
 	public bool IsPlaying(string name) { return current != null && current.enabled && current.name == name; }
 
-	public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
-
-	internal override bool Ticks { get { return true; } }
 	internal override void EngineEnable() {
 		if (playAutomatically && clip != null)
 			Play();
@@ -117,8 +100,7 @@ public sealed class Animation : Behaviour, IEnumerable {
 public class Animator : Behaviour {
 	public RuntimeAnimatorController runtimeAnimatorController;
 	public float speed = 1f;
-	// What was played and triggered, in order, and the parameters set (stand-in only).
-	public List<string> played = new List<string>();
+	// What was triggered, in order, and the parameters set (stand-in only).
 	public List<string> triggers = new List<string>();
 	Dictionary<string, object> parameters = new Dictionary<string, object>();
 	AnimationState current;
@@ -130,20 +112,16 @@ public class Animator : Behaviour {
 		if (c != null)
 			Play(c.name);
 	}
-	public void ResetTrigger(string name) { parameters.Remove(name); }
 
 	public void SetBool(string name, bool value) { parameters[name] = value; }
 	public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
 	public void SetFloat(string name, float value) { parameters[name] = value; }
 	public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-	public void SetInteger(string name, int value) { parameters[name] = value; }
-	public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 
 	// Plays the named state (clip) from its start.
 	public void Play(string stateName) {
 		current = new AnimationState { name = stateName, clip = Clip(stateName) };
 		ClipPlayer.Start(current);
-		played.Add(stateName);
 	}
 
 	AnimationClip Clip(string name) {
@@ -155,7 +133,6 @@ public class Animator : Behaviour {
 		return null;
 	}
 
-	internal override bool Ticks { get { return true; } }
 	internal override void EngineEnable() {
 		if (runtimeAnimatorController != null && runtimeAnimatorController.animationClips != null
 			&& runtimeAnimatorController.animationClips.Length > 0 && runtimeAnimatorController.animationClips[0] != null)

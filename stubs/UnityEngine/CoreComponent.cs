@@ -23,31 +23,14 @@ public class Component : Object {
 
 	public T GetComponent<T>() { return owner.GetComponent<T>(); }
 	public Component GetComponent(Type type) { return owner.GetComponent(type); }
-	public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-	public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 	public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-	public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-	public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
-	public Component GetComponentInChildren(Type type, bool includeInactive) { return owner.GetComponentInChildren(type, includeInactive); }
 	public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 	public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-	public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
-	public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return owner.GetComponentsInChildren(type, includeInactive); }
 	public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-	public Component GetComponentInParent(Type type) { return owner.GetComponentInParent(type); }
 
 	public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 	public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-	public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
-	public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 	public void SendMessageUpwards(string methodName) { owner.SendMessageUpwards(methodName); }
-	public void SendMessageUpwards(string methodName, object value) { owner.SendMessageUpwards(methodName, value); }
-	public void SendMessageUpwards(string methodName, SendMessageOptions options) { owner.SendMessageUpwards(methodName, options); }
-	public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { owner.SendMessageUpwards(methodName, value, options); }
-	public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
-	public void BroadcastMessage(string methodName, object parameter) { owner.BroadcastMessage(methodName, parameter); }
-	public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
-	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { owner.BroadcastMessage(methodName, parameter, options); }
 }
 
 public class Behaviour : Component {
@@ -64,27 +47,20 @@ public class Behaviour : Component {
 		}
 	}
 
-	public bool isActiveAndEnabled { get { return running; } }
-
 	// Engine-side hooks for engine components (Animation, Animator, ...).
 	internal virtual void EngineEnable() { }
 	internal virtual void EngineDisable() { }
 	internal virtual void EngineTick(float dt) { }
-	internal virtual bool Ticks { get { return false; } }
 }
 
 public class MonoBehaviour : Behaviour {
-	public bool useGUILayout = true;
-
 	public static void print(object message) { Debug.Log(message); }
 
 	// ---- Invoke ----
 	public void Invoke(string methodName, float time) { World.AddInvoke(this, methodName, time, -1f); }
 	public void InvokeRepeating(string methodName, float time, float repeatRate) { World.AddInvoke(this, methodName, time, repeatRate); }
-	public void CancelInvoke() { World.CancelInvoke(this, null); }
-	public void CancelInvoke(string methodName) { World.CancelInvoke(this, methodName); }
-	public bool IsInvoking() { return World.IsInvoking(this, null); }
-	public bool IsInvoking(string methodName) { return World.IsInvoking(this, methodName); }
+	public void CancelInvoke() { World.CancelInvoke(this); }
+	public bool IsInvoking() { return World.IsInvoking(this); }
 
 	// ---- coroutines ----
 	public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine, null); }
@@ -97,7 +73,6 @@ public class MonoBehaviour : Behaviour {
 		}
 		return World.StartCoroutine(this, routine, methodName);
 	}
-	public void StopCoroutine(Coroutine routine) { World.StopCoroutines(this, c => c == routine); }
 	public void StopCoroutine(IEnumerator routine) { World.StopCoroutines(this, c => c.root == routine); }
 	public void StopCoroutine(string methodName) { World.StopCoroutines(this, c => c.methodName == methodName); }
 	public void StopAllCoroutines() { World.StopCoroutines(this, c => true); }
@@ -111,21 +86,14 @@ public sealed class WaitForSeconds : YieldInstruction {
 	public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
 
-public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 public sealed class Coroutine : YieldInstruction {
 	internal MonoBehaviour owner;
 	internal IEnumerator root;
 	internal string methodName;
-	internal System.Collections.Generic.List<IEnumerator> stack = new System.Collections.Generic.List<IEnumerator>();
 	internal bool done;
 	// what it waits for
 	internal int resumeFrame;
 	internal float resumeTime;
-	internal bool endOfFrame;
-	internal Coroutine waitingOn;
 	internal Coroutine() { }
 }
 }

@@ -16,18 +16,11 @@ public sealed class GameObject : Object {
 
 	public int layer;
 
-	public GameObject() : this("New Game Object") { }
-
 	public GameObject(string name) {
 		this.name = name;
 		transformComponent = new Transform();
 		Attach(transformComponent);
 		World.Register(this);
-	}
-
-	public GameObject(string name, params Type[] components) : this(name) {
-		foreach (Type t in components)
-			AddComponent(t);
 	}
 
 	internal void Attach(Component c) {
@@ -94,26 +87,13 @@ public sealed class GameObject : Object {
 		return null;
 	}
 
-	public T[] GetComponents<T>() { return World.Cast<T>(GetComponents(typeof(T))); }
-	public Component[] GetComponents(Type type) {
-		List<Component> list = new List<Component>();
-		foreach (Component c in components)
-			if (!c.destroyed && type.IsInstanceOfType(c))
-				list.Add(c);
-		return list.ToArray();
-	}
-
-	public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-	public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-	public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-	public Component GetComponentInChildren(Type type, bool includeInactive) {
-		Component[] all = GetComponentsInChildren(type, includeInactive);
-		return all.Length > 0 ? all[0] : null;
+	public T GetComponentInChildren<T>() {
+		Component[] all = GetComponentsInChildren(typeof(T), false);
+		return (T)(object)(all.Length > 0 ? all[0] : null);
 	}
 
 	public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 	public T[] GetComponentsInChildren<T>(bool includeInactive) { return World.Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-	public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 	public Component[] GetComponentsInChildren(Type type, bool includeInactive) {
 		List<Component> list = new List<Component>();
 		CollectInChildren(this, type, includeInactive, list);
@@ -125,7 +105,7 @@ public sealed class GameObject : Object {
 		foreach (Component c in go.components)
 			if (!c.destroyed && type.IsInstanceOfType(c))
 				list.Add(c);
-		foreach (Transform child in go.transformComponent.children.ToArray())
+		foreach (Transform child in go.transformComponent.children)
 			CollectInChildren(child.owner, type, includeInactive, list);
 	}
 
@@ -144,33 +124,17 @@ public sealed class GameObject : Object {
 	// ---- messages ----
 	public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 	public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-	public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 	public void SendMessage(string methodName, object value, SendMessageOptions options) {
 		if (!World.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 			Debug.LogError("SendMessage " + methodName + " has no receiver!");
 	}
 
-	public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-	public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-	public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-	public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) {
+	public void SendMessageUpwards(string methodName) {
 		bool received = false;
 		for (Transform t = transformComponent; t != null; t = t.parentTransform)
-			received |= World.Send(t.owner, methodName, value);
-		if (!received && options == SendMessageOptions.RequireReceiver)
+			received |= World.Send(t.owner, methodName, null);
+		if (!received)
 			Debug.LogError("SendMessage " + methodName + " has no receiver!");
-	}
-
-	public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-	public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-	public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
-		bool received = false;
-		foreach (GameObject go in World.Subtree(this))
-			if (go.activeInHierarchy)
-				received |= World.Send(go, methodName, parameter);
-		if (!received && options == SendMessageOptions.RequireReceiver)
-			Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 	}
 
 	// ---- find ----

@@ -5,16 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-[Flags]
-public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 public class Object {
 	static int nextId;
 	internal bool destroyed;
 	int id = ++nextId;
 	string objectName = "";
-
-	public HideFlags hideFlags;
 
 	public Object() {
 		World.Track(this);
@@ -54,30 +49,14 @@ public class Object {
 
 	// ---- instantiate ----
 	public static Object Instantiate(Object original) {
-		return World.Instantiate(original, null, false, Vector3.zero, Quaternion.identity, true);
+		return World.Instantiate(original, false, Vector3.zero, Quaternion.identity);
 	}
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-		return World.Instantiate(original, null, true, position, rotation, true);
-	}
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) {
-		return World.Instantiate(original, parent, true, position, rotation, true);
-	}
-	public static Object Instantiate(Object original, Transform parent) {
-		return World.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity, false);
-	}
-	public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) {
-		return World.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity, instantiateInWorldSpace);
+		return World.Instantiate(original, true, position, rotation);
 	}
 	public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
 		return (T)Instantiate((Object)original, position, rotation);
-	}
-	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-		return (T)Instantiate((Object)original, position, rotation, parent);
-	}
-	public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-	public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object {
-		return (T)Instantiate((Object)original, parent, worldPositionStays);
 	}
 
 	// ---- destroy ----
@@ -115,9 +94,6 @@ public class Object {
 		foreach (Object o in World.LiveObjectsOfType(typeof(T)))
 			result.Add((T)o);
 		return result.ToArray();
-	}
-	public static Object[] FindObjectsOfType(Type type) {
-		return new List<Object>(World.LiveObjectsOfType(type)).ToArray();
 	}
 
 	internal Object CloneShallow() { return (Object)MemberwiseClone(); }

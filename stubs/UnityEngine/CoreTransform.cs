@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-public enum Space { World = 0, Self = 1 }
-
 public class Transform : Component, IEnumerable {
 	internal Transform parentTransform;
 	internal List<Transform> children = new List<Transform>();
@@ -106,10 +104,6 @@ public class Transform : Component, IEnumerable {
 		get { return localScl; }
 		set { localScl = value; }
 	}
-	public Vector3 localEulerAngles {
-		get { return localRot.eulerAngles; }
-		set { localRot = Quaternion.Euler(value); }
-	}
 
 	// ---- world values ----
 	public Vector3 position {
@@ -146,38 +140,21 @@ public class Transform : Component, IEnumerable {
 		Vector3 v = localPos + localRot * Vector3.Scale(localScl, p);
 		return parentTransform == null ? v : parentTransform.TransformPoint(v);
 	}
-	public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
 	public Vector3 InverseTransformPoint(Vector3 p) {
 		Vector3 v = parentTransform == null ? p : parentTransform.InverseTransformPoint(p);
 		v = Quaternion.Inverse(localRot) * (v - localPos);
 		return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
 	}
-	public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 
 	public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 	// ---- motion ----
-	public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-	public void Translate(Vector3 translation, Space relativeTo) {
-		if (relativeTo == Space.World)
-			position += translation;
-		else
-			position += TransformDirection(translation);
-	}
-	public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-	public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+	// Both in the transform's own space, as Unity's default (Space.Self).
+	public void Translate(float x, float y, float z) { position += TransformDirection(new Vector3(x, y, z)); }
 
-	public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-	public void Rotate(Vector3 eulers, Space relativeTo) {
-		Quaternion q = Quaternion.Euler(eulers);
-		if (relativeTo == Space.Self)
-			localRotation = localRot * q;
-		else
-			rotation = q * rotation;
-	}
-	public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-	public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
+	public void Rotate(Vector3 eulers) { localRotation = localRot * Quaternion.Euler(eulers); }
+	public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 	internal void CopyFrom(Transform t) {
 		localPos = t.localPos;

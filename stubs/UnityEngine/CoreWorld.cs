@@ -36,12 +36,16 @@ internal static class World {
 		Sync(b);
 	}
 
-	internal static GameObject[] LiveGameObjects() {
-		List<GameObject> list = new List<GameObject>();
+	// In the scene and active: it gets messages and updates, Find* and FindObjectsOfType see it.
+	internal static bool Live(GameObject go) {
+		return !go.destroyed && go.activeInHierarchy && !go.IsPrefab;
+	}
+
+	// Callers only read while enumerating, so no snapshot is taken.
+	internal static IEnumerable<GameObject> LiveGameObjects() {
 		foreach (GameObject go in gameObjects)
-			if (!go.destroyed && go.activeInHierarchy && !go.IsPrefab)
-				list.Add(go);
-		return list.ToArray();
+			if (Live(go))
+				yield return go;
 	}
 
 	internal static IEnumerable<Object> LiveObjectsOfType(Type type) {
@@ -50,7 +54,7 @@ internal static class World {
 				yield return go;
 				continue;
 			}
-			foreach (Component c in go.components.ToArray())
+			foreach (Component c in go.components)
 				if (!c.destroyed && type.IsInstanceOfType(c))
 					yield return c;
 		}
@@ -96,14 +100,13 @@ internal static class World {
 	internal static void Sync(Behaviour b) {
 		if (b.destroyed || buildDepth > 0)
 			return;
-		GameObject go = b.owner;
-		bool active = !go.destroyed && go.activeInHierarchy && !go.IsPrefab;
+		bool active = Live(b.owner);
 		if (active && !b.awoken) {
 			b.awoken = true;
 			Call(b, "Awake");
 			if (b.destroyed)
 				return;
-			active = !go.destroyed && go.activeInHierarchy && !go.IsPrefab;
+			active = Live(b.owner);
 		}
 		bool run = active && b.enabledFlag;
 		if (run && !b.running) {
@@ -111,9 +114,7 @@ internal static class World {
 			b.EngineEnable();
 			Call(b, "OnEnable");
 		} else if (!run && b.running) {
-			b.running = false;
-			b.EngineDisable();
-			Call(b, "OnDisable");
+			Disable(b);
 		}
 		if (!active && b is MonoBehaviour m)
 			StopCoroutines(m, c => true);
@@ -156,11 +157,19 @@ internal static class World {
 		return found;
 	}
 
+	// Called for every behaviour every frame (Update, LateUpdate): the pick is cached too.
+	static Dictionary<(Type, string), MethodInfo> parameterlessCache = new Dictionary<(Type, string), MethodInfo>();
+
 	static MethodInfo Parameterless(Type type, string name) {
+		if (parameterlessCache.TryGetValue((type, name), out MethodInfo found))
+			return found;
 		foreach (MethodInfo m in Methods(type, name))
-			if (m.GetParameters().Length == 0)
-				return m;
-		return null;
+			if (m.GetParameters().Length == 0) {
+				found = m;
+				break;
+			}
+		parameterlessCache[(type, name)] = found;
+		return found;
 	}
 
 	// Calls a parameterless engine message (Awake, Start, Update, ...) on a MonoBehaviour.
@@ -233,15 +242,12 @@ internal static class World {
 		}
 		if (none != null)
 			return none;
-		// a one-parameter method sent no value gets the parameter's default
-		foreach (MethodInfo m in methods) {
-			Type pt = m.GetParameters()[0].ParameterType;
-			if (value == null) {
-				args = new object[] { pt.IsValueType ? Activator.CreateInstance(pt) : null };
-				return m;
-			}
-		}
-		return null;
+		if (value != null || methods.Length == 0)
+			return null;
+		// a one-parameter method sent no value gets the parameter's default (a value type's, as
+		// one taking a reference was picked above)
+		args = new object[] { Activator.CreateInstance(methods[0].GetParameters()[0].ParameterType) };
+		return methods[0];
 	}
 
 	internal static IEnumerator CallForEnumerator(MonoBehaviour b, string name, object value) {
@@ -271,16 +277,16 @@ internal static class World {
 		invokes.Add(new Pending { target = b, name = name, due = Time.timeD + delay, repeat = repeat });
 	}
 
-	internal static void CancelInvoke(MonoBehaviour b, string name) {
+	internal static void CancelInvoke(MonoBehaviour b) {
 		foreach (Pending p in invokes)
-			if (p.target == (object)b && (name == null || p.name == name))
+			if (p.target == (object)b)
 				p.cancelled = true;
 		invokes.RemoveAll(p => p.cancelled);
 	}
 
-	internal static bool IsInvoking(MonoBehaviour b, string name) {
+	internal static bool IsInvoking(MonoBehaviour b) {
 		foreach (Pending p in invokes)
-			if (!p.cancelled && p.target == (object)b && (name == null || p.name == name))
+			if (!p.cancelled && p.target == (object)b)
 				return true;
 		return false;
 	}
@@ -322,67 +328,37 @@ internal static class World {
 			return null;
 		}
 		Coroutine c = new Coroutine { owner = b, root = routine, methodName = methodName };
-		c.stack.Add(routine);
 		coroutines.Add(c);
 		Advance(c);
 		return c;
 	}
 
 	internal static void StopCoroutines(MonoBehaviour b, Predicate<Coroutine> which) {
-		foreach (Coroutine c in coroutines.ToArray())
+		foreach (Coroutine c in coroutines)
 			if (c.owner == (object)b && !c.done && which(c))
 				c.done = true;
 		coroutines.RemoveAll(c => c.done);
 	}
 
+	// The game yields null (next frame) and WaitForSeconds only.
 	static void Advance(Coroutine c) {
-		while (!c.done) {
-			IEnumerator top = c.stack[c.stack.Count - 1];
-			bool more;
-			try {
-				more = top.MoveNext();
-			} catch (Exception e) {
-				Report(e);
-				c.done = true;
-				return;
-			}
-			if (c.done)
-				return;
-			if (!more) {
-				c.stack.RemoveAt(c.stack.Count - 1);
-				if (c.stack.Count == 0) {
-					Complete(c);
-					return;
-				}
-				continue;
-			}
-			object y = top.Current;
-			c.resumeFrame = Time.frameCount + 1;
-			c.resumeTime = 0;
-			c.endOfFrame = false;
-			c.waitingOn = null;
-			if (y is WaitForSeconds w)
-				c.resumeTime = (float)(Time.timeD + w.seconds);
-			else if (y is WaitForEndOfFrame)
-				c.endOfFrame = true;
-			else if (y is Coroutine other && !other.done)
-				c.waitingOn = other;
-			else if (y is IEnumerator nested) {
-				c.stack.Add(nested);
-				continue;
-			}
+		bool more;
+		try {
+			more = c.root.MoveNext();
+		} catch (Exception e) {
+			Report(e);
+			c.done = true;
 			return;
 		}
-	}
-
-	static void Complete(Coroutine c) {
-		c.done = true;
-		coroutines.Remove(c);
-		foreach (Coroutine w in coroutines.ToArray())
-			if (w.waitingOn == c && !w.done) {
-				w.waitingOn = null;
-				Advance(w);
-			}
+		if (c.done)
+			return;
+		if (!more) {
+			c.done = true;
+			coroutines.Remove(c);
+			return;
+		}
+		c.resumeFrame = Time.frameCount + 1;
+		c.resumeTime = c.root.Current is WaitForSeconds w ? (float)(Time.timeD + w.seconds) : 0;
 	}
 
 	internal static void RunCoroutines() {
@@ -393,23 +369,9 @@ internal static class World {
 				c.done = true;
 				continue;
 			}
-			if (c.waitingOn != null || c.endOfFrame)
-				continue;
 			if (Time.frameCount >= c.resumeFrame && Time.time >= c.resumeTime)
 				Advance(c);
 		}
-		coroutines.RemoveAll(c => c.done);
-	}
-
-	internal static void RunEndOfFrameCoroutines() {
-		foreach (Coroutine c in coroutines.ToArray())
-			if (c.endOfFrame && !c.done) {
-				c.endOfFrame = false;
-				if (c.owner.destroyed)
-					c.done = true;
-				else
-					Advance(c);
-			}
 		coroutines.RemoveAll(c => c.done);
 	}
 
@@ -447,11 +409,8 @@ internal static class World {
 
 	static void DestroyGameObject(GameObject go) {
 		foreach (Component c in go.components.ToArray())
-			if (c is Behaviour b && b.running && !b.destroyed) {
-				b.running = false;
-				b.EngineDisable();
-				Call(b, "OnDisable");
-			}
+			if (c is Behaviour b && b.running && !b.destroyed)
+				Disable(b);
 		foreach (Component c in go.components.ToArray())
 			DestroyComponent(c);
 		foreach (Transform child in go.transformComponent.children.ToArray())
@@ -468,19 +427,22 @@ internal static class World {
 		if (c.destroyed || c is Transform)
 			return;
 		if (c is Behaviour b) {
-			if (b.running) {
-				b.running = false;
-				b.EngineDisable();
-				Call(b, "OnDisable");
-			}
+			if (b.running)
+				Disable(b);
 			if (b.awoken)
 				Call(b, "OnDestroy");
 			if (b is MonoBehaviour m) {
-				CancelInvoke(m, null);
+				CancelInvoke(m);
 				StopCoroutines(m, x => true);
 			}
 		}
 		c.destroyed = true;
+	}
+
+	static void Disable(Behaviour b) {
+		b.running = false;
+		b.EngineDisable();
+		Call(b, "OnDisable");
 	}
 
 	internal static void Compact() {
@@ -489,7 +451,7 @@ internal static class World {
 	}
 
 	// ---- Instantiate: copies the hierarchy and re-points references inside it at the copy ----
-	internal static Object Instantiate(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation, bool worldStays) {
+	internal static Object Instantiate(Object original, bool placed, Vector3 position, Quaternion rotation) {
 		if (original == null)
 			throw new ArgumentException("The Object you want to instantiate is null.");
 		Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -515,14 +477,6 @@ internal static class World {
 			if (placed) {
 				t.localPos = position;
 				t.localRot = rotation;
-			}
-			if (parent != null) {
-				if (placed || worldStays)
-					t.SetParent(parent, true);
-				else {
-					t.CopyFrom(st);
-					t.SetParent(parent, false);
-				}
 			}
 		} finally {
 			buildDepth--;

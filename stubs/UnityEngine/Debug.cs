@@ -7,14 +7,10 @@ public static class Debug {
 	public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
 	public static void Log(object message, Object context) { Log(message); }
 	public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Text(message)); }
-	public static void LogWarning(object message, Object context) { LogWarning(message); }
 	public static void LogError(object message) { Console.Error.WriteLine("Error: " + Text(message)); }
-	public static void LogError(object message, Object context) { LogError(message); }
 	public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
 
 	public static void DrawLine(Vector3 start, Vector3 end) { }
-	public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-	public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 
 	static string Text(object message) {
 		return message == null ? "Null" : message.ToString();

@@ -23,8 +23,6 @@ public static class Host {
 
 	public static event Action<string> SceneLoaded;
 
-	public static int Frame { get { return Time.frameCount; } }
-
 	// Set once Application.Quit was called (stand-in addition).
 	public static bool QuitRequested { get { return quitRequested; } }
 
@@ -58,11 +56,8 @@ public static class Host {
 
 	// A GameObject outside the scene: it and its children never awake or update and are not found.
 	public static GameObject NewPrefab(string name) {
-		GameObject go = null;
-		World.Build(() => {
-			go = new GameObject(name);
-			go.prefabRoot = true;
-		});
+		GameObject go = new GameObject(name);
+		go.prefabRoot = true;
 		return go;
 	}
 
@@ -97,7 +92,7 @@ public static class Host {
 		List<ClipEvent> list;
 		if (clipName == null || !clipEvents.TryGetValue(clipName, out list))
 			return;
-		foreach (ClipEvent e in list.ToArray())
+		foreach (ClipEvent e in list)
 			if (e.time > from && e.time <= to && go != null)
 				World.Send(go, e.method, e.argument);
 	}
@@ -137,7 +132,7 @@ public static class Host {
 	}
 
 	// One frame: posted actions, input, physics, Start, Update, Invoke, coroutines, animation events,
-	// LateUpdate, then the end of the frame (WaitForEndOfFrame, destroys, level load).
+	// LateUpdate, then the end of the frame (destroys, level load).
 	public static void Step(float dt = 1f / 60f) {
 		Time.Advance(dt);
 		Action[] actions = posted.ToArray();
@@ -170,13 +165,12 @@ public static class Host {
 		World.RunInvokes();
 		World.RunCoroutines();
 		foreach (Behaviour b in World.behaviours.ToArray())
-			if (b.Ticks && b.running && !b.destroyed)
+			if (b.running && !b.destroyed)
 				b.EngineTick(Time.deltaTime);
 		foreach (Behaviour b in World.behaviours.ToArray())
 			if (b.running && b.started && !b.destroyed)
 				World.Call(b, "LateUpdate");
 
-		World.RunEndOfFrameCoroutines();
 		World.RunPendingDestroys();
 		World.Compact();
 		if (pendingLevel != null) {

@@ -8,7 +8,6 @@ namespace UnityEngine {
 public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
 public struct Touch {
-	public int fingerId { get; set; }
 	public Vector2 position { get; set; }
 	public Vector2 deltaPosition { get; set; }
 	public TouchPhase phase { get; set; }
@@ -86,7 +85,6 @@ public static class Input {
 		bool mouseChanged = false;
 		if (touchQueue.Count > 0) {
 			Touch t = touchQueue.Dequeue();
-			t.fingerId = 0;
 			t.deltaPosition = t.phase == TouchPhase.Began ? Vector2.zero : t.position - lastTouch;
 			lastTouch = t.position;
 			touches = new Touch[] { t };
@@ -94,7 +92,7 @@ public static class Input {
 			mouse = new Vector3(t.position.x, t.position.y, 0);
 			mouseChanged = SetButton(0, fingerDown);
 		} else if (fingerDown) {
-			touches = new Touch[] { new Touch { fingerId = 0, position = lastTouch, deltaPosition = Vector2.zero, phase = TouchPhase.Stationary } };
+			touches = new Touch[] { new Touch { position = lastTouch, deltaPosition = Vector2.zero, phase = TouchPhase.Stationary } };
 		} else {
 			touches = new Touch[0];
 		}

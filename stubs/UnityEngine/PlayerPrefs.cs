@@ -37,7 +37,6 @@ public static class PlayerPrefs {
 			string key = Unescape(parts[1]), value = Unescape(parts[2]);
 			switch (parts[0]) {
 				case "i": values[key] = int.Parse(value, CultureInfo.InvariantCulture); break;
-				case "f": values[key] = float.Parse(value, CultureInfo.InvariantCulture); break;
 				case "s": values[key] = value; break;
 			}
 		}
@@ -46,8 +45,8 @@ public static class PlayerPrefs {
 	public static void Save() {
 		StringBuilder sb = new StringBuilder();
 		foreach (KeyValuePair<string, object> kv in Values) {
-			string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-			string value = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+			string type = kv.Value is int ? "i" : "s";
+			string value = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
 			sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(value)).Append('\n');
 		}
 		string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
@@ -73,24 +72,14 @@ public static class PlayerPrefs {
 	}
 
 	public static void SetInt(string key, int value) { Values[key] = value; }
-	public static void SetFloat(string key, float value) { Values[key] = value; }
 	public static void SetString(string key, string value) { Values[key] = value ?? ""; }
 
 	public static int GetInt(string key) { return GetInt(key, 0); }
 	public static int GetInt(string key, int defaultValue) {
 		return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 	}
-	public static float GetFloat(string key) { return GetFloat(key, 0f); }
-	public static float GetFloat(string key, float defaultValue) {
-		return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-	}
-	public static string GetString(string key) { return GetString(key, ""); }
 	public static string GetString(string key, string defaultValue) {
 		return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 	}
-
-	public static bool HasKey(string key) { return Values.ContainsKey(key); }
-	public static void DeleteKey(string key) { Values.Remove(key); }
-	public static void DeleteAll() { Values.Clear(); }
 }
 }

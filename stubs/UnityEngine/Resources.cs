@@ -13,43 +13,21 @@ public static class Resources {
 		builtin.Clear();
 	}
 
-	public static Object Load(string path) { return Load(path, typeof(Object)); }
-	public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-	public static Object Load(string path, Type type) {
+	public static Object Load(string path) {
 		Object asset;
 		if (!assets.TryGetValue(path, out asset) || asset == null)
 			return null;
-		return As(asset, type);
-	}
-
-	static Object As(Object asset, Type type) {
-		if (type.IsInstanceOfType(asset))
-			return asset;
-		if (asset is GameObject go && typeof(Component).IsAssignableFrom(type))
-			return go.GetComponent(type);
-		return null;
+		return asset;
 	}
 
 	// The assets directly under the folder, in name order.
-	public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-	public static T[] LoadAll<T>(string path) where T : Object {
-		Object[] all = LoadAll(path, typeof(T));
-		T[] result = new T[all.Length];
-		for (int i = 0; i < all.Length; i++)
-			result[i] = (T)all[i];
-		return result;
-	}
-	public static Object[] LoadAll(string path, Type type) {
+	public static Object[] LoadAll(string path) {
 		string prefix = path.TrimEnd('/');
 		prefix = prefix.Length == 0 ? "" : prefix + "/";
 		List<Object> list = new List<Object>();
-		foreach (KeyValuePair<string, Object> kv in assets) {
-			if (!kv.Key.StartsWith(prefix, StringComparison.Ordinal) || kv.Key.IndexOf('/', prefix.Length) >= 0 || kv.Value == null)
-				continue;
-			Object o = As(kv.Value, type);
-			if (o != null)
-				list.Add(o);
-		}
+		foreach (KeyValuePair<string, Object> kv in assets)
+			if (kv.Key.StartsWith(prefix, StringComparison.Ordinal) && kv.Key.IndexOf('/', prefix.Length) < 0 && kv.Value != null)
+				list.Add(kv.Value);
 		return list.ToArray();
 	}
 
@@ -65,7 +43,6 @@ public static class Resources {
 		}
 		return o;
 	}
-	public static T GetBuiltinResource<T>(string path) where T : Object { return (T)GetBuiltinResource(typeof(T), path); }
 
 	// Every loaded object of the type: scene objects (active or not), prefabs and assets.
 	public static Object[] FindObjectsOfTypeAll(Type type) {
@@ -74,13 +51,6 @@ public static class Resources {
 			if (type.IsInstanceOfType(o))
 				list.Add(o);
 		return list.ToArray();
-	}
-	public static T[] FindObjectsOfTypeAll<T>() where T : Object {
-		Object[] all = FindObjectsOfTypeAll(typeof(T));
-		T[] result = new T[all.Length];
-		for (int i = 0; i < all.Length; i++)
-			result[i] = (T)all[i];
-		return result;
 	}
 }
 }
