@@ -17,13 +17,11 @@ public abstract class UnityEventBase {
 
 public class UnityEvent : UnityEventBase {
 	public void AddListener(UnityAction call) { calls.Add(call); }
-	public void RemoveListener(UnityAction call) { calls.Remove(call); }
 	public void Invoke() { Call(d => ((UnityAction)d)()); }
 }
 
 public abstract class UnityEvent<T0> : UnityEventBase {
 	public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-	public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
 	public void Invoke(T0 arg0) { Call(d => ((UnityAction<T0>)d)(arg0)); }
 }
 }
@@ -31,10 +29,6 @@ public abstract class UnityEvent<T0> : UnityEventBase {
 namespace UnityEngine.EventSystems {
 
 public class UIBehaviour : MonoBehaviour {
-}
-
-public class EventSystem : UIBehaviour {
-	public static EventSystem current { get { return FindObjectOfType<EventSystem>(); } }
 }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Mathf, Color, Random, Rect and Bounds.
+// Stand-in for the Unity engine: Mathf, Color and Random.
 using System;
 using System.Globalization;
 
@@ -8,8 +8,6 @@ public static class Mathf {
 	public const float PI = (float)Math.PI;
 	public const float Deg2Rad = PI / 180f;
 	public const float Rad2Deg = 180f / PI;
-	public const float Infinity = float.PositiveInfinity;
-	public const float NegativeInfinity = float.NegativeInfinity;
 
 	public static float Sin(float f) => (float)Math.Sin(f);
 	public static float Cos(float f) => (float)Math.Cos(f);
@@ -19,53 +17,17 @@ public static class Mathf {
 	public static float Abs(float f) => Math.Abs(f);
 	public static int Abs(int v) => Math.Abs(v);
 	public static float Min(float a, float b) => a < b ? a : b;
-	public static float Min(params float[] v) { if (v.Length == 0) return 0; float m = v[0]; foreach (var f in v) if (f < m) m = f; return m; }
 	public static int Min(int a, int b) => a < b ? a : b;
-	public static int Min(params int[] v) { if (v.Length == 0) return 0; int m = v[0]; foreach (var f in v) if (f < m) m = f; return m; }
 	public static float Max(float a, float b) => a > b ? a : b;
-	public static float Max(params float[] v) { if (v.Length == 0) return 0; float m = v[0]; foreach (var f in v) if (f > m) m = f; return m; }
 	public static int Max(int a, int b) => a > b ? a : b;
-	public static int Max(params int[] v) { if (v.Length == 0) return 0; int m = v[0]; foreach (var f in v) if (f > m) m = f; return m; }
 	public static float Sign(float f) => f >= 0 ? 1f : -1f;
 	public static float Floor(float f) => (float)Math.Floor(f);
-	public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
-	public static int FloorToInt(float f) => (int)Math.Floor(f);
-	public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 	public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
 	public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 	public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 	public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
-	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-	public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-	public static float LerpAngle(float a, float b, float t) {
-		float d = Repeat(b - a, 360);
-		if (d > 180) d -= 360;
-		return a + d * Clamp01(t);
-	}
-	public static float MoveTowards(float cur, float target, float maxDelta) =>
-		Math.Abs(target - cur) <= maxDelta ? target : cur + Sign(target - cur) * maxDelta;
 	public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
 	public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
-	public static bool Approximately(float a, float b) =>
-		Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
-	public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime) =>
-		SmoothDamp(cur, target, ref vel, smoothTime, Infinity, Time.deltaTime);
-	public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime, float maxSpeed) =>
-		SmoothDamp(cur, target, ref vel, smoothTime, maxSpeed, Time.deltaTime);
-	public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime, float maxSpeed, float dt) {
-		smoothTime = Max(0.0001f, smoothTime);
-		float omega = 2f / smoothTime, x = omega * dt;
-		float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-		float change = cur - target, orig = target;
-		float maxChange = maxSpeed * smoothTime;
-		change = Clamp(change, -maxChange, maxChange);
-		target = cur - change;
-		float temp = (vel + omega * change) * dt;
-		vel = (vel - omega * temp) * exp;
-		float output = target + (change + temp) * exp;
-		if (orig - cur > 0f == output > orig) { output = orig; vel = (output - orig) / dt; }
-		return output;
-	}
 }
 
 public struct Color : IEquatable<Color> {
@@ -124,22 +86,5 @@ public static class Random {
 	public static Vector3 onUnitSphere {
 		get { while (true) { var v = insideUnitSphere; if (v.sqrMagnitude > 1e-4f) return v.normalized; } }
 	}
-}
-
-public struct Rect {
-	public float x, y, width, height;
-	public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-	public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
-}
-
-public struct Bounds {
-	public Vector3 center, extents;
-	public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-	public Vector3 size { get => extents * 2; set => extents = value * 0.5f; }
-	public Vector3 min => center - extents;
-	public Vector3 max => center + extents;
-	public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-	public void SetMinMax(Vector3 mn, Vector3 mx) { extents = (mx - mn) * 0.5f; center = mn + extents; }
-	public override string ToString() => $"Center: {center}, Extents: {extents}";
 }
 }

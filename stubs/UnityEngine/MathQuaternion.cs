@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Quaternion and Matrix4x4 (Unity's conventions: Euler order Z, then X, then Y).
+// Stand-in for the Unity engine: Quaternion (Unity's conventions: Euler order Z, then X, then Y).
 using System;
 using System.Globalization;
 
@@ -40,10 +40,6 @@ public struct Quaternion : IEquatable<Quaternion> {
 		return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 	}
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-	public static float Angle(Quaternion a, Quaternion b) {
-		float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-		return d > 0.999999f ? 0 : (float)Math.Acos(d) * 2 * Mathf.Rad2Deg;
-	}
 	public Quaternion normalized {
 		get {
 			float m = (float)Math.Sqrt(Dot(this, this));
@@ -108,24 +104,4 @@ public struct Quaternion : IEquatable<Quaternion> {
 	public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 }
 
-/// <summary>Affine 4x4 matrix, mRC = row R, column C, as Unity names its fields.</summary>
-public struct Matrix4x4 {
-	public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
-
-	public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
-
-	public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
-		Vector3 cx = q * new Vector3(s.x, 0, 0), cy = q * new Vector3(0, s.y, 0), cz = q * new Vector3(0, 0, s.z);
-		return new Matrix4x4 {
-			m00 = cx.x, m10 = cx.y, m20 = cx.z,
-			m01 = cy.x, m11 = cy.y, m21 = cy.z,
-			m02 = cz.x, m12 = cz.y, m22 = cz.z,
-			m03 = pos.x, m13 = pos.y, m23 = pos.z, m33 = 1 };
-	}
-	public Vector3 MultiplyPoint(Vector3 p) {
-		return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03,
-			m10 * p.x + m11 * p.y + m12 * p.z + m13,
-			m20 * p.x + m21 * p.y + m22 * p.z + m23);
-	}
-}
 }

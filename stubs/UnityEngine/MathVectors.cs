@@ -15,11 +15,6 @@ public struct Vector2 : IEquatable<Vector2> {
 	public static Vector2 left => new Vector2(-1, 0);
 	public static Vector2 right => new Vector2(1, 0);
 
-	public float this[int i] {
-		get => i == 0 ? x : i == 1 ? y : throw new IndexOutOfRangeException();
-		set { if (i == 0) x = value; else if (i == 1) y = value; else throw new IndexOutOfRangeException(); }
-	}
-	public void Set(float nx, float ny) { x = nx; y = ny; }
 	public float magnitude => (float)Math.Sqrt(x * x + y * y);
 	public float sqrMagnitude => x * x + y * y;
 	public Vector2 normalized { get { var v = this; v.Normalize(); return v; } }
@@ -28,20 +23,12 @@ public struct Vector2 : IEquatable<Vector2> {
 	public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 	public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 	public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-	public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) => a + (b - a) * t;
-	public static Vector2 MoveTowards(Vector2 cur, Vector2 target, float maxDelta) {
-		Vector2 d = target - cur; float m = d.magnitude;
-		return m <= maxDelta || m == 0 ? target : cur + d / m * maxDelta;
-	}
 	public static Vector2 ClampMagnitude(Vector2 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
 	public static float Angle(Vector2 from, Vector2 to) {
 		float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
 		if (d < 1e-15f) return 0;
 		return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
 	}
-	public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-	public static Vector2 Min(Vector2 a, Vector2 b) => new Vector2(Math.Min(a.x, b.x), Math.Min(a.y, b.y));
-	public static Vector2 Max(Vector2 a, Vector2 b) => new Vector2(Math.Max(a.x, b.x), Math.Max(a.y, b.y));
 
 	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -58,7 +45,6 @@ public struct Vector2 : IEquatable<Vector2> {
 	public override bool Equals(object o) => o is Vector2 v && Equals(v);
 	public override int GetHashCode() => HashCode.Combine(x, y);
 	public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-	public string ToString(string format) => string.Format(CultureInfo.InvariantCulture, "({0}, {1})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture));
 }
 
 public struct Vector3 : IEquatable<Vector3> {
@@ -75,11 +61,6 @@ public struct Vector3 : IEquatable<Vector3> {
 	public static Vector3 forward => new Vector3(0, 0, 1);
 	public static Vector3 back => new Vector3(0, 0, -1);
 
-	public float this[int i] {
-		get => i == 0 ? x : i == 1 ? y : i == 2 ? z : throw new IndexOutOfRangeException();
-		set { if (i == 0) x = value; else if (i == 1) y = value; else if (i == 2) z = value; else throw new IndexOutOfRangeException(); }
-	}
-	public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 	public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 	public float sqrMagnitude => x * x + y * y + z * z;
 	public Vector3 normalized => Normalize(this);
@@ -90,31 +71,7 @@ public struct Vector3 : IEquatable<Vector3> {
 	public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-	public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
-	public static Vector3 MoveTowards(Vector3 cur, Vector3 target, float maxDelta) {
-		Vector3 d = target - cur; float m = d.magnitude;
-		return m <= maxDelta || m == 0 ? target : cur + d / m * maxDelta;
-	}
-	public static Vector3 ClampMagnitude(Vector3 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
-	public static float Angle(Vector3 from, Vector3 to) {
-		float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-		if (d < 1e-15f) return 0;
-		return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
-	}
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-	public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
-	public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
-	public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
-	public static Vector3 SmoothDamp(Vector3 cur, Vector3 target, ref Vector3 vel, float smoothTime) =>
-		SmoothDamp(cur, target, ref vel, smoothTime, float.PositiveInfinity, Time.deltaTime);
-	public static Vector3 SmoothDamp(Vector3 cur, Vector3 target, ref Vector3 vel, float smoothTime, float maxSpeed, float deltaTime) {
-		float vx = vel.x, vy = vel.y, vz = vel.z;
-		var r = new Vector3(Mathf.SmoothDamp(cur.x, target.x, ref vx, smoothTime, maxSpeed, deltaTime),
-			Mathf.SmoothDamp(cur.y, target.y, ref vy, smoothTime, maxSpeed, deltaTime),
-			Mathf.SmoothDamp(cur.z, target.z, ref vz, smoothTime, maxSpeed, deltaTime));
-		vel = new Vector3(vx, vy, vz);
-		return r;
-	}
 
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -129,6 +86,5 @@ public struct Vector3 : IEquatable<Vector3> {
 	public override bool Equals(object o) => o is Vector3 v && Equals(v);
 	public override int GetHashCode() => HashCode.Combine(x, y, z);
 	public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-	public string ToString(string format) => string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture), z.ToString(format, CultureInfo.InvariantCulture));
 }
 }

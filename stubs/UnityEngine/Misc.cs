@@ -85,9 +85,6 @@ public static class Analytics {
 	/// <summary>Every event sent, in order: its name and a copy of its data.</summary>
 	public static readonly List<KeyValuePair<string, Dictionary<string, object>>> events = new List<KeyValuePair<string, Dictionary<string, object>>>();
 
-	public static AnalyticsResult CustomEvent(string customEventName) {
-		return CustomEvent(customEventName, null);
-	}
 	public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
 		events.Add(new KeyValuePair<string, Dictionary<string, object>>(customEventName,
 			eventData != null ? new Dictionary<string, object>(eventData) : new Dictionary<string, object>()));

@@ -6,37 +6,19 @@ using System.Collections.Generic;
 namespace UnityEngine {
 
 public struct LayerMask {
-	int mask;
-
 	static readonly string[] names = {
 		"Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
 		"brick", "solid", "trampoline", "trampolineTHRU", "wallcollide", "wall", "explode"
 	};
 
-	public int value { get { return mask; } set { mask = value; } }
-
-	public static implicit operator int(LayerMask m) { return m.mask; }
-	public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
-
 	public static int NameToLayer(string layerName) {
 		int i = System.Array.IndexOf(names, layerName);
 		return string.IsNullOrEmpty(layerName) ? -1 : i;
-	}
-
-	public static int GetMask(params string[] layerNames) {
-		int m = 0;
-		foreach (string n in layerNames) {
-			int l = NameToLayer(n);
-			if (l >= 0)
-				m |= 1 << l;
-		}
-		return m;
 	}
 }
 
 public struct ContactPoint2D {
 	public Vector2 point;
-	public Vector2 normal; // points from the other collider towards the receiver
 }
 
 public class Collision2D {
@@ -52,13 +34,7 @@ public class Collision2D {
 public struct RaycastHit2D {
 	public Collider2D collider;
 	public Vector2 point;
-	public Vector2 normal;
 	public float distance;
-
-	public Transform transform { get { return collider != null ? collider.transform : null; } }
-	public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-
-	public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 }
 
 public static class Physics2D {
@@ -102,12 +78,11 @@ public static class Physics2D {
 		if (dt <= 0)
 			return;
 		foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
-			if (rb.gameObject.activeInHierarchy)
-				rb.Step(dt);
+			rb.Step(dt);
 
 		List<Item> items = new List<Item>();
 		foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>()) {
-			if (!c.enabled || !c.gameObject.activeInHierarchy)
+			if (!c.enabled)
 				continue;
 			Item it = new Item { col = c, body = c.attachedRigidbody };
 			Bound(it);
@@ -116,7 +91,7 @@ public static class Physics2D {
 		items.Sort((a, b) => a.col.GetInstanceID().CompareTo(b.col.GetInstanceID()));
 
 		var now = new Dictionary<(Collider2D, Collider2D), bool>();
-		var messages = new List<(Collider2D, Collider2D, bool, Contact)>();
+		var messages = new List<(Collider2D, Collider2D, bool, Vector2)>();
 		for (int i = 0; i < items.Count; i++) {
 			for (int j = i + 1; j < items.Count; j++) {
 				Item a = items[i], b = items[j];
@@ -140,7 +115,7 @@ public static class Physics2D {
 						Bound(b);
 				}
 				now[(a.col, b.col)] = trigger;
-				messages.Add((a.col, b.col, trigger, k));
+				messages.Add((a.col, b.col, trigger, k.point));
 			}
 		}
 
@@ -163,8 +138,7 @@ public static class Physics2D {
 	static void Bound(Item it) {
 		Collider2D.Shape s = it.col.WorldShape();
 		it.shape = s;
-		Vector2 e = s.circle ? new Vector2(s.r, s.r)
-			: new Vector2(Mathf.Abs(s.u.x) * s.hx + Mathf.Abs(s.v.x) * s.hy, Mathf.Abs(s.u.y) * s.hx + Mathf.Abs(s.v.y) * s.hy);
+		Vector2 e = new Vector2(Reach(s, Vector2.right), Reach(s, Vector2.up));
 		it.min = s.c - e;
 		it.max = s.c + e;
 	}
@@ -197,21 +171,19 @@ public static class Physics2D {
 	}
 
 	// OnTrigger*2D / OnCollision*2D to both colliders' objects and their bodies' objects.
-	static void Send(Collider2D a, Collider2D b, bool trigger, string phase, Contact? k) {
-		Vector2 n = k.HasValue ? k.Value.normal : Vector2.zero;
-		Vector2 point = k.HasValue ? k.Value.point : Vector2.zero;
-		SendTo(a, b, trigger, phase, k.HasValue, point, -n);
-		SendTo(b, a, trigger, phase, k.HasValue, point, n);
+	static void Send(Collider2D a, Collider2D b, bool trigger, string phase, Vector2? point) {
+		SendTo(a, b, trigger, phase, point);
+		SendTo(b, a, trigger, phase, point);
 	}
 
-	static void SendTo(Collider2D self, Collider2D other, bool trigger, string phase, bool contact, Vector2 point, Vector2 normal) {
+	static void SendTo(Collider2D self, Collider2D other, bool trigger, string phase, Vector2? point) {
 		if (self == null)
 			return;
 		object arg = other;
 		if (!trigger) {
 			arg = new Collision2D {
 				collider = other, rigidbody = other.attachedRigidbody,
-				contacts = contact ? new[] { new ContactPoint2D { point = point, normal = normal } } : new ContactPoint2D[0]
+				contacts = point.HasValue ? new[] { new ContactPoint2D { point = point.Value } } : new ContactPoint2D[0]
 			};
 		}
 		string method = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
@@ -223,6 +195,11 @@ public static class Physics2D {
 	}
 
 	// ---------------------------------------------------------------- overlap tests
+
+	// Half the shape's extent along a unit axis.
+	static float Reach(Collider2D.Shape s, Vector2 axis) {
+		return s.circle ? s.r : s.hx * Mathf.Abs(Vector2.Dot(s.u, axis)) + s.hy * Mathf.Abs(Vector2.Dot(s.v, axis));
+	}
 
 	static bool Overlap(Collider2D.Shape a, Collider2D.Shape b, out Contact k) {
 		k = new Contact();
@@ -280,10 +257,8 @@ public static class Physics2D {
 		Vector2 d = b.c - a.c;
 		Vector2[] axes = { a.u, a.v, b.u, b.v };
 		foreach (Vector2 ax in axes) {
-			float ra = a.hx * Mathf.Abs(Vector2.Dot(a.u, ax)) + a.hy * Mathf.Abs(Vector2.Dot(a.v, ax));
-			float rb = b.hx * Mathf.Abs(Vector2.Dot(b.u, ax)) + b.hy * Mathf.Abs(Vector2.Dot(b.v, ax));
 			float dist = Vector2.Dot(d, ax);
-			float overlap = ra + rb - Mathf.Abs(dist);
+			float overlap = Reach(a, ax) + Reach(b, ax) - Mathf.Abs(dist);
 			if (overlap <= 0)
 				return false;
 			if (overlap < k.depth) {
@@ -314,54 +289,45 @@ public static class Physics2D {
 	// ---------------------------------------------------------------- casts
 
 	public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) {
-		return RaycastAll(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-	}
-	public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance) {
-		return RaycastAll(origin, direction, distance, DefaultRaycastLayers);
-	}
-	public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask) {
-		return Cast(origin, direction.normalized, distance, layerMask).ToArray();
+		return Cast(origin, direction.normalized, float.PositiveInfinity).ToArray();
 	}
 
 	public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end) {
-		return LinecastAll(start, end, DefaultRaycastLayers);
-	}
-	public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask) {
-		return Cast(start, (end - start).normalized, (end - start).magnitude, layerMask).ToArray();
+		return Linecast(start, end).ToArray();
 	}
 
 	public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results) {
-		return LinecastNonAlloc(start, end, results, DefaultRaycastLayers);
-	}
-	public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results, int layerMask) {
-		List<RaycastHit2D> hits = Cast(start, (end - start).normalized, (end - start).magnitude, layerMask);
+		List<RaycastHit2D> hits = Linecast(start, end);
 		int n = System.Math.Min(hits.Count, results.Length);
 		hits.CopyTo(0, results, 0, n);
 		return n;
 	}
 
-	// Hits of the ray (unit direction) within maxDistance, nearest first. A ray starting inside a
-	// collider hits it at distance 0.
-	static List<RaycastHit2D> Cast(Vector2 o, Vector2 d, float maxDistance, int layerMask) {
+	static List<RaycastHit2D> Linecast(Vector2 start, Vector2 end) {
+		return Cast(start, (end - start).normalized, (end - start).magnitude);
+	}
+
+	// Hits of the ray (unit direction) within maxDistance on the default raycast layers, nearest
+	// first. A ray starting inside a collider hits it at distance 0.
+	static List<RaycastHit2D> Cast(Vector2 o, Vector2 d, float maxDistance) {
 		List<RaycastHit2D> hits = new List<RaycastHit2D>();
 		if (d == Vector2.zero)
 			return hits;
 		foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>()) {
-			if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0)
+			if (!c.enabled || (DefaultRaycastLayers & (1 << c.gameObject.layer)) == 0)
 				continue;
 			float t;
-			Vector2 normal;
-			if (!RayShape(o, d, c.WorldShape(), out t, out normal) || t > maxDistance)
+			if (!RayShape(o, d, c.WorldShape(), out t) || t > maxDistance)
 				continue;
-			hits.Add(new RaycastHit2D { collider = c, point = o + d * t, normal = normal, distance = t });
+			hits.Add(new RaycastHit2D { collider = c, point = o + d * t, distance = t });
 		}
 		hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 		return hits;
 	}
 
-	static bool RayShape(Vector2 o, Vector2 d, Collider2D.Shape s, out float t, out Vector2 normal) {
+	// Distance along the ray to the shape's edge, 0 when the ray starts inside it.
+	static bool RayShape(Vector2 o, Vector2 d, Collider2D.Shape s, out float t) {
 		t = 0;
-		normal = -d;
 		if (s.circle) {
 			Vector2 m = o - s.c;
 			float b = Vector2.Dot(m, d), c = Vector2.Dot(m, m) - s.r * s.r;
@@ -371,40 +337,27 @@ public static class Physics2D {
 			if (b > 0 || disc < 0)
 				return false;
 			t = -b - Mathf.Sqrt(disc);
-			normal = (o + d * t - s.c) / s.r;
 			return true;
 		}
+		// The slabs of the box's two axes.
 		Vector2 rel = o - s.c;
-		float[] lo = { Vector2.Dot(rel, s.u), Vector2.Dot(rel, s.v) };
-		float[] ld = { Vector2.Dot(d, s.u), Vector2.Dot(d, s.v) };
-		float[] h = { s.hx, s.hy };
-		Vector2[] axis = { s.u, s.v };
-		float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-		Vector2 n = Vector2.zero;
+		float tmin = 0, tmax = float.PositiveInfinity;
 		for (int i = 0; i < 2; i++) {
-			if (Mathf.Abs(ld[i]) < 1e-8f) {
-				if (Mathf.Abs(lo[i]) > h[i])
+			Vector2 axis = i == 0 ? s.u : s.v;
+			float h = i == 0 ? s.hx : s.hy;
+			float lo = Vector2.Dot(rel, axis), ld = Vector2.Dot(d, axis);
+			if (Mathf.Abs(ld) < 1e-8f) {
+				if (Mathf.Abs(lo) > h)
 					return false;
 				continue;
 			}
-			float t1 = (-h[i] - lo[i]) / ld[i], t2 = (h[i] - lo[i]) / ld[i];
-			float sign = -1;
-			if (t1 > t2) {
-				float x = t1; t1 = t2; t2 = x;
-				sign = 1;
-			}
-			if (t1 > tmin) {
-				tmin = t1;
-				n = axis[i] * sign;
-			}
-			tmax = Mathf.Min(tmax, t2);
+			float t1 = (-h - lo) / ld, t2 = (h - lo) / ld;
+			tmin = Mathf.Max(tmin, Mathf.Min(t1, t2));
+			tmax = Mathf.Min(tmax, Mathf.Max(t1, t2));
 		}
-		if (tmax < Mathf.Max(tmin, 0))
+		if (tmax < tmin)
 			return false;
-		if (tmin <= 0)
-			return true;
 		t = tmin;
-		normal = n;
 		return true;
 	}
 }

@@ -1,8 +1,6 @@
-// Stand-in for the Unity engine: Rigidbody2D (moved by Physics2D.Simulate), its enums, and the 3D
+// Stand-in for the Unity engine: Rigidbody2D (moved by Physics2D.Simulate), its constraints, and the 3D
 // Rigidbody, which only keeps its values.
 namespace UnityEngine {
-
-public enum ForceMode2D { Force = 0, Impulse = 1 }
 
 [System.Flags]
 public enum RigidbodyConstraints2D {
@@ -28,28 +26,13 @@ public class Rigidbody2D : Component {
 		set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
 	}
 
-	public float rotation {
-		get { return transform.eulerAngles.z; }
-		set { Vector3 e = transform.eulerAngles; transform.rotation = Quaternion.Euler(e.x, e.y, value); }
-	}
+	// Forces (the game uses no other mode) act over the next step.
+	public void AddForce(Vector2 f) { force += f; }
 
-	public void AddForce(Vector2 f) { AddForce(f, ForceMode2D.Force); }
-	public void AddForce(Vector2 f, ForceMode2D mode) {
-		if (mode == ForceMode2D.Impulse)
-			velocity += f / mass;
-		else
-			force += f;
-	}
-
-	public void AddForceAtPosition(Vector2 f, Vector2 point) { AddForceAtPosition(f, point, ForceMode2D.Force); }
-	public void AddForceAtPosition(Vector2 f, Vector2 point, ForceMode2D mode) {
+	public void AddForceAtPosition(Vector2 f, Vector2 point) {
 		Vector2 r = point - position;
-		float t = r.x * f.y - r.y * f.x;
-		AddForce(f, mode);
-		if (mode == ForceMode2D.Impulse)
-			angularVelocity += t / Inertia() * Mathf.Rad2Deg;
-		else
-			torque += t;
+		force += f;
+		torque += r.x * f.y - r.y * f.x;
 	}
 
 	// Rotational inertia from the first collider of the body (solid disc or box), else the mass.

@@ -27,16 +27,14 @@ public class Collider2D : Behaviour {
 
 	internal virtual Shape WorldShape() { return new Shape { circle = true }; }
 
+	// Centre (the offset point in world space) and axes; the subclasses add the size.
 	internal Shape Frame() {
 		Transform t = transform;
-		Vector3 scale = t.lossyScale;
-		Quaternion q = t.rotation;
-		Vector2 u = q * Vector3.right;
+		Vector2 u = t.right;
 		if (u.sqrMagnitude < 1e-8f)
 			u = Vector2.right;
 		u.Normalize();
-		Vector2 local = q * new Vector3(offset.x * scale.x, offset.y * scale.y, 0);
-		return new Shape { c = (Vector2)t.position + local, u = u, v = new Vector2(-u.y, u.x) };
+		return new Shape { c = t.TransformPoint(offset), u = u, v = new Vector2(-u.y, u.x) };
 	}
 }
 

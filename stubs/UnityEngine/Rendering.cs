@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: renderers, materials, shaders, meshes, sprites, textures, fonts,
+// Stand-in for the Unity engine: renderers, materials, shaders, meshes, sprites, fonts,
 // lights, cameras, RenderSettings, Gizmos and StaticBatchingUtility. Nothing is drawn; each keeps the values it is given.
 using System.Collections.Generic;
 
@@ -15,41 +15,24 @@ public class Shader : Object {
 
 public class Material : Object {
 	public Shader shader;
-	public Texture mainTexture;
 	internal Dictionary<string, Color> colors = new Dictionary<string, Color>();
-	internal Dictionary<string, float> floats = new Dictionary<string, float>();
-	internal HashSet<string> keywords = new HashSet<string>();
 	internal Renderer instanceOf; // the renderer whose own copy this is (Renderer.material)
 
 	public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 	public Material(Material source) {
-		name = source.name; shader = source.shader; mainTexture = source.mainTexture;
+		name = source.name; shader = source.shader;
 		colors = new Dictionary<string, Color>(source.colors);
-		floats = new Dictionary<string, float>(source.floats);
-		keywords = new HashSet<string>(source.keywords);
 	}
 
 	public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 	public void SetColor(string name, Color value) { colors[name] = value; }
 	public void SetColor(int nameID, Color value) { SetColor("#" + nameID, value); } // property ids are not kept
 	public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : name == "_Color" ? Color.white : new Color(0, 0, 0, 0); }
-	public void SetFloat(string name, float value) { floats[name] = value; }
-	public void EnableKeyword(string keyword) { keywords.Add(keyword); }
 }
 
 public sealed class MaterialPropertyBlock {
 	public readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-	public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 	public void SetColor(string name, Color value) { colors[name] = value; }
-	public void SetFloat(string name, float value) { floats[name] = value; }
-}
-
-public class Texture : Object {
-	public int width, height;
-}
-
-public class Texture2D : Texture {
-	public Texture2D(int width, int height) { this.width = width; this.height = height; }
 }
 
 public class Sprite : Object { }
@@ -63,19 +46,10 @@ public class Mesh : Object {
 	public Vector3[] vertices = new Vector3[0];
 	public Vector3[] normals = new Vector3[0];
 	public Vector2[] uv = new Vector2[0];
-	public Color[] colors = new Color[0];
 	public int[] triangles = new int[0];
-	public Bounds bounds;
 
-	public int vertexCount { get { return vertices.Length; } }
 	public void Clear() {
-		vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0];
-	}
-	public void RecalculateBounds() {
-		if (vertices.Length == 0) { bounds = new Bounds(); return; }
-		Vector3 min = vertices[0], max = vertices[0];
-		foreach (var v in vertices) { min = Vector3.Min(min, v); max = Vector3.Max(max, v); }
-		bounds = new Bounds(); bounds.SetMinMax(min, max);
+		vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0];
 	}
 	public void RecalculateNormals() {
 		var n = new Vector3[vertices.Length];
@@ -100,8 +74,7 @@ public class MeshFilter : Component {
 				if (sharedMesh != null) {
 					m.name = sharedMesh.name + " Instance";
 					m.vertices = (Vector3[])sharedMesh.vertices.Clone(); m.normals = (Vector3[])sharedMesh.normals.Clone();
-					m.uv = (Vector2[])sharedMesh.uv.Clone(); m.colors = (Color[])sharedMesh.colors.Clone();
-					m.triangles = (int[])sharedMesh.triangles.Clone(); m.bounds = sharedMesh.bounds;
+					m.uv = (Vector2[])sharedMesh.uv.Clone(); m.triangles = (int[])sharedMesh.triangles.Clone();
 				}
 				sharedMesh = m; ownMesh = true;
 			}
@@ -117,8 +90,6 @@ public class Renderer : Component {
 	public string sortingLayerName = "Default";
 	public int sortingOrder;
 	Material[] shared = new Material[0];
-
-	public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 
 	public Material sharedMaterial {
 		get { return shared.Length > 0 ? shared[0] : null; }
@@ -147,12 +118,8 @@ public class Renderer : Component {
 		}
 	}
 
-	MaterialPropertyBlock block;
-	public void SetPropertyBlock(MaterialPropertyBlock properties) {
-		block = new MaterialPropertyBlock();
-		foreach (var kv in properties.colors) block.colors[kv.Key] = kv.Value;
-		foreach (var kv in properties.floats) block.floats[kv.Key] = kv.Value;
-	}
+	// Nothing is drawn, so the block changes nothing.
+	public void SetPropertyBlock(MaterialPropertyBlock properties) { }
 }
 
 public class MeshRenderer : Renderer { }
@@ -168,7 +135,6 @@ public class SpriteRenderer : Renderer {
 
 public class TrailRenderer : Renderer {
 	public float time = 5;
-	public void Clear() { }
 }
 
 public class LineRenderer : Renderer {

@@ -30,10 +30,6 @@ public class Image : MaskableGraphic {
 public class Selectable : UIBehaviour {
 	public bool interactable = true;
 	public Graphic targetGraphic;
-	public Image image {
-		get { return targetGraphic as Image; }
-		set { targetGraphic = value; }
-	}
 }
 
 public class Button : Selectable {
