@@ -35,6 +35,7 @@ public static class LevelScenes {
 		Bricks(world, level);
 		if (world == 1 && level == 2)
 			CentreHint();
+		LevelParts.Place(world, level);
 		DebugKeys();
 	}
 

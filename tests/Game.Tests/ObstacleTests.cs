@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Obj = UnityEngine.Object;
+using static LevelParts;
 
 // Jobs 24-30 of JOBS.md: switches and gates, moving obstacles, special bricks, fields and pushers,
 // other controls, debug keys, sound and music. Obstacles are added to a level scene as its scene
@@ -23,28 +24,6 @@ public class ObstacleTests : GameTest {
 		bool started = false;
 		GameplayManager.instance.levelStart += () => started = true;
 		Assert.True(Until(() => started, 10));
-	}
-
-	static GameObject Go(string name, float x, float y, GameObject parent = null, string layer = null) {
-		GameObject go = Make.Obj(name, parent);
-		go.transform.position = new Vector3(x, y, 0);
-		if (layer != null)
-			go.layer = LayerMask.NameToLayer(layer);
-		return go;
-	}
-
-	static GameObject Box(GameObject go, bool trigger, float size = 1) {
-		BoxCollider2D c = go.AddComponent<BoxCollider2D>();
-		c.isTrigger = trigger;
-		c.size = new Vector2(size, size);
-		return go;
-	}
-
-	static T Circle<T>(GameObject go, float radius, bool trigger) where T : Component {
-		CircleCollider2D c = go.AddComponent<CircleCollider2D>();
-		c.radius = radius;
-		c.isTrigger = trigger;
-		return go.AddComponent<T>();
 	}
 
 	static DestroyBrick Brick(GameObject prefab, float x, float y) {
