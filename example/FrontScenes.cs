@@ -253,7 +253,7 @@ public static class FrontScenes {
 		return p;
 	}
 
-	// The 270-star club screen (Settings.toggle270 never opens it).
+	// The 270-star club screen (Settings.toggle270 opens it at 270 stars).
 	static GameObject Club(GameObject everything) {
 		GameObject g = Make.Obj("270Club");
 		SHARE270CLUB club = g.AddComponent<SHARE270CLUB>();

@@ -262,6 +262,7 @@ public static class GameManager {
 			CHALLENGES[currentworld, l] = smashy;
 			currentChallenges[currentworld, l] = unlockedsmashies[smashy] && Mathf.Abs(activeChallenges[smashy]) < 5 && smashystars[smashy, currentworld, l] < 3;
 		}
+		Save();
 	}
 
 	public static int totalStars()
@@ -381,6 +382,7 @@ public static class GameManager {
 	public static void addCoins(int n)
 	{
 		coins += n;
+		Save();
 	}
 
 	public static void subtractCoin()

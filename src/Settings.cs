@@ -155,6 +155,8 @@ public class Settings : MonoBehaviour {
 	
 	public void toggle270 () 
 	{
+		everything.SetActive(false);
+		twoseventy.SetActive(true);
 	}
 	
 	public void toggleSettings (bool toggle)

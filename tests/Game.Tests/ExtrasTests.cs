@@ -92,6 +92,7 @@ public class ExtrasTests : GameTest {
 		PachinkoManager pm = Pachinko(75);
 		Tap(Px(-2.6f, 3.5f));
 		Host.Run(1);
+		GameManager.Load(); // the spent coins are saved
 		Assert.Equal(0, GameManager.coins);
 		Assert.Contains("windowSwitch", pm.window.played);
 		Host.Run(6);
@@ -470,9 +471,13 @@ public class ExtrasTests : GameTest {
 
 	[Fact]
 	public void Replay_270ClubRecordsFiveSeconds_ThenSharesOnce() {
-		Load("worlds", 1);
+		for (int l = 0; l < 90; l++)
+			GameManager.stars[l / 30, l % 30] = 3;
+		GameManager.Save();
+		Load("worlds", 1); // 270 stars open the club in place of the worlds screen, once
 		Settings settings = Find<Settings>();
-		settings.twoseventy.SetActive(true);
+		Assert.False(settings.everything.activeSelf);
+		Assert.True(GameManager.FLAGS[5]);
 		Assert.True(Everyplay.IsRecording());
 		int shown = Everyplay.SharingModalsShown;
 		Press("270Club/Share");

@@ -408,7 +408,8 @@ public class PlayTests : GameTest {
 	}
 
 	// The bars under the points: pachinko with 75 coins, a heart when the love is full, a
-	// challenge done with three stars by the level's challenge smashy.
+	// challenge done with three stars by the level's challenge smashy (the level select gives
+	// level 1-2 Bomby).
 	[Theory]
 	[InlineData("PachinkoBar")]
 	[InlineData("HeartBar")]
@@ -422,16 +423,16 @@ public class PlayTests : GameTest {
 			GameManager.smashylove[2] = 25;
 		}
 		if (bar == "ChallengeBar") {
-			GameManager.unlockedsmashies[7] = true;
-			GameManager.CHALLENGES[0, 1] = 0;
-			GameManager.currentChallenges[0, 1] = true;
+			GameManager.unlockedsmashies[7] = GameManager.unlockedsmashies[1] = true;
+			GameManager.currentSmashy = 1;
 		}
-		Play("level_1_2");
+		Play("menu");
+		Load("level_1_2", 1);
 		Win();
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<Animator>(), a => a.name.EndsWith("Bar(Clone)"));
 		Assert.Contains("popup", GameObject.Find(bar + "(Clone)").GetComponent<Animator>().triggers);
 		if (bar == "ChallengeBar")
-			Assert.Equal(1, GameManager.activeChallenges[0]);
+			Assert.Equal(1, GameManager.activeChallenges[1]);
 		NoErrors();
 	}
 
@@ -472,7 +473,10 @@ public class PlayTests : GameTest {
 		Click(Window().transform.Find("Close").gameObject, 0.1f);
 		Assert.True(LM.active);
 		Win();
-		Assert.NotNull(GameObject.Find("TrialBar(Clone)"));
+		// Buying the lent one: billing answers unpaid, the video is counted, the smashy stays.
+		Click(GameObject.Find("TrialBar(Clone)").transform.Find("Button").gameObject, 0.1f);
+		Assert.Equal(1, PlayerPrefs.GetInt("zjzskinvideotimes"));
+		Assert.Equal(0, GameManager.currentSmashy);
 		GameManager.Load();
 		Assert.Equal(0, GameManager.trialSmashy);
 		Assert.Equal(0, GameManager.currentSmashy);

@@ -111,8 +111,11 @@ namespace Soomla.Store.Example {
                 int skinTimes = PlayerPrefs.GetInt("zjzskinvideotimes", 0);
                 skinTimes++;
                 PlayerPrefs.SetInt("zjzskinvideotimes", skinTimes);
-                GameManager.currentSmashy = 1;
-                ChooseSmashy.instance.reset();
+                if(ChooseSmashy.instance != null)
+                {
+                    GameManager.currentSmashy = 1;
+                    ChooseSmashy.instance.reset();
+                }
             }
         }
   
