@@ -524,7 +524,8 @@ public static class CommonPrefabs {
 		return go;
 	}
 
-	// Two balls held by a spring: the main one casts the zap between them.
+	// Two balls held by Zip's spring (connected to Zappy's body): the main one casts the zap
+	// between them.
 	static GameObject ZipZappy() {
 		GameObject go = Root(4);
 		go.tag = "circle";
@@ -556,6 +557,7 @@ public static class CommonPrefabs {
 		two[0].other = zappy.transform;
 		two[1].other = zip.transform;
 		two[1].spring = two[0].spring;
+		two[0].spring.connectedBody = zappy.GetComponent<Rigidbody2D>();
 		return go;
 	}
 

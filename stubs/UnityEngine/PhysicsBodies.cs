@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Rigidbody2D (moved by Physics2D.Simulate), its constraints, and the 3D
-// Rigidbody, which only keeps its values.
+// Stand-in for the Unity engine: Rigidbody2D (moved by Physics2D.Simulate, pulled by its SpringJoint2D),
+// its constraints, and the 3D Rigidbody, which only keeps its values.
 namespace UnityEngine {
 
 [System.Flags]
@@ -50,6 +50,7 @@ public class Rigidbody2D : Component {
 
 	// One step: dynamic bodies take gravity, forces and drag; kinematic ones move by their velocity.
 	internal void Step(float dt) {
+		Spring();
 		if (!isKinematic) {
 			velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
 			velocity *= 1f / (1f + drag * dt);
@@ -69,6 +70,25 @@ public class Rigidbody2D : Component {
 			position += velocity * dt;
 		if (angularVelocity != 0)
 			transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;
+	}
+
+	// An enabled SpringJoint2D pulls this body toward its connected body (which takes the opposite
+	// pull) or, without one, toward connectedAnchor in world space: an undamped spring resting at
+	// distance that swings at frequency (stiffness from the pair's reduced mass).
+	void Spring() {
+		SpringJoint2D j = gameObject.GetComponent<SpringJoint2D>();
+		if (j == null || !j.enabled)
+			return;
+		Rigidbody2D other = j.connectedBody;
+		Vector2 d = (other != null ? other.position : j.connectedAnchor) - position;
+		float gap = d.magnitude, w = 2 * Mathf.PI * j.frequency;
+		if (gap < 1e-6f)
+			return;
+		float m = other != null ? mass * other.mass / (mass + other.mass) : mass;
+		Vector2 f = d / gap * (gap - j.distance) * m * w * w;
+		force += f;
+		if (other != null)
+			other.force -= f;
 	}
 }
 

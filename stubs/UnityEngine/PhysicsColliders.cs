@@ -63,6 +63,7 @@ public class BoxCollider2D : Collider2D {
 }
 
 public class SpringJoint2D : Behaviour {
+	public Rigidbody2D connectedBody;
 	public Vector2 connectedAnchor;
 	public float distance = 1;
 	public float frequency = 1;

@@ -297,7 +297,7 @@ public class SmashyTests : GameTest {
 		Play(smashy, bought: true);
 		OffCentre();
 		Host.Run(0.3f);
-		Tap(360, 910); // at the top row of bricks, above the ball
+		Tap(120, 910); // at the top row of bricks, up to the left of the ball
 		Assert.True(Until(() => Shot(smashy, Ball()), 0.6f));
 		NoErrors();
 	}
@@ -325,6 +325,8 @@ public class SmashyTests : GameTest {
 			Host.Run(0.3f);
 			Tap(360, 910);
 		}
+		if (smashy == 4 && !Super(smashy, Ball()))
+			OffCentre(); // Zappy, swung lower by the spring, took that one: the super waits for Zip's
 		Assert.True(Until(() => Super(smashy, Ball()), 1f));
 		NoErrors();
 	}
@@ -457,9 +459,9 @@ public class SmashyTests : GameTest {
 		switch (smashy) {
 			case 2: return b.transform.localScale.x <= 1f && b.special == 0; // deflates at once
 			case 3: return Count("Shrapnel(Clone)") >= 5;
-			case 4: return b.GetComponent<SmashyTwo>().spring.distance == 0; // Zip pulls Zappy in
+			case 4: return Closing(b.GetComponent<SmashyTwo>()) > 10; // Zip's spring pulls Zappy in
 			case 5: return Count("Spike(Clone)") == 10;
-			case 6: return b.GetComponent<SpringJoint2D>().enabled; // the web holds a brick
+			case 6: return b.GetComponent<SpringJoint2D>().enabled && b.transform.position.x < -0.5f; // pulled to the brick
 			case 9: return GameManager.coins == 4 && Count("CoinBullet(Clone)") == 1;
 			case 10: return b.GetComponent<SmashySpooly>().m.activeSelf && b.rigid.velocity.y > 0; // back, kicked up
 			case 11: return b.special == 1 && b.myCollider.isTrigger; // charging
@@ -483,6 +485,12 @@ public class SmashyTests : GameTest {
 			case 12: return b.special == 2 && b.rigid.isKinematic; // up in the air for the dunk
 		}
 		throw new ArgumentException("no super case for " + smashy);
+	}
+
+	// How fast Zip and Zappy close on each other.
+	static float Closing(SmashyTwo zip) {
+		Rigidbody2D a = zip.GetComponent<Rigidbody2D>(), b = zip.other.GetComponent<Rigidbody2D>();
+		return Vector2.Dot(a.velocity - b.velocity, (b.position - a.position).normalized);
 	}
 
 	static bool Armed(SmashyBomb bomb) {
