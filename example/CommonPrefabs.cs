@@ -592,6 +592,7 @@ public static class CommonPrefabs {
 		s.aura = Anim(Make.Obj("Aura", Holder(b).gameObject), "none", "idle", "blast");
 		s.trail = go.transform.GetChild(0).GetComponent<TrailRenderer>();
 		s.legs = new[] { Anim(Make.Obj("Leg1", Holder(b).gameObject)), Anim(Make.Obj("Leg2", Holder(b).gameObject)) };
+		Holder(b).gameObject.AddComponent<SpiderLegs>().legs = s.legs;
 		s.shoots = Clips("web", 2);
 		s.lightning = lightning;
 		GameObject end = Host.NewPrefab("SpiderEnd");
@@ -701,24 +702,32 @@ public static class CommonPrefabs {
 		return go;
 	}
 
-	// Dunkey: a DunkeyBall under a root (SmashyDunky pops the other balls under the same parent),
-	// with the DunkeyDick rig the level's end removes.
+	// Dunkey: ball parts under a root, each a DunkeyBall with SmashyDunky (a part's bounce pops the
+	// others, the super dunks them all with the first part's cube animator), lowest the first, and
+	// the DunkeyDick rig whose bones follow the parts (the level's end removes it).
 	static GameObject Dunkey() {
 		GameObject go = Root(12);
 		go.tag = "circle";
-		GameObject ball = Make.Obj("Dunkey", go);
-		DunkeyBall b = MakeBall<DunkeyBall>(ball, 12, false);
-		b.jumps = Clips("dunkey jump", 2);
-		b.gotcha = Clip("gotcha");
-		SmashyDunky s = ball.AddComponent<SmashyDunky>();
-		s.megaFX = Clips("dunkey mega", 2);
-		s.spinMovePCT = 1;
-		s.soundFX = Clips("dunkey", 2);
-		s.deathFX = Clips("dunkey death", 2);
-		s.front = Make.Obj("Front", ball).transform;
+		string[] parts = { "Dunkey", "Head", "Rump" };
+		Vector3[] at = { Vector3.zero, new Vector3(0.35f, 0.3f, 0), new Vector3(-0.35f, 0.3f, 0) };
 		DunkeyDick rig = Make.Obj("Rig", go).AddComponent<DunkeyDick>();
-		rig.rigids = new Transform[0];
-		rig.bones = new Transform[0];
+		rig.rigids = new Transform[parts.Length];
+		rig.bones = new Transform[parts.Length];
+		for (int i = 0; i < parts.Length; i++) {
+			GameObject ball = Make.Obj(parts[i], go);
+			ball.transform.localPosition = at[i];
+			DunkeyBall b = MakeBall<DunkeyBall>(ball, 12, false);
+			b.jumps = Clips("dunkey jump", 2);
+			b.gotcha = Clip("gotcha");
+			SmashyDunky s = ball.AddComponent<SmashyDunky>();
+			s.megaFX = Clips("dunkey mega", 2);
+			s.spinMovePCT = 1;
+			s.soundFX = Clips("dunkey", 2);
+			s.deathFX = Clips("dunkey death", 2);
+			s.front = Make.Obj("Front", ball).transform;
+			rig.rigids[i] = ball.transform;
+			rig.bones[i] = Make.Obj("Bone" + i, rig.gameObject).transform;
+		}
 		return go;
 	}
 
@@ -895,7 +904,7 @@ public static class CommonPrefabs {
 		ui.showAdBar = adbar;
 
 		GameObject cheevo = Bar("CheevoBar");
-		Make.Button("Button", cheevo, null);
+		cheevo.AddComponent<Button>();
 		Achievement(cheevo, Color.green);
 		ui.cheevoBar = cheevo;
 

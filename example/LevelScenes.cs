@@ -163,7 +163,7 @@ public static class LevelScenes {
 		gm.multiplierText = Make.Text("ScoreMultiplier", go);
 
 		GameObject window = Make.Obj("PauseWindow", go);
-		Make.Button("Resume", window, () => gui.pause.isOn = false);
+		Make.Button("Resume", window, () => gui.pauseButton(false));
 		gui.pauseRESTART = Make.Button("Restart", window, gui.restart).gameObject;
 		gui.pauseMENU = Make.Button("Menu", window, gui.menu).gameObject;
 		window.SetActive(false);
@@ -275,10 +275,17 @@ public static class LevelScenes {
 		t.bad = CommonPrefabs.Clip("bad");
 	}
 
-	// The debug keys: Space reloads the level, Q breaks every brick.
+	// The debug keys: Space reloads the level, Q breaks every brick; and the frame rate on its
+	// Text, placed once (ShowFPS keeps it on across scenes).
 	static void DebugKeys() {
 		GameObject go = Make.Obj("Debug");
 		go.AddComponent<Shit>();
 		go.AddComponent<winButton>();
+		if (GameObject.Find("FPS") == null) {
+			GameObject fps = Make.Obj("FPS");
+			fps.AddComponent<Canvas>();
+			Make.Text("Text", fps);
+			fps.AddComponent<ShowFPS>();
+		}
 	}
 }

@@ -646,9 +646,8 @@ public class ObstacleTests : GameTest {
 	[Fact]
 	public void Debug_keys_reload_and_win_and_the_frame_rate_shows() {
 		Play();
-		GameObject fps = Go("FPS", 0, 0);
-		Text text = Go("Text", 0, 0, fps).AddComponent<Text>();
-		fps.AddComponent<ShowFPS>();
+		GameObject fps = GameObject.Find("FPS");
+		Text text = fps.GetComponentInChildren<Text>();
 		LevelManager first = LevelManager.instance;
 		Host.Run(0.6f);
 		Assert.Equal("60.00 FPS", text.text);
@@ -657,7 +656,7 @@ public class ObstacleTests : GameTest {
 		Host.Run(2 / 60f);
 		Assert.NotSame(first, LevelManager.instance);
 		Assert.Equal(Level, Application.loadedLevelName);
-		Assert.True(fps != null);
+		Assert.Same(fps, Assert.Single(Obj.FindObjectsOfType<ShowFPS>()).gameObject); // kept, not placed again
 
 		Host.Run(1.5f);
 		Host.Key(KeyCode.Q);

@@ -295,7 +295,6 @@ public class PlayTests : GameTest {
 		Host.Run(0.5f);
 		Assert.Equal(at, b.transform.position);
 
-		GUIManager.instance.pause.isOn = true;   // the pause toggle, then the window's resume
 		Press("GUI/PauseWindow/Resume");
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(LM.active);

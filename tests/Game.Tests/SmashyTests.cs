@@ -272,6 +272,7 @@ public class SmashyTests : GameTest {
 	[InlineData(8)]
 	[InlineData(9)]
 	[InlineData(10)]
+	[InlineData(12)]
 	public void ABounce_FiresTheSmashysPower(int smashy) {
 		Play(smashy, bought: true);
 		if (smashy == 7)
@@ -451,6 +452,7 @@ public class SmashyTests : GameTest {
 			case 8: return Count("Egg(Clone)") == 2;
 			case 9: return b.GetComponent<SmashyGreedy>().coinCollider.enabled; // grabs coins at the brick it hits
 			case 10: return !b.GetComponent<SmashySpooly>().m.activeSelf && !b.myCollider.enabled; // a ghost
+			case 12: return b.transform.parent.GetComponentsInChildren<Ball>().Count(o => o.rigid.velocity.y > 12) == 2; // the other parts pop
 		}
 		throw new ArgumentException("no power case for " + smashy);
 	}
