@@ -55,6 +55,7 @@ public class SmashyGate : MonoBehaviour, ISwitch
 
     public void SwitchWarning()
     {
+        if (!gateUnlocked) return;
         boxCollider.enabled = false;
         //Do a flashing warning effect 'if necessary'
         cylinder.gameObject.SetActive(!cylinder.gameObject.activeSelf);

@@ -26,10 +26,6 @@ public class ObstacleTests : GameTest {
 		Assert.True(Until(() => started, 10));
 	}
 
-	static DestroyBrick Brick(GameObject prefab, float x, float y) {
-		return ((GameObject)Obj.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity)).GetComponent<DestroyBrick>();
-	}
-
 	static DestroyBrick BrickAt(float x, float y) {
 		return Obj.FindObjectsOfType<DestroyBrick>().FirstOrDefault(b => Vector2.Distance(b.transform.position, new Vector2(x, y)) < 0.1f);
 	}
@@ -66,28 +62,6 @@ public class ObstacleTests : GameTest {
 		return AudioManager.instance.GetComponentsInChildren<AudioSource>().SelectMany(s => s.playedClips).ToList();
 	}
 
-	// A switch as a level holds it: a trigger with its button (a child mesh) and its animation.
-	static PressSwitch Switch(float x, float y, float time, GameObject receiver, params GameObject[] extras) {
-		GameObject go = Box(Go("Switch", x, y), true);
-		go.AddComponent<Animation>();
-		Go("Button", x, y, go).AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
-		PressSwitch s = go.AddComponent<PressSwitch>();
-		s.switchReceiverObject = receiver;
-		s.extras = extras;
-		s.unlockTime = time;
-		s.buttonGreen = new Material((Shader)null);
-		s.press = new AudioClip("press");
-		return s;
-	}
-
-	// A gate: its bar ("Cylinder") and the middle that tells whether the ball went through.
-	static SmashyGate Gate(float x, float y) {
-		GameObject go = Go("Gate", x, y);
-		Box(Go("Cylinder", x, y, go), false);
-		Box(Go("Middle", x, y, go), true).AddComponent<GateMiddle>();
-		return go.AddComponent<SmashyGate>();
-	}
-
 	static bool Shut(SmashyGate gate) {
 		GameObject bar = gate.transform.Find("Cylinder").gameObject;
 		return bar.activeSelf && bar.GetComponent<BoxCollider2D>().enabled;
@@ -95,85 +69,57 @@ public class ObstacleTests : GameTest {
 
 	// --- 24 switches and gates -------------------------------------------------------------------
 
-	[Fact]
-	public void Switch_hit_by_the_ball_moves_the_block_and_opens_the_gate_until_it_times_out() {
-		SwitchBlock block = null;
-		SmashyGate gate = null;
-		PressSwitch sw = null;
-		Play(() => {
-			block = Go("Block", 2, 4).AddComponent<SwitchBlock>();
-			block.finalpos = new Vector3(-2, 5, 0);
-			block.finalrot = 90;
-			gate = Gate(0, 4.5f);
-			sw = Switch(2, -3, 4, block.gameObject, gate.gameObject);
-		});
-		Put(2, -3);
-		Put(0, -0.75f, 3.2f);
-		Assert.True(sw.switchActive);
-		Assert.Contains(sw.press, Heard());
-		Assert.Equal(new Vector3(-2, 5, 0), block.transform.position);
-		Angle(90, block.transform);
-		Assert.False(Shut(gate));
+	// Level 1-10: switches at (-2.7, 0.2) and (2.7, 0.2); the gate at (0, 4.3) in the shelf, the
+	// vault's gold brick at (0, 5.6) behind the lid; the turner under the gate.
+	const string Switches = "level_1_10";
 
-		Host.Run(4);
-		Assert.False(sw.switchActive);
-		Assert.Equal(new Vector3(2, 4, 0), block.transform.position);
-		Angle(0, block.transform);
+	[Fact]
+	public void Switches_open_the_gate_together_move_the_lid_and_turner_and_the_gate_waits_for_the_ball() {
+		Play(null, Switches);
+		PressSwitch left = GameObject.Find("SwitchLeft").GetComponent<PressSwitch>();
+		SmashyGate gate = Find<SmashyGate>();
+		Transform lid = Find<SwitchBlock>().transform, turner = Find<MultiSwitchBlock>().transform;
+		Hit(-2.7f, 0.2f);
+		Host.Run(6.5f); // the left switch warns: the gate, shut, stays so
+		Assert.True(left.switchActive);
+		Assert.Contains(left.press, Heard());
 		Assert.True(Shut(gate));
+		Assert.Equal(new Vector3(-2.4f, 5.2f, 0), lid.position);
+		Angle(90, lid);
+		Angle(45, turner);
+
+		Hit(2.7f, 0.2f);
+		Assert.False(Shut(gate));
+		Put(0, 4.2f);
+		Put(1.5f, 5, 11.5f); // through the gate; both switches time out meanwhile
+		Assert.False(Shut(gate));
+		Assert.Equal(new Vector3(-2.4f, 5.2f, 0), lid.position);
+		Angle(0, turner);
+		Put(0, 4.2f);
+		Put(1.5f, 3.5f, 3.5f); // back out below
+		Assert.True(Shut(gate));
+		Assert.Equal(new Vector3(0, 5.1f, 0), lid.position);
+		Angle(0, lid);
 		NoErrors();
 	}
 
 	[Theory]
-	[InlineData(true, 90)]
-	[InlineData(false, 180)]
+	[InlineData(true, 45)]
+	[InlineData(false, 90)]
 	public void Switch_hit_again_while_on_restarts_its_time_and_signals_again_unless_blocked(bool blocked, float turned) {
-		MultiSwitchBlock turner = null;
-		PressSwitch sw = null;
-		Play(() => {
-			turner = Go("Turner", -2, 4).AddComponent<MultiSwitchBlock>();
-			sw = Switch(2, -3, 5, turner.gameObject);
-			sw.blockSwitchSignalIfAlreadyOn = blocked;
-		});
-		Put(2, -3);
+		Play(null, Switches);
+		PressSwitch sw = GameObject.Find("SwitchRight").GetComponent<PressSwitch>();
+		Transform turner = Find<MultiSwitchBlock>().transform;
+		sw.blockSwitchSignalIfAlreadyOn = blocked;
+		Put(2.7f, 0.2f);
 		Put(0, -0.75f, 1);
-		Hit(2, -3);
-		Host.Run(4.5f); // 5.5 s after the first hit: still on
+		Hit(2.7f, 0.2f);
+		Host.Run(7.5f); // 8.5 s after the first hit: still on
 		Assert.True(sw.switchActive);
-		Angle(turned, turner.transform);
+		Angle(turned, turner);
 		Host.Run(4);
 		Assert.False(sw.switchActive);
-		Angle(turned - 90, turner.transform);
-	}
-
-	[Fact]
-	public void Gate_of_two_switches_opens_on_the_second_and_stays_open_while_the_ball_is_inside() {
-		SmashyGate gate = null;
-		SwitchBlock block = null;
-		Play(() => {
-			gate = Gate(0, 4.5f);
-			gate.switchMin = 2;
-			gate.keepOpenIfSmashyInside = true;
-			GameObject middle = gate.transform.Find("Middle").gameObject;
-			middle.AddComponent<buttonCheck>();
-			block = Go("Block", 2, 4).AddComponent<SwitchBlock>();
-			block.finalpos = new Vector3(-2, 4, 0);
-			block.positionCheck = middle;
-			Switch(2, -3, 3.5f, gate.gameObject, block.gameObject);
-			Switch(-2, -3, 3.5f, gate.gameObject);
-		});
-		Hit(2, -3);
-		Assert.True(Shut(gate));
-		Hit(-2, -3);
-		Assert.False(Shut(gate));
-		Put(0, 4.2f);
-		Put(0, 5.6f, 6); // through the gate; both switches time out meanwhile
-		Assert.False(Shut(gate));
-		Assert.Equal(new Vector3(-2, 4, 0), block.transform.position);
-		Put(0, 4.2f);
-		Put(0, 3.3f, 3.5f); // back out below
-		Assert.True(Shut(gate));
-		Assert.Equal(new Vector3(2, 4, 0), block.transform.position);
-		NoErrors();
+		Angle(turned - 45, turner);
 	}
 
 	// --- 25 moving obstacles ---------------------------------------------------------------------
