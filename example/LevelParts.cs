@@ -115,10 +115,11 @@ public static partial class LevelParts {
 	// --- 11: moving obstacles --------------------------------------------------------------------
 
 	// Above the rows: a steel brick running between two posts, a brick that wraps round, two
-	// invaders marching down, a chain shuttling from the left wall, a spinner and loose bricks;
-	// between the ball and the rows: the scales and a roaming block; among the trampolines: a
-	// turning paddle, a windmill and a lift. Most start with the level; the lift and the invaders
-	// with the launch, the chain and the snake a few seconds after the level loads.
+	// invaders marching down, a chain shuttling from the left wall, a spinner, and a loose brick
+	// and a one-sided one (the ragdoll frees the loose one with the level); between the ball and
+	// the rows: the scales and a roaming block; among the trampolines: a turning paddle, a
+	// windmill, a lift and the snake. Most start with the level; the lift and the invaders with
+	// the launch, the chain and the snake a few seconds after the level loads.
 	static void Movers() {
 		GameObject steel = Block("SteelBrick", 0, 3.6f, 0.9f, 0.4f, null, true);
 		steel.AddComponent<Rigidbody2D>().isKinematic = true;
@@ -147,8 +148,8 @@ public static partial class LevelParts {
 		Block("Spinner", 2.4f, 5.8f, 1, 0.2f, null, true).AddComponent<Spin>().spin = new Vector3(0, 0, 1);
 
 		Go("Ragdoll", 0, 0).AddComponent<ragdollPleaseWOrk>();
-		Brick(CommonPrefabs.Brick, -2.4f, 5.2f).gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
-		Brick(CommonPrefabs.OneSidedBrick, 1.8f, 4.6f);
+		Brick(CommonPrefabs.Brick, -1.5f, 5.5f).gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+		Brick(CommonPrefabs.OneSidedBrick, -2.4f, 5);
 
 		Snake();
 		Scales();

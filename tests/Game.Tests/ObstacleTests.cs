@@ -124,39 +124,22 @@ public class ObstacleTests : GameTest {
 
 	// --- 25 moving obstacles ---------------------------------------------------------------------
 
+	// Level 1-11: the moving obstacles, each on its own (Find<T>); the scale and seesaw hold a
+	// brick on each pan, a loose brick floats at (-1.5, 5.5).
+	const string Movers = "level_1_11";
+
 	static string Pose(Transform t) { return t.position + " " + t.eulerAngles; }
 
 	[Fact]
 	public void Moving_obstacles_start_with_the_level_or_the_launch_and_move_as_set() {
-		Transform[] onStart = null, onLaunch = null;
-		Rigidbody2D loose = null, oneSided = null;
-		Animator anim = null;
-		Host.LoadScene(Level);
-		Host.Build(() => {
-			Move move = Go("Move", 0, 4).AddComponent<Move>();
-			move.horizontalSpeed = 1;
-			move.horizontalBoundary = 3;
-			MoveSwitch ms = Go("MoveSwitch", 0, 5).AddComponent<MoveSwitch>();
-			ms.horizontalSpeed = ms.verticalSpeed = 1;
-			ms.horizontalBoundary = ms.verticalBoundary = 3;
-			RotateSimple rs = Go("RotateSimple", 2, 0).AddComponent<RotateSimple>();
-			rs.rotateSpeed = 5;
-			Spin spin = Go("Spin", 0, 1).AddComponent<Spin>();
-			spin.spin = new Vector3(0, 0, 1);
-			onStart = new Component[] { move, ms, rs, spin, Go("Steel", 0, 3.5f).AddComponent<MoveSteelBrick>(),
-				Go("Rotate", -2, 0).AddComponent<Rotate>() }.Select(c => c.transform).ToArray();
-			MovePlatform mp = Go("Platform", 3, -1).AddComponent<MovePlatform>();
-			mp.speed = mp.moveDist = 1;
-			onLaunch = new[] { mp.transform, Go("Invaders", 1, -1).AddComponent<SpaceInvaders>().transform };
-			DelayAnimation da = Go("Delayed", 0, 0).AddComponent<DelayAnimation>();
-			da.waitExtraTime = 0.5f;
-			da.offset = 0.25f;
-			anim = da.gameObject.AddComponent<Animator>();
-			Go("Ragdoll", 0, 0).AddComponent<ragdollPleaseWOrk>();
-			loose = Brick(CommonPrefabs.Brick, -3, 4.5f).gameObject.AddComponent<Rigidbody2D>();
-			loose.gravityScale = 0;
-			oneSided = Brick(CommonPrefabs.OneSidedBrick, 3, 4.5f).GetComponent<Rigidbody2D>();
-		});
+		Host.LoadScene(Movers);
+		Transform[] onStart = new Component[] { Find<Move>(), Find<MoveSwitch>(), Find<RotateSimple>(), Find<Spin>(),
+			Find<MoveSteelBrick>(), Find<Rotate>() }.Select(c => c.transform).ToArray();
+		Transform[] onLaunch = { Find<MovePlatform>().transform, Find<SpaceInvaders>().transform };
+		Rigidbody2D loose = BrickAt(-1.5f, 5.5f).GetComponent<Rigidbody2D>(), oneSided = Find<OneSidedBrick>().GetComponent<Rigidbody2D>();
+		Animator anim = Find<DelayAnimation>().GetComponent<Animator>();
+		EgyptianScale scale = Find<EgyptianScale>();
+		eqyptianScale2 seesaw = Find<eqyptianScale2>();
 		string[] start = onStart.Select(Pose).ToArray(), launch = onLaunch.Select(Pose).ToArray();
 		Host.Run(0.2f);
 		Assert.Equal(start, onStart.Select(Pose));
@@ -174,9 +157,16 @@ public class ObstacleTests : GameTest {
 		Assert.Null(anim.GetComponent<DelayAnimation>());
 
 		Launch();
+		Obj.Destroy(scale.side2.transform.GetChild(0).gameObject);
+		Obj.Destroy(seesaw.side1.transform.GetChild(0).gameObject);
 		Host.Run(1);
 		for (int i = 0; i < onLaunch.Length; i++)
 			Assert.NotEqual(launch[i], Pose(onLaunch[i]));
+		Assert.Equal(-1, Find<MoveSteelBrick>().direction); // turned back at the right post
+		Assert.Equal(0.9f, scale.side1.transform.position.y, 1); // the side that keeps its brick rises
+		Assert.Equal(-0.1f, scale.side2.transform.position.y, 1);
+		Angle(-6.5f, scale.top.transform);
+		Angle(30, seesaw.transform);
 		NoErrors();
 	}
 
@@ -184,40 +174,31 @@ public class ObstacleTests : GameTest {
 	[InlineData(false, -2.5f, -1.5f)] // wraps round to the other side
 	[InlineData(true, 1.5f, 2.6f)]    // turns back
 	public void Move_past_its_boundary_wraps_round_or_turns_back(bool reverse, float min, float max) {
-		Move move = null;
-		Play(() => {
-			move = Go("Move", 2, 4).AddComponent<Move>();
-			move.horizontalSpeed = 2;
-			move.horizontalBoundary = 2.5f;
-			move.reverse = reverse;
-		});
+		Play(null, Movers);
+		Move move = Find<Move>();
+		move.transform.position = new Vector3(2, 4.3f, 0);
+		move.horizontalSpeed = 2;
+		move.horizontalBoundary = 2.5f;
+		move.reverse = reverse;
 		Host.Run(0.5f);
 		Assert.InRange(move.transform.position.x, min, max);
 	}
 
 	[Fact]
 	public void Rotate_turns_its_interval_waits_and_turns_back_to_rest() {
-		Rotate r = null;
-		Play(() => {
-			r = Go("Rotate", -2, 4).AddComponent<Rotate>();
-			r.rotateIntervalDegrees = 90;
-			r.rotateTime = r.waitTime = 0.5f;
-		});
-		Host.Run(0.6f);
-		Angle(90, r.transform);
+		Play(null, Movers);
+		Transform r = Find<Rotate>().transform;
 		Host.Run(1.1f);
-		Angle(0, r.transform);
+		Angle(180, r);
+		Host.Run(2.1f);
+		Angle(0, r);
 	}
 
 	[Fact]
 	public void Chain_waits_three_seconds_then_shuttles_between_the_middle_and_the_left_wall() {
-		Transform chain = null;
-		Play(() => {
-			chain = Go("Chain", -3, 4).AddComponent<ChainMove>().transform;
-			Go("Link", -3.36f, 4, chain.gameObject);
-			Go("Link", -2.64f, 4, chain.gameObject);
-		});
-		Host.Run(2.4f);
+		Host.LoadScene(Movers);
+		Transform chain = Find<ChainMove>().transform;
+		Host.Run(2.9f);
 		Assert.Equal(-3, chain.position.x, 3);
 		Host.Run(3); // moved right until its right end passed the middle; waits there
 		Assert.Equal(-0.72f, chain.position.x, 1);
@@ -228,70 +209,19 @@ public class ObstacleTests : GameTest {
 	}
 
 	[Fact]
-	public void Steel_brick_turns_back_at_a_metal_brick() {
-		MoveSteelBrick steel = null;
-		Play(() => {
-			GameObject go = Box(Go("Steel", 0, 4), true);
-			go.AddComponent<Rigidbody2D>().isKinematic = true;
-			steel = go.AddComponent<MoveSteelBrick>();
-			Box(Go("Metal", 2, 4), false).tag = "metal";
-		});
-		Host.Run(1);
-		Assert.Equal(-1, steel.direction);
-		Assert.InRange(steel.transform.position.x, -0.5f, 1);
-	}
-
-	[Fact]
-	public void Scales_tip_when_a_side_loses_its_bricks() {
-		EgyptianScale scale = null;
-		eqyptianScale2 seesaw = null;
-		Play(() => {
-			scale = Go("Scale", -2, 4).AddComponent<EgyptianScale>();
-			scale.side1 = Go("Side1", -3, 4, scale.gameObject);
-			scale.side2 = Go("Side2", -1, 4, scale.gameObject);
-			scale.top = Go("Top", -2, 5, scale.gameObject);
-			scale.area = new Vector2(2, 2);
-			scale.speed = 10;
-			seesaw = Go("Seesaw", 2, 4).AddComponent<eqyptianScale2>();
-			seesaw.side1 = Go("Side1", 1, 4, seesaw.gameObject);
-			seesaw.side2 = Go("Side2", 3, 4, seesaw.gameObject);
-			seesaw.speed = 1;
-			foreach (GameObject side in new[] { scale.side1, scale.side2, seesaw.side1, seesaw.side2 })
-				for (int i = 0; i < 2; i++)
-					Go("Weight", 0, 0, side);
-		});
-		Obj.Destroy(scale.side2.transform.GetChild(0).gameObject);
-		Obj.Destroy(seesaw.side1.transform.GetChild(0).gameObject);
-		Host.Run(2);
-		Assert.Equal(5, scale.side1.transform.position.y, 1);
-		Assert.Equal(3, scale.side2.transform.position.y, 1);
-		Angle(-13, scale.top.transform);
-		Angle(30, seesaw.transform);
-	}
-
-	[Fact]
 	public void Snake_moves_its_head_a_step_inside_its_area_and_the_body_follows() {
-		SnakeScript snake = null;
-		Play(() => {
-			snake = Go("Snake", 0, 4).AddComponent<SnakeScript>();
-			snake.area = new Vector2(3, 3);
-			snake.xSnapSize = snake.ySnapSize = 0.5f;
-			snake.delay = 0.25f;
-			snake.stepsTillChangeDirection = 2;
-			for (int i = 0; i < 3; i++)
-				Go("Segment", -0.5f * i, 4, snake.gameObject);
-		});
+		Host.LoadScene(Movers);
 		UnityEngine.Random.seed = 7;
-		Transform head = snake.transform.GetChild(0);
+		Transform snake = Find<SnakeScript>().transform, head = snake.GetChild(0);
 		for (int move = 0; move < 12; move++) {
-			Vector3[] before = snake.transform.Cast<Transform>().Select(t => t.position).ToArray();
+			Vector3[] before = snake.Cast<Transform>().Select(t => t.position).ToArray();
 			Until(() => head.position != before[0], 2.5f);
 			Host.Step(); // the body follows a frame later
 			Assert.Equal(0.5f, Vector3.Distance(before[0], head.position), 3);
-			Assert.InRange(head.position.x, -1.5f, 1.5f);
-			Assert.InRange(head.position.y, 2.5f, 5.5f);
-			Assert.Equal(before[0], snake.transform.GetChild(1).position);
-			Assert.Equal(before[1], snake.transform.GetChild(2).position);
+			Assert.InRange(head.position.x, 0.6f, 3);
+			Assert.InRange(head.position.y, -5.4f, -3.8f);
+			Assert.Equal(before[0], snake.GetChild(1).position);
+			Assert.Equal(before[1], snake.GetChild(2).position);
 		}
 	}
 
@@ -339,24 +269,19 @@ public class ObstacleTests : GameTest {
 		Assert.Equal(breaks, BrickAt(x, y) == null);
 	}
 
+	// Level 1-12: bombs (ExplodeOnImpact) at (-1.2, 3.6) and (1.2, 3.6), a loose crate on the right one.
 	[Theory]
 	[InlineData(false, 3, false)]
 	[InlineData(true, 0.3f, false)]
 	[InlineData(true, 3, true)]
 	public void Explosive_brick_goes_off_on_a_hard_knock_once_the_ball_is_launched(bool launched, float speed, bool boom) {
-		Rigidbody2D crate = null;
-		Play(() => {
-			DestroyBrick bomb = Brick(CommonPrefabs.ExplodeBrick, 0, 4.5f);
-			bomb.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
-			bomb.gameObject.AddComponent<ExplodeOnImpact>();
-			crate = Brick(CommonPrefabs.Brick, 0, 4.95f).gameObject.AddComponent<Rigidbody2D>();
-			crate.gravityScale = 0;
-		});
+		Play(null, "level_1_12");
+		Rigidbody2D crate = BrickAt(1.2f, 4.05f).GetComponent<Rigidbody2D>();
 		if (launched)
 			Launch();
 		crate.velocity = new Vector2(0, -speed);
 		Host.Run(0.3f);
-		Assert.Equal(boom, BrickAt(0, 4.5f) == null);
+		Assert.Equal(boom, BrickAt(1.2f, 3.6f) == null);
 	}
 
 	// --- 27 fields and pushers -------------------------------------------------------------------

@@ -5,7 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs 11-13 and 16 in level 1-4 (no tutorial window, no trial smashy): the character window
-// (ChooseSmashy), hearts (EnergySystem), unlocking and buying smashies, and the smashies' powers.
+// (ChooseSmashy), hearts (EnergySystem), unlocking and buying smashies, and the smashies' powers
+// (Cacty waiting on a brick: level 1-12).
 public class SmashyTests : GameTest {
 	const int Flamey = 0, Bomby = 1, Puffy = 2, Bunny = 8, Greedy = 9, Dunkey = 12;
 	const string Window = "ChooseSmashy(Clone)/Canvas/";
@@ -359,42 +360,23 @@ public class SmashyTests : GameTest {
 		NoErrors();
 	}
 
-	// A cactus riding a brick falls when the brick breaks; a trampoline loads it, and the next thing
-	// it touches sets off a ring of spikes.
+	// Level 1-12's cactus rides the top left brick, over the exploding one: it falls when its brick
+	// breaks; a trampoline loads it, and the next thing it touches sets off a ring of spikes.
 	[Fact]
 	public void ACactusOnABrick_FallsWhenItsBrickBreaks_AndBurstsAfterATrampoline() {
-		Host.AddScene("cactus_1_4", () => {
-			LevelScenes.Level(1, 4);
-			Cactus(GameObject.Find("Bricks").transform.GetChild(1).gameObject); // row 1, x -1.2
-		});
-		Play(Bomby, bought: true, level: "cactus_1_4");
+		Play(Flamey, level: "level_1_12");
 		CactusBrick cactus = Find<CactusBrick>();
-		Centred(); // Bomby's blast breaks the bricks around the middle one
+		Ball().rigid.position = new Vector2(-2.4f, 2.1f); // the ball on the exploding brick
+		Host.Step();
+		Ball().rigid.position = new Vector2(0, -0.75f);
 		Assert.True(Until(() => !cactus.GetComponent<Rigidbody2D>().isKinematic, 2));
 		Assert.True(cactus.collider.enabled);
 
-		Draw(140, 320, 300); // under the falling cactus, clear of the ball
+		Draw(40, 220, 300); // under the falling cactus, clear of the ball
 		Assert.True(Until(() => cactus.loaded, 2));
 		Assert.True(Until(() => cactus == null, 3));
 		Assert.True(Count("Spike(Clone)") >= 20);
 		NoErrors();
-	}
-
-	// The cactus brick: Cacty's ball without his power, held over the brick and still (kinematic).
-	static void Cactus(GameObject brick) {
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(CommonPrefabs.Smashies[5]);
-		SmashyCactus power = go.GetComponent<SmashyCactus>();
-		CactusBrick cb = go.AddComponent<CactusBrick>();
-		cb.shrapnel = power.shrapnel;
-		UnityEngine.Object.DestroyImmediate(power);
-		go.GetComponent<Rigidbody2D>().isKinematic = true;
-		cb.brick = brick;
-		cb.collider = go.GetComponent<CircleCollider2D>();
-		cb.collider2 = go.transform.GetChild(2).GetComponent<CircleCollider2D>();
-		cb.aura = go.AddComponent<SpriteRenderer>();
-		cb.aura.enabled = false;
-		Make.Obj("Particles", go).AddComponent<ParticleSystem>();
-		cb.cry = cb.cry2 = cb.extraSound = CommonPrefabs.Clip("cry");
 	}
 
 	// No smashy carries SmashyLine; here Flamey does: it lowers the dotted line, keeps trampolines
