@@ -77,6 +77,7 @@ public static class Physics2D {
 	internal static void Simulate(float dt) {
 		if (dt <= 0)
 			return;
+		Effectors();
 		foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
 			rb.Step(dt);
 
@@ -131,6 +132,25 @@ public static class Physics2D {
 		foreach (var p in previous)
 			if (!now.ContainsKey(p.Key))
 				Send(p.Key.Item1, p.Key.Item2, p.Value, "Exit", null);
+	}
+
+	// Each enabled AreaEffector2D on a trigger collider pushes every body with a collider inside
+	// it, once, by forceMagnitude along the effector's right (its direction at angle 0).
+	static void Effectors() {
+		foreach (AreaEffector2D e in Object.FindObjectsOfType<AreaEffector2D>()) {
+			Collider2D area = e.GetComponent<Collider2D>();
+			if (!e.enabled || area == null || !area.enabled || !area.isTrigger)
+				continue;
+			Collider2D.Shape s = area.WorldShape();
+			HashSet<Rigidbody2D> pushed = new HashSet<Rigidbody2D>();
+			foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>()) {
+				Rigidbody2D rb = c.attachedRigidbody;
+				Contact k;
+				if (rb != null && c.enabled && !ignored[area.gameObject.layer & 31, c.gameObject.layer & 31]
+					&& Overlap(s, c.WorldShape(), out k) && pushed.Add(rb))
+					rb.AddForce((Vector2)e.transform.right * e.forceMagnitude);
+			}
+		}
 	}
 
 	static bool Dynamic(Rigidbody2D rb) { return rb != null && !rb.isKinematic; }

@@ -68,6 +68,7 @@ public class SpringJoint2D : Behaviour {
 	public float frequency = 1;
 }
 
+// Not kept only: Physics2D pushes the bodies inside its trigger collider (Effectors).
 public class AreaEffector2D : Behaviour {
 	public float forceMagnitude;
 }
