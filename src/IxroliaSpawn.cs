@@ -27,6 +27,7 @@ public class IxroliaSpawn : MonoBehaviour {
 		
 	private void Awake () {
 		instance = this;
+		dottedline = GameObject.Find("dottedline").transform;
 	}
 	
 	// Update is called once per frame
@@ -49,6 +50,7 @@ public class IxroliaSpawn : MonoBehaviour {
 	private void touchDown () {
 		
 		source.Play();
+		firstball = LineSpawn.instance.firstball;
 		linestart = v3;
 		lineend = v3;
 		Vector3 v4 = Vector3.Lerp(linestart,lineend,0.5f);

@@ -104,10 +104,10 @@ public class LineSpawnAlt : MonoBehaviour    {
 			currentTram.transform.rotation = Quaternion.Euler(0,0,rotationAmount);
 			
 			currentTram.transform.localScale = new Vector3(tSize,1,1);
+			
+			tramComponent.linestart = new Vector2(power/2,0);
+			tramComponent.lineend = new Vector2(-power/2,0);
 		}
-		
-		tramComponent.linestart = new Vector2(power/2,0);
-		tramComponent.lineend = new Vector2(-power/2,0);
 		
 	}
 	
@@ -119,7 +119,10 @@ public class LineSpawnAlt : MonoBehaviour    {
 	//when release finger
 	//---------------
 	void touchUp(){
-		start();
+		if(currentTram != null){
+			start();
+		}
+		currentTram = null;
 	}
 	
 	public void start(){

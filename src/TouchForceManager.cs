@@ -103,6 +103,7 @@ public class TouchForceManager : MonoBehaviour {
 			//Calculate the direction of the force
 			Vector2 force_out = new Vector2(Mathf.Cos(angle) * (strength_out), Mathf.Abs(Mathf.Sin(angle) * (strength_out)));
 			
+			LineSpawn.instance.start();
 			theBall.rigid.velocity = force_out;
 			ReleaseTime();
 		}
