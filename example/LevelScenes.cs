@@ -25,6 +25,8 @@ public static class LevelScenes {
 				Host.AddScene("level_" + w + "_9" + g, () => Bonus(world, group));
 			}
 		}
+		// Level 1-13's pocket: its clip starts it (SmashyPocketMove.initialize) as the level loads.
+		Host.AddClipEvent("pocketstart", 0, "initialize", 1.5f);
 	}
 
 	// A normal level (or the boss level, 3-31).

@@ -415,50 +415,46 @@ public class ObstacleTests : GameTest {
 
 	// --- 27 fields and pushers -------------------------------------------------------------------
 
+	// Level 1-13: gravity fields pulling at (-2.4, -0.9) and pushing out at (2.4, -0.9), radius
+	// 0.6; the blizzard band, y -0.4 to 0.6; the pocket at y 3.4; a tap trampoline at (-2.4, -4.2),
+	// a push at (2.4, -4.2) and a forcefield at (-1.2, -3), their scripts off; the net at y -5.8.
+	const string Fields = "level_1_13";
+
 	[Fact]
-	public void Fields_pull_the_ball_a_tap_bounces_it_and_a_net_it_touched_goes() {
-		GameObject net = null;
-		Play(() => {
-			Circle<GravityField>(Go("Field", 2, -3, null, "wall"), 1.5f, true).force = 1;
-			net = Box(Go("Net", -2, -3), false);
-			net.AddComponent<SafetyNet>();
-		});
-		Put(1, -3, 0.25f);
-		Assert.True(Smashy.rigid.velocity.x > 0.5f);
+	public void Fields_pull_the_ball_a_tap_push_or_forcefield_bounces_it_and_a_net_it_touched_goes() {
+		Play(null, Fields);
+		Put(-2, -0.9f, 0.25f);
+		Assert.True(Smashy.rigid.velocity.x < -0.5f);
+		Put(-2.4f, -3.9f);
+		Assert.Equal(12, Smashy.rigid.velocity.y, 3);
+		Put(2.4f, -3.6f);
+		Assert.Equal(6, Smashy.rigid.velocity.y, 3); // a quarter of its strength, its radius unread
+		Put(-1.2f, -2.4f);
+		Assert.Equal(14, Smashy.rigid.velocity.y, 3);
+		Host.Step();
+		Assert.Null(GameObject.Find("Tap"));
+		Assert.Null(GameObject.Find("Forcefield"));
+		Assert.NotNull(GameObject.Find("Push"));
 
-		Put(-2, -3);
+		Put(0, -5.65f);
 		Put(0, -0.75f, 0.9f);
-		Assert.True(net != null);
+		Assert.NotNull(GameObject.Find("Net"));
 		Host.Run(0.2f);
-		Assert.True(net == null);
-
-		TapTrampoline tap = null;
-		Host.Build(() => {
-			tap = Box(Go("Tap", 0, -0.75f, null, "trampoline"), true).AddComponent<TapTrampoline>();
-			tap.strength = 12;
-		});
-		Host.Run(2 / 60f);
-		Assert.Equal(12, Smashy.rigid.velocity.y, 1);
-		Assert.True(tap == null);
+		Assert.Null(GameObject.Find("Net"));
 		NoErrors();
 	}
 
 	[Fact]
 	public void Gravity_field_pushes_out_when_set_to_and_a_pull_gives_up_for_a_second_after_eight() {
-		GravityField pull = null;
-		Play(() => {
-			Circle<GravityField>(Go("Push", -2, -3, null, "wall"), 1.5f, true).push = true;
-			pull = Circle<GravityField>(Go("Pull", 2, -3, null, "wall"), 1.5f, true);
-			pull.force = 1;
-		});
-		GameObject.Find("Push").GetComponent<GravityField>().force = 1;
-		Put(-1, -3, 0.25f);
-		Assert.True(Smashy.rigid.velocity.x > 0.5f);
-		Put(2, -3, 8.2f); // held in the middle
-		Put(1, -3, 0.25f);
+		Play(null, Fields);
+		Obj.Destroy(Find<SmashyPocketMove>().gameObject); // its zoom would slow the game
+		Put(2, -0.9f, 0.25f);
+		Assert.True(Smashy.rigid.velocity.x < -0.5f);
+		Put(-2.4f, -0.9f, 8.2f); // held in the middle
+		Put(-2, -0.9f, 0.25f);
 		Assert.Equal(0, Smashy.rigid.velocity.x);
 		Host.Run(0.8f);
-		Assert.True(Smashy.rigid.velocity.x > 0.5f);
+		Assert.True(Smashy.rigid.velocity.x < -0.5f);
 	}
 
 	[Theory]
@@ -468,43 +464,34 @@ public class ObstacleTests : GameTest {
 		GameManager.unlockedsmashies[smashy] = true;
 		GameManager.currentSmashy = smashy;
 		GameManager.Save();
-		Blizzard blizzard = null;
 		Music music = null;
 		Play(() => {
 			music = Go("Music", 0, 0).AddComponent<Music>();
 			music.source = music.gameObject.AddComponent<AudioSource>();
-			blizzard = Go("Blizzard", 0, 0).AddComponent<Blizzard>();
-			blizzard.gameObject.AddComponent<AreaEffector2D>();
-			blizzard.blizzard = blizzard.gameObject.AddComponent<AudioSource>();
-		});
+		}, Fields);
+		Blizzard blizzard = Find<Blizzard>();
 		AreaEffector2D box = blizzard.GetComponent<AreaEffector2D>();
 		Assert.Equal(0, music.source.volume);
 		Assert.Equal(0, box.forceMagnitude);
 		Launch();
 		Assert.Equal(wind, box.forceMagnitude);
+		Put(0, 0.1f, 0.25f);
+		Assert.Equal(wind / 4, Smashy.rigid.velocity.x, 3);
 		Obj.Destroy(blizzard.gameObject);
 		Host.Step();
 		Assert.Equal(1, music.source.volume);
 	}
 
 	[Fact]
-	public void Push_sends_the_ball_up_at_a_quarter_of_its_strength_from_its_rim_and_goes() {
-		Play();
-		Host.Build(() => Circle<Push>(Go("Push", 0, -3), 1, false).strength = 10);
-		Host.Step();
-		Put(0.5f, -3);
-		Assert.Equal(new Vector2(0, 2.5f), Smashy.rigid.velocity);
-		Host.Run(0.1f);
-		Assert.Null(GameObject.Find("Push"));
-	}
-
-	[Fact]
-	public void Forcefield_adds_to_the_first_body_it_touches_by_where_it_is_and_goes() {
-		Play();
-		Host.Build(() => Box(Go("Forcefield", -1, -1.75f), true, 3).AddComponent<forcefield>());
-		Host.Step();
-		Assert.Equal(new Vector2(5, 10), Smashy.rigid.velocity);
-		Assert.Null(GameObject.Find("Forcefield"));
+	public void Pocket_slides_between_the_walls_and_zooms_in_near_the_first_brick() {
+		Play(null, Fields);
+		Rigidbody2D pocket = Find<SmashyPocketMove>().rigid;
+		Assert.True(Until(() => pocket.velocity.x < 0, 3)); // turned at the right wall
+		Assert.Equal(-1.5f, pocket.velocity.x, 3);
+		Assert.InRange(pocket.position.x, 2.9f, 3.2f);
+		Assert.True(Until(() => Time.timeScale == 0.5f, 4)); // over the brick at (-2.4, 1.5)
+		Assert.InRange(pocket.position.x, -3.1f, -1.7f);
+		Assert.InRange(GameObject.Find("Camera").transform.position.z, -5, 0);
 	}
 
 	[Fact]
@@ -516,17 +503,6 @@ public class ObstacleTests : GameTest {
 		GameplayManager.instance.trampolinesLeft = 0;
 		Hit(0, -5.3f);
 		Assert.Single(cloud.played);
-	}
-
-	[Fact]
-	public void Ball_near_the_last_brick_zooms_the_camera_in_and_slows_the_game() {
-		Play();
-		Smashy.gameObject.AddComponent<LastBrickZoom>();
-		Host.Step();
-		Vector3 brick = GameObject.FindGameObjectWithTag("brick").transform.position;
-		Put(brick.x, brick.y - 1);
-		Assert.Equal(-2.5f, GameObject.Find("Camera").transform.position.z, 3);
-		Assert.Equal(0.5f, Time.timeScale);
 	}
 
 	[Fact]
@@ -570,19 +546,14 @@ public class ObstacleTests : GameTest {
 		NoErrors();
 	}
 
+	// Level 1-14: LineSpawnAlt in place of LineSpawn.
 	[Fact]
 	public void Alternative_line_grows_a_tilted_trampoline_at_the_finger_and_launches_on_release() {
-		LineSpawnAlt alt = null;
-		Play(() => {
-			alt = Go("LineSpawnAlt", 0, 0).AddComponent<LineSpawnAlt>();
-			alt.trampoline = LineSpawn.instance.trampoline;
-			alt.dottedline = LineSpawn.instance.dottedline;
-			alt.minTrampSize = 0.5f;
-			alt.trampSize = 2;
-			alt.chargeTime = 0.5f;
-			alt.rSensitivity = 10;
-			alt.power = 4;
-		});
+		Play(null, "level_1_14");
+		LineSpawnAlt alt = LineSpawnAlt.instance;
+		Touch(360, 900, 360, 800); // above the dotted line: nothing
+		Assert.False(LevelManager.instance.start);
+		NoErrors();
 		Touch(360, 200, 360, 100, false);
 		Transform tram = alt.currentTram.transform;
 		Assert.Equal(-4.4f, tram.position.y, 3);
@@ -595,19 +566,13 @@ public class ObstacleTests : GameTest {
 		Assert.Equal(3, Smashy.rigid.velocity.y, 1);
 	}
 
+	// Level 1-15: IxroliaSpawn in place of LineSpawn.
 	[Theory]
 	[InlineData(420, false)] // drawn too short: dropped
 	[InlineData(600, true)]
-	public void Ixrolia_line_slows_time_while_drawn_and_keeps_the_trampoline_unless_too_short(float x1, bool kept) {
-		IxroliaSpawn ix = null;
-		Play(() => {
-			LineSpawn.instance.enabled = false;
-			ix = Go("Ixrolia", 0, 0).AddComponent<IxroliaSpawn>();
-			ix.trampoline = LineSpawn.instance.trampoline;
-			ix.dottedline = LineSpawn.instance.dottedline;
-			ix.source = ix.gameObject.AddComponent<AudioSource>();
-			ix.slow = 0.3f;
-		});
+	public void Ixrolia_line_slows_time_while_drawn_and_keeps_the_trampoline_and_launches_unless_too_short(float x1, bool kept) {
+		Play(null, "level_1_15");
+		IxroliaSpawn ix = IxroliaSpawn.instance;
 		Touch(360, 200, x1, 200, false);
 		Assert.Equal(0.3f, Time.timeScale);
 		Trampoline t = ix.tramComponent;
@@ -616,28 +581,44 @@ public class ObstacleTests : GameTest {
 		Host.Step();
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(kept, t != null);
+		Assert.Equal(kept, LevelManager.instance.start);
 	}
 
+	// Level 1-16: TouchForceManager in place of LineSpawn. Screen y 480 is world -1.6, just below
+	// the dotted line; the ball waits at (0, -0.75).
 	[Fact]
-	public void Touch_force_pad_moves_to_the_finger_grows_and_flings_the_ball_on_release() {
-		TouchForceManager pad = null;
-		Play(() => {
-			LineSpawn.instance.enabled = false;
-			pad = Box(Go("Pad", 0, -3), true).AddComponent<TouchForceManager>();
-			pad.transform.localScale = new Vector3(2, 1, 1);
-			pad.touchForce = 0.5f;
-			pad.strength = 10;
-			pad.dottedline = LineSpawn.instance.dottedline;
-		});
-		Put(0.2f, -4.3f);
-		Touch(360, 200, 460, 150, false);
-		Assert.Equal(-4.4f, pad.transform.position.y, 3);
+	public void Touch_force_pad_moves_to_the_finger_grows_and_on_release_flings_the_ball_into_play() {
+		Play(null, "level_1_16");
+		TouchForceManager pad = Find<TouchForceManager>();
+		Touch(360, 480, 460, 430, false);
+		Assert.Equal(-1.6f, pad.transform.position.y, 3);
 		Assert.Equal(2.5f, pad.transform.localScale.x, 3);
-		Host.Touch(TouchPhase.Ended, new Vector2(460, 150));
+		Host.Touch(TouchPhase.Ended, new Vector2(460, 430));
 		Host.Run(3 / 60f);
+		Assert.True(LevelManager.instance.start);
 		Assert.True(Smashy.rigid.velocity.y > 0);
-		Assert.Equal(9.8f, Smashy.rigid.velocity.magnitude, 1);
+		Assert.Equal(9, Smashy.rigid.velocity.magnitude, 1);
 		Assert.Equal(new Vector3(1, -0.1f, 1), pad.transform.localScale);
+		NoErrors();
+	}
+
+	// --- scenery (level 1-17) --------------------------------------------------------------------
+
+	[Fact]
+	public void Scenery_blinks_swims_shakes_builds_its_mesh_drops_the_hotdog_and_a_wing_lost_unlaunched_counts() {
+		Play(null, "level_1_17");
+		Transform eye = GameObject.Find("Eye").transform, fish = GameObject.Find("Fish").transform;
+		Vector3 swim = fish.position, rock = GameObject.Find("Rock").transform.position;
+		float shut = 1;
+		for (int i = 0; i < 8 * 60; i++, Host.Step())
+			shut = Mathf.Min(shut, eye.localScale.y);
+		Assert.Equal(0.6f, shut, 3);
+		Assert.True(fish.position.x > swim.x);
+		Assert.NotEqual(rock, GameObject.Find("Rock").transform.position);
+		Assert.Null(GameObject.Find("Hotdog")); // Dunkey is locked
+		Assert.Equal(200, Find<GenerateMesh>().GetComponent<MeshFilter>().mesh.vertices.Length);
+		Assert.Null(GameObject.Find("Wing"));
+		Assert.Equal(1, GameManager.achievements[25]);
 		NoErrors();
 	}
 
