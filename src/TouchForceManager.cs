@@ -94,7 +94,7 @@ public class TouchForceManager : MonoBehaviour {
 			Debug.Log(ceiling, gameObject);
 
 			Debug.Log(angle, gameObject);
-			angle += (fingerAngle * fingerPow / fingerAngle) * ceiling;
+			angle += fingerPow * ceiling;
 			Debug.Log(angle, gameObject);
 
 			//Convert angle to radian for trig functions

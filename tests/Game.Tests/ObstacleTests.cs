@@ -602,6 +602,15 @@ public class ObstacleTests : GameTest {
 		NoErrors();
 	}
 
+	[Fact]
+	public void Touch_force_pad_held_still_flings_the_ball_straight_up() {
+		Play(null, "level_1_16");
+		Touch(360, 480, 360, 480);
+		Host.Step();
+		Assert.Equal(0, Smashy.rigid.velocity.x, 3);
+		Assert.True(Smashy.rigid.velocity.y > 8);
+	}
+
 	// --- scenery (level 1-17) --------------------------------------------------------------------
 
 	[Fact]
