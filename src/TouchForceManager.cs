@@ -94,7 +94,7 @@ public class TouchForceManager : MonoBehaviour {
 			Debug.Log(ceiling, gameObject);
 
 			Debug.Log(angle, gameObject);
-			angle += (fingerAngle * fingerPow / fingerAngle) * ceiling;
+			angle += fingerPow * ceiling;
 			Debug.Log(angle, gameObject);
 
 			//Convert angle to radian for trig functions
@@ -103,6 +103,7 @@ public class TouchForceManager : MonoBehaviour {
 			//Calculate the direction of the force
 			Vector2 force_out = new Vector2(Mathf.Cos(angle) * (strength_out), Mathf.Abs(Mathf.Sin(angle) * (strength_out)));
 			
+			LineSpawn.instance.start();
 			theBall.rigid.velocity = force_out;
 			ReleaseTime();
 		}
