@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Physics2D (a plain step: bodies move, overlapping colliders get
-// trigger and collision messages, dynamic bodies bounce), ray and line casts, LayerMask, and the
+// trigger and collision messages, dynamic bodies bounce, area effectors push), ray and line casts, LayerMask, and the
 // Collision2D / ContactPoint2D / RaycastHit2D values the messages and casts carry.
 using System.Collections.Generic;
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: 2D colliders (circle and box, scaled and rotated with their
-// transform) and the joints and effectors, which only keep their values.
+// transform), the spring joint (its body pulls, PhysicsBodies) and the area effector (Physics2D
+// pushes).
 namespace UnityEngine {
 
 public class Collider2D : Behaviour {
@@ -69,7 +70,6 @@ public class SpringJoint2D : Behaviour {
 	public float frequency = 1;
 }
 
-// Not kept only: Physics2D pushes the bodies inside its trigger collider (Effectors).
 public class AreaEffector2D : Behaviour {
 	public float forceMagnitude;
 }

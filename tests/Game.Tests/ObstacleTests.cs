@@ -8,9 +8,9 @@ using Obj = UnityEngine.Object;
 using static LevelParts;
 
 // Jobs 24-30 of JOBS.md: switches and gates, moving obstacles, special bricks, fields and pushers,
-// other controls, debug keys, sound and music. Obstacles are added to a level scene as its scene
-// data would hold them, before the level's first frame. The level's bricks fill y 1.3 to 2.9; the
-// ball waits at (0, -0.75) without gravity until the launch.
+// other controls, debug keys, sound and music. The level parts stand in world 1's levels 10 to 17
+// (LevelParts); what else a test needs is added before the level's first frame. The level's bricks
+// fill y 1.3 to 2.9; the ball waits at (0, -0.75) without gravity until the launch.
 public class ObstacleTests : GameTest {
 	const string Level = "level_1_4"; // past the tutorial levels: nothing holds the start back
 
