@@ -258,10 +258,7 @@ public static class LevelScenes {
 	}
 
 	static void Place(GameObject prefab, GameObject parent, int col, int row) {
-		GameObject b = (GameObject)Object.Instantiate(prefab);
-		b.name = prefab.name;
-		b.transform.SetParent(parent.transform, false);
-		b.transform.position = new Vector3(-2.4f + 1.2f * col, 1.5f + 0.6f * row, 0);
+		LevelParts.Brick(prefab, -2.4f + 1.2f * col, 1.5f + 0.6f * row, parent);
 	}
 
 	// Level 1-2's centre-bounce hint (it removes itself once 1-2 has been won).
