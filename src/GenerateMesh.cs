@@ -10,7 +10,7 @@ public class GenerateMesh : MonoBehaviour
         meshF = GetComponent<MeshFilter>();
         Mesh mesh = meshF.mesh;
 
-        Vector3[] vertices = new Vector3[100 * 2];
+        Vector3[] vertices = new Vector3[100];
         Vector2[] uv = new Vector2[100];
         for (int y = 0; y < 10; y++)
         {
@@ -24,17 +24,17 @@ public class GenerateMesh : MonoBehaviour
         mesh.vertices = vertices;
         mesh.uv = uv;
 
-        int[] triangles = new int[100 * 3];
+        int[] triangles = new int[9 * 9 * 6];
         for (int y = 0; y < 9; y++)
         {
             for (int x = 0; x < 9; x++)
             {
-                triangles[(y * 10 + x) * 3] = (y + 1) * 10 + x;
-                triangles[(y * 10 + x) * 3 + 1] = y * 10 + x + 1;
-                triangles[(y * 10 + x) * 3 + 2] = y * 10 + x;
-                triangles[(y * 10 + x) * 3 + 3] = y * 10 + 1 + x;
-                triangles[(y * 10 + x) * 3 + 4] = (y + 1) * 10 + x;
-                triangles[(y * 10 + x) * 3 + 5] = (y + 1) * 10 + x + 1;
+                triangles[(y * 9 + x) * 6] = (y + 1) * 10 + x;
+                triangles[(y * 9 + x) * 6 + 1] = y * 10 + x + 1;
+                triangles[(y * 9 + x) * 6 + 2] = y * 10 + x;
+                triangles[(y * 9 + x) * 6 + 3] = y * 10 + 1 + x;
+                triangles[(y * 9 + x) * 6 + 4] = (y + 1) * 10 + x;
+                triangles[(y * 9 + x) * 6 + 5] = (y + 1) * 10 + x + 1;
             }
         }
 

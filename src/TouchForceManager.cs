@@ -42,7 +42,7 @@ public class TouchForceManager : MonoBehaviour {
 			} if(Input.GetTouch(0).phase == TouchPhase.Moved){
 				v3 = Camera.main.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x,Input.GetTouch(0).position.y,12));
 				touchOn();
-			} else if(Input.GetTouch(0).phase == TouchPhase.Ended){
+			} else if(Input.GetTouch(0).phase == TouchPhase.Ended && active){
 				touchUp();
 			}
 		}

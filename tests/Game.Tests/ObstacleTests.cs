@@ -482,10 +482,21 @@ public class ObstacleTests : GameTest {
 		Assert.True(Smashy.rigid.velocity.y > 8);
 	}
 
+	[Fact]
+	public void Touch_force_touch_refused_above_the_line_does_not_release_the_pad() {
+		Play(null, "level_1_16");
+		Drag(new Vector2(360, 800), new Vector2(360, 800), 0);
+		Host.Run(0.5f);
+		Drag(new Vector2(360, 480), new Vector2(360, 480), 0);
+		Host.Run(3 / 60f);
+		Assert.True(LevelManager.instance.start);
+		Assert.True(Smashy.rigid.velocity.y > 8);
+	}
+
 	// --- scenery (level 1-17) --------------------------------------------------------------------
 
 	[Fact]
-	public void Scenery_blinks_swims_shakes_builds_its_mesh_drops_the_hotdog_and_a_wing_lost_unlaunched_counts() {
+	public void Scenery_blinks_swims_shakes_drops_the_hotdog_and_a_wing_lost_unlaunched_counts() {
 		Play(null, "level_1_17");
 		Transform eye = GameObject.Find("Eye").transform, fish = GameObject.Find("Fish").transform;
 		Vector3 swim = fish.position, rock = GameObject.Find("Rock").transform.position;
@@ -496,10 +507,19 @@ public class ObstacleTests : GameTest {
 		Assert.True(fish.position.x > swim.x);
 		Assert.NotEqual(rock, GameObject.Find("Rock").transform.position);
 		Assert.Null(GameObject.Find("Hotdog")); // Dunkey is locked
-		Assert.Equal(200, Find<GenerateMesh>().GetComponent<MeshFilter>().mesh.vertices.Length);
 		Assert.Null(GameObject.Find("Wing"));
 		Assert.Equal(1, GameManager.achievements[25]);
 		NoErrors();
+	}
+
+	[Fact]
+	public void Ground_mesh_holds_two_triangles_a_cell_of_three_vertices_each_using_every_vertex() {
+		Play(null, "level_1_17");
+		Mesh mesh = Find<GenerateMesh>().GetComponent<MeshFilter>().mesh;
+		Assert.Equal(9 * 9 * 2 * 3, mesh.triangles.Length);
+		for (int i = 0; i < mesh.triangles.Length; i += 3)
+			Assert.Equal(3, mesh.triangles.Skip(i).Take(3).Distinct().Count());
+		Assert.Equal(Enumerable.Range(0, mesh.vertices.Length), mesh.triangles.Distinct().OrderBy(v => v));
 	}
 
 	// --- 29 debug keys ---------------------------------------------------------------------------
