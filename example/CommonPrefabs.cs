@@ -33,6 +33,8 @@ public static class CommonPrefabs {
 	public static GameObject[] Smashies;
 	// Their meshes in smashy order; also under Resources "SmashyMeshes/NN <name>".
 	public static GameObject[] SmashyMeshes;
+	// The cactus brick's spikes (Projectile.cactusbrick: damage 2, kept in every smashy's play).
+	public static GameObject CactusSpike;
 
 	// Placeholder sounds and materials shared by the pieces.
 	public static AudioClip NotifySFX;
@@ -70,6 +72,8 @@ public static class CommonPrefabs {
 			TutorialWindow = MakeTutorialWindow();
 			SmashyMeshes = MakeSmashyMeshes();
 			Smashies = MakeSmashies();
+			CactusSpike = Shot("Spike", 0.08f);
+			CactusSpike.GetComponent<Projectile>().cactusbrick = true;
 			ChooseSmashy = MakeChooseSmashy();
 			WinScreen = MakeWinScreen();
 			LoseScreen = MakeLoseScreen();

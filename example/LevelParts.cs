@@ -207,12 +207,13 @@ public static partial class LevelParts {
 		Cactus(GameObject.Find("Bricks").transform.GetChild(10).gameObject);
 	}
 
-	// The cactus brick: Cacty's ball without his power, held over the brick and still (kinematic).
+	// The cactus brick: Cacty's ball without his power, held over the brick and still (kinematic),
+	// bursting into spikes of its own.
 	static void Cactus(GameObject brick) {
 		GameObject go = (GameObject)Object.Instantiate(CommonPrefabs.Smashies[5]);
 		SmashyCactus power = go.GetComponent<SmashyCactus>();
 		CactusBrick cb = go.AddComponent<CactusBrick>();
-		cb.shrapnel = power.shrapnel;
+		cb.shrapnel = CommonPrefabs.CactusSpike;
 		Object.DestroyImmediate(power);
 		go.GetComponent<Rigidbody2D>().isKinematic = true;
 		cb.brick = brick;

@@ -8,7 +8,7 @@ using Xunit;
 // (ChooseSmashy), hearts (EnergySystem), unlocking and buying smashies, and the smashies' powers
 // (Cacty waiting on a brick: level 1-12).
 public class SmashyTests : GameTest {
-	const int Flamey = 0, Bomby = 1, Puffy = 2, Bunny = 8, Greedy = 9, Dunkey = 12;
+	const int Flamey = 0, Bomby = 1, Puffy = 2, Shotty = 3, Bunny = 8, Greedy = 9, Dunkey = 12;
 	const string Window = "ChooseSmashy(Clone)/Canvas/";
 
 	// --- job 11: the character window ---------------------------------------------------------
@@ -367,7 +367,22 @@ public class SmashyTests : GameTest {
 	// breaks; a trampoline loads it, and the next thing it touches sets off a ring of spikes.
 	[Fact]
 	public void ACactusOnABrick_FallsWhenItsBrickBreaks_AndBurstsAfterATrampoline() {
-		Play(Flamey, level: "level_1_12");
+		BurstTheCactus(Flamey);
+		Assert.True(Count("Spike(Clone)") >= 20);
+		NoErrors();
+	}
+
+	// Its spikes are its own (cactusbrick): they outlive Shotty's 0.15 s shots.
+	[Fact]
+	public void TheCactusBricksSpikes_StillFlyWhenShottyPlays() {
+		BurstTheCactus(Shotty);
+		Host.Run(0.25f);
+		Assert.True(Count("Spike(Clone)") > 0);
+		NoErrors();
+	}
+
+	static void BurstTheCactus(int smashy) {
+		Play(smashy, level: "level_1_12");
 		CactusBrick cactus = Find<CactusBrick>();
 		Ball().rigid.position = new Vector2(-2.4f, 2.1f); // the ball on the exploding brick
 		Host.Step();
@@ -378,8 +393,6 @@ public class SmashyTests : GameTest {
 		Draw(40, 220, 300); // under the falling cactus, clear of the ball
 		Assert.True(Until(() => cactus.loaded, 2));
 		Assert.True(Until(() => cactus == null, 3));
-		Assert.True(Count("Spike(Clone)") >= 20);
-		NoErrors();
 	}
 
 	// No smashy carries SmashyLine; here Flamey does: it lowers the dotted line, keeps trampolines
