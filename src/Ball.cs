@@ -62,8 +62,8 @@ public class Ball : MonoBehaviour
 	[HideInInspector] public ParticleSystem power;
 	private bool flameset = false;
 	/// <summary>
-	/// Gravity scale captured in Awake; LateUpdate keeps raising the live value, and firstBall and
-	/// resetGravity put this value back.
+	/// Gravity scale captured in Awake (or in Start, from a body on the root); LateUpdate keeps
+	/// raising the live value, and firstBall and resetGravity put this value back.
 	/// </summary>
 	private float gravity;
     private int layer1, layer2;
@@ -81,7 +81,7 @@ public class Ball : MonoBehaviour
         myCollider = GetComponent<CircleCollider2D>();
 
 		// The body may live higher in the hierarchy; Start then falls back to the root's
-		// Rigidbody2D.
+		// Rigidbody2D and takes its gravity.
 		if(rigid != null)
 		{
 			gravity = rigid.gravityScale;
@@ -108,6 +108,7 @@ public class Ball : MonoBehaviour
 		if(rigid == null)
 		{
 			rigid = transform.root.GetComponent<Rigidbody2D>();
+			gravity = rigid.gravityScale;
 		}
 	}
 	
@@ -439,7 +440,8 @@ public class Ball : MonoBehaviour
                 else if(ability.GetType() == typeof(SmashyDunky))
                 {
                     SmashyDunky bob = (SmashyDunky)ability;
-                    AudioManager.instance.playSound(bob.deathFX[Random.Range(0,bob.deathFX.Length)]);
+                    if(bob.deathFX.Length > 0)
+                        AudioManager.instance.playSound(bob.deathFX[Random.Range(0,bob.deathFX.Length)]);
                 }
                 else AudioManager.instance.playSound(dieFX);
 			}

@@ -152,6 +152,7 @@ public class GameplayManager : MonoBehaviour {
 		}
 		if(brickLerps == 0)
 		{
+			brickLerps = -1;
 			if(GUIManager.instance.showTutorialWindow())
 			{
 				LevelManager.instance.active = false;

@@ -107,5 +107,7 @@ public class IxroliaSpawn : MonoBehaviour {
 			}
 		}
 
+		currentTram = null;
+		tramComponent = null;
 	}
 }

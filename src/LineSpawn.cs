@@ -120,6 +120,7 @@ public class LineSpawn : MonoBehaviour    {
 		lineend = v3;
 		
 		snapped = false;
+		negative = 1;
 		//snap if the end of the line if it lines up with a corner
 		if(v3.x > 2.9f) {
 			linestart = new Vector2(3.6f,linestart.y);
@@ -263,12 +264,12 @@ public class LineSpawn : MonoBehaviour    {
 		if(length<0.7f || (currentTram != null && currentTram.transform.localScale.x<0.1f)){
 			Destroy (currentTram);
 			
-		}else{		
+		}else if(currentTram != null){		
 			if(currentTram != null && currentTram.transform.localScale.x>=maxLength){
 				tramComponent.anim.Play("trampolineIdle");
 				tramComponent.transform.localScale = new Vector3(maxLength,1,1);
-				tramComponent.left.GetComponent<Renderer>().sharedMaterial.SetColor(0,new Color(0,0,1));
-				tramComponent.right.GetComponent<Renderer>().sharedMaterial.SetColor(0,new Color(0,0,1));
+				tramComponent.left.GetComponent<Renderer>().material.SetColor("_Color",new Color(0,0,1));
+				tramComponent.right.GetComponent<Renderer>().material.SetColor("_Color",new Color(0,0,1));
 				
 				currentTram.transform.GetChild(0).localScale = new Vector3(1,1,1);
 				tramComponent.left.LineWidth = 0.3f;

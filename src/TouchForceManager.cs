@@ -39,7 +39,7 @@ public class TouchForceManager : MonoBehaviour {
 					touchDown();
 				}
 
-			} if(Input.GetTouch(0).phase == TouchPhase.Moved){
+			} if(Input.GetTouch(0).phase == TouchPhase.Moved && active){
 				v3 = Camera.main.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x,Input.GetTouch(0).position.y,12));
 				touchOn();
 			} else if(Input.GetTouch(0).phase == TouchPhase.Ended && active){

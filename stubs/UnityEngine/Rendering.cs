@@ -26,7 +26,6 @@ public class Material : Object {
 
 	public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 	public void SetColor(string name, Color value) { colors[name] = value; }
-	public void SetColor(int nameID, Color value) { SetColor("#" + nameID, value); } // property ids are not kept
 	public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : name == "_Color" ? Color.white : new Color(0, 0, 0, 0); }
 }
 

@@ -455,6 +455,20 @@ public class ObstacleTests : GameTest {
 		Assert.Equal(kept, LevelManager.instance.start);
 	}
 
+	// A touch refused (none left) neither moves nor removes the trampoline placed before it.
+	[Fact]
+	public void Ixrolia_touch_refused_leaves_the_placed_trampoline() {
+		Play(null, "level_1_15");
+		Touch(360, 200, 600, 200);
+		Transform t = Find<Trampoline>().transform;
+		Vector3 at = t.position, size = t.localScale;
+		GameplayManager.instance.trampolinesLeft = 0;
+		Touch(360, 200, 380, 200);
+		Assert.True(t != null);
+		Assert.Equal(at, t.position);
+		Assert.Equal(size, t.localScale);
+	}
+
 	// Level 1-16: TouchForceManager in place of LineSpawn. Screen y 480 is world -1.6, just below
 	// the dotted line; the ball waits at (0, -0.75).
 	[Fact]
@@ -483,10 +497,12 @@ public class ObstacleTests : GameTest {
 	}
 
 	[Fact]
-	public void Touch_force_touch_refused_above_the_line_does_not_release_the_pad() {
+	public void Touch_force_touch_refused_above_the_line_neither_grows_nor_releases_the_pad() {
 		Play(null, "level_1_16");
-		Drag(new Vector2(360, 800), new Vector2(360, 800), 0);
+		Vector3 size = Find<TouchForceManager>().transform.localScale;
+		Drag(new Vector2(360, 800), new Vector2(460, 800), 1);
 		Host.Run(0.5f);
+		Assert.Equal(size, Find<TouchForceManager>().transform.localScale);
 		Drag(new Vector2(360, 480), new Vector2(360, 480), 0);
 		Host.Run(3 / 60f);
 		Assert.True(LevelManager.instance.start);

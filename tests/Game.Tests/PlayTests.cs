@@ -261,6 +261,21 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
+	// Dunkey with no death sounds of his own loses a part as any smashy loses its ball.
+	[Fact]
+	public void LoseScreen_DunkeyWithoutDeathSoundsLosesAPart() {
+		GameManager.currentSmashy = 12;
+		Play("level_1_2");
+		foreach (SmashyDunky d in UnityEngine.Object.FindObjectsOfType<SmashyDunky>())
+			d.deathFX = new AudioClip[0];
+		int balls = LM.balls;
+		GM.trampolinesLeft = 1;
+		Draw(-1.5f, -3, 1.5f, -3);
+		Bounce();
+		Assert.True(Until(() => LM.balls < balls, 6));
+		NoErrors();
+	}
+
 	// A level already starred counts no try; in a relay the lost smashy is marked dead and the
 	// lose screen's buttons are tinted.
 	[Theory]
