@@ -98,8 +98,8 @@ public static partial class LevelParts {
 		scenery.AddComponent<StaticBatch>();
 		Go("Eye", -2.4f, 4.2f, scenery).AddComponent<Blink>();
 		Fish fish = Go("Fish", -3, 3.6f, scenery).AddComponent<Fish>();
-		fish.minSpeed = 0.005f;
-		fish.maxSpeed = 0.02f;
+		fish.minSpeed = 0.3f;
+		fish.maxSpeed = 1.2f;
 		LD_Shake rock = Go("Rock", 2.4f, 4.2f, scenery).AddComponent<LD_Shake>();
 		rock.magnitude = 0.05f;
 		rock.frequency = 10;

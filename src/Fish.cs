@@ -28,10 +28,10 @@ public class Fish : MonoBehaviour {
         {
             speedAdjustment -= deceleration;
         }
-        float thisSpeed = (currentSpeed + speedAdjustment) * Time.deltaTime;
+        float thisSpeed = currentSpeed + speedAdjustment;
         thisSpeed = Mathf.Min(maxSpeed, thisSpeed);
         thisSpeed = Mathf.Max(minSpeed, thisSpeed);
-        transform.position += new Vector3(thisSpeed, 0, 0);
+        transform.position += new Vector3(thisSpeed * Time.deltaTime, 0, 0);
         currentSpeed += speedAdjustment * Time.deltaTime;
         Debug.Log(currentSpeed + " " + thisSpeed);
     }

@@ -41,7 +41,7 @@ public class Rotate : MonoBehaviour {
 	{
 		if (degreesTillStop > 0)
 		{
-			float rotateValueDegrees = dir * rotateIntervalDegrees * (Time.deltaTime / waitTime);
+			float rotateValueDegrees = dir * rotateIntervalDegrees * (Time.deltaTime / rotateTime);
       		Vector3 distToRotateBy = new Vector3(0.0f, 0.0f, rotateValueDegrees);
 			degreesTillStop -= Mathf.Abs(rotateValueDegrees);
 			transform.Rotate(distToRotateBy);

@@ -95,7 +95,7 @@ public class SmashyFire : MonoBehaviour, IAbility {
     private void OnTriggerStay2D(Collider2D other)
     {
         if(other.gameObject.CompareTag("brick")){
-            DestroyBrick db = GetComponent<DestroyBrick>();
+            DestroyBrick db = other.GetComponent<DestroyBrick>();
             if(db != null){
                 db.explode(ball,1);
             }

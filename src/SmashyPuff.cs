@@ -44,7 +44,7 @@ public class SmashyPuff : MonoBehaviour, IAbility
         else
         {
             AudioManager.instance.playSound(bigFX[Random.Range(0, 3)]);
-            StartCoroutine(bigBall());
+            StartCoroutine("bigBall");
             size = ball.rigid.velocity.magnitude;
             print(ball.rigid.velocity.magnitude);
             size = Mathf.Min(Mathf.Max(1.5f, size / 10f), 2.5f);
@@ -110,7 +110,7 @@ public class SmashyPuff : MonoBehaviour, IAbility
 
     IEnumerator smallBall()
     {
-        StopCoroutine(bigBall());
+        StopCoroutine("bigBall");
         ball.special = 0;
         GameplayManager.instance.smashyPenetrate(false);
         ball.myCollider.isTrigger = false;

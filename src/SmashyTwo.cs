@@ -61,12 +61,12 @@ public class SmashyTwo : MonoBehaviour, IAbility
 
         if (Main && other != null)
         {
-            Physics2D.LinecastNonAlloc(transform.position, other.position, results);
+            int hits = Physics2D.LinecastNonAlloc(transform.position, other.position, results);
 
             bool first = false;
 
 
-            for (int i = 0; i < results.Length; ++i) { 
+            for (int i = 0; i < hits; ++i) { 
                 if (results[i].collider != null) {
                 if (results[i].collider.CompareTag("brick")) {
 

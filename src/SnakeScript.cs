@@ -61,7 +61,7 @@ public class SnakeScript : MonoBehaviour {
         moveHeadSegment();
     }
 
-    private void moveHeadSegment() {
+    private void moveHeadSegment(int tried = 0) {
         if (direction == Direction.up) {
             if (checkChosenDirection(new Vector2(snakeSegments[0].transform.position.x, snakeSegments[0].transform.position.y + ySnapSize))) {
                 snakeSegments[0].transform.position = new Vector2(snakeSegments[0].transform.position.x, snakeSegments[0].transform.position.y + ySnapSize);
@@ -94,8 +94,12 @@ public class SnakeScript : MonoBehaviour {
         }
 
 
+        // Once all four directions have failed the head is boxed in and stays where it is this step.
+        tried |= 1 << (int)direction;
+        if (tried == 15)
+            return;
         direction = (Direction)Random.Range(0, 4);
-        moveHeadSegment();
+        moveHeadSegment(tried);
     }
 
     private bool checkChosenDirection (Vector3 position) {

@@ -195,6 +195,17 @@ public class ObstacleTests : GameTest {
 	}
 
 	[Fact]
+	public void Rotate_turns_in_its_rotate_time() {
+		Play(null, Movers);
+		Rotate rotate = Find<Rotate>();
+		rotate.rotateTime = 0.5f;
+		Host.Run(0.6f);
+		Angle(180, rotate.transform);
+		Host.Run(1.6f); // waited its second, and turned back in half a second
+		Angle(0, rotate.transform);
+	}
+
+	[Fact]
 	public void Chain_waits_three_seconds_then_shuttles_between_the_middle_and_the_left_wall() {
 		Host.LoadScene(Movers);
 		Transform chain = Find<ChainMove>().transform;
@@ -223,6 +234,19 @@ public class ObstacleTests : GameTest {
 			Assert.Equal(before[0], snake.GetChild(1).position);
 			Assert.Equal(before[1], snake.GetChild(2).position);
 		}
+	}
+
+	// In a lane one step high the head reaches its end with the body behind it: boxed in, it waits.
+	[Fact]
+	public void Snake_boxed_in_at_the_end_of_its_lane_waits_there() {
+		Host.LoadScene(Movers);
+		SnakeScript snake = Find<SnakeScript>();
+		snake.area = new Vector2(1.2f, 0.4f);
+		Transform head = snake.transform.GetChild(0);
+		Host.Run(4);
+		Assert.InRange(head.position.x, 1.2f, 2.4f);
+		Assert.Equal(-4.6f, head.position.y, 3);
+		NoErrors();
 	}
 
 	// --- 26 special bricks -----------------------------------------------------------------------
@@ -510,6 +534,15 @@ public class ObstacleTests : GameTest {
 		Assert.Null(GameObject.Find("Wing"));
 		Assert.Equal(1, GameManager.achievements[25]);
 		NoErrors();
+	}
+
+	[Fact]
+	public void Fish_swims_its_speed_a_second_not_a_frame() {
+		Play(null, "level_1_17");
+		Transform fish = GameObject.Find("Fish").transform;
+		float x = fish.position.x;
+		Host.Run(1);
+		Assert.Equal(0.3f, fish.position.x - x, 1); // its minimum speed, 0.3 a second
 	}
 
 	[Fact]

@@ -333,6 +333,34 @@ public class SmashyTests : GameTest {
 		NoErrors();
 	}
 
+	// A tap while Puffy is still puffing up after the bounce deflates it all the same.
+	[Fact]
+	public void ATap_WhilePuffyGrows_DeflatesIt() {
+		Play(Puffy, bought: true);
+		OffCentre();
+		Tap(120, 910);
+		Host.Run(0.5f);
+		Assert.Equal(1, Ball().transform.localScale.x);
+		NoErrors();
+	}
+
+	// Zip's zap hits the bricks on the line to Zappy now, not those it crossed on an earlier frame:
+	// a zap along the top row of level 3-10 for one frame gives its tough brick (2.4, 2.7) one hit.
+	[Fact]
+	public void TheZap_HitsOnlyTheBricksOnTheLineNow() {
+		Play(4, bought: true, level: "level_3_10");
+		ToughBrick tough = Find<ToughBrick>();
+		Rigidbody2D zip = Ball().rigid, zappy = Ball().GetComponent<SmashyTwo>().other.GetComponent<Rigidbody2D>();
+		zip.position = new Vector2(-0.6f, 2.7f);
+		zappy.position = new Vector2(3.3f, 2.7f);
+		Host.Step();
+		zip.position = new Vector2(-0.4f, -0.75f);
+		zappy.position = new Vector2(0.4f, -0.75f);
+		Host.Run(0.2f);
+		Assert.True(tough != null); // not destroyed
+		NoErrors();
+	}
+
 	[Fact]
 	public void AnOffCentreBounce_ChargesNoSuper() {
 		Play(Flamey, bought: true);
