@@ -16,4 +16,8 @@ public class LD_Swell : MonoBehaviour {
 		
 	}
 
+	private void OnDestroy () {
+		solidBricks.Remove(this);
+	}
+
 }

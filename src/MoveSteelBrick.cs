@@ -18,10 +18,10 @@ public class MoveSteelBrick : MonoBehaviour {
 		if (time){
 			transform.position += new Vector3(Time.deltaTime * speed * direction, 0,0);
 			if (transform.position.x > boundary){
-				direction = -direction;
+				direction = -Mathf.Abs(direction);
 			}
 			if (transform.position.x < -boundary){
-				direction = -direction;
+				direction = Mathf.Abs(direction);
 			}
 		}
 	}

@@ -17,16 +17,16 @@ public class MoveSwitch : MonoBehaviour {
 	private void Update () {
 		if (time){
 			if (transform.position.x > horizontalBoundary){
-				horizontalSpeed = -horizontalSpeed;
+				horizontalSpeed = -Mathf.Abs(horizontalSpeed);
 			}
 			if (transform.position.x < -horizontalBoundary){
-				horizontalSpeed = -horizontalSpeed;
+				horizontalSpeed = Mathf.Abs(horizontalSpeed);
 			}
 			if (transform.position.y > verticalBoundary){
-				verticalSpeed = -verticalSpeed;
+				verticalSpeed = -Mathf.Abs(verticalSpeed);
 			}
 			if (transform.position.y < -verticalBoundary){
-				verticalSpeed = -verticalSpeed;
+				verticalSpeed = Mathf.Abs(verticalSpeed);
 			}
 			transform.position += new Vector3(Time.deltaTime * horizontalSpeed , Time.deltaTime * verticalSpeed , 0);
 		}

@@ -81,7 +81,7 @@ public class ParticleManager : MonoBehaviour {
 
     public void breakBrick(Vector3 pos,int i)
     {
-        if (i < 4)
+        if (i < 3)
         {
             if (breakbrickInstance != null)
             {

@@ -184,6 +184,7 @@ public class SmashyBomb : MonoBehaviour ,IAbility {
             smoke.enableEmission = false;
             body.materials = defaultBombyMaterial;
             lit = 0;
+            CancelInvoke();
         }
     }
 }

@@ -75,11 +75,11 @@ public class SmashyCactus : MonoBehaviour, IAbility {
         AudioManager.instance.playSound(shootFX[Random.Range(0, shootFX.Length)]);
     }
     private System.Collections.IEnumerator cactusBlast(){loaded = false;
+        achievement = 0;
         int number = 20;
         for (int z = 0; z < number*2; z++)
         {
             GameObject shrap = Instantiate(shrapnel, transform.position, Quaternion.identity) as GameObject;
-            achievement = 0;
             AudioManager.instance.playSound(6);
             Rigidbody2D shrap_ar = shrap.GetComponent<Rigidbody2D>();
             // z * 360 / number is integer division done before the radian conversion: with 20 it

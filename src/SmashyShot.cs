@@ -90,8 +90,8 @@ public class SmashyShot : MonoBehaviour, IAbility
             GameObject proj = Instantiate(shrapnel, transform.position, Quaternion.identity) as GameObject;
             Rigidbody2D r = proj.GetComponent<Rigidbody2D>();
             
-            float sin = Mathf.Sin((float)(i - 3) / 7f);
-            float cos = 1f - sin;
+            float sin = Mathf.Sin((float)(i - shots / 2) / 7f);
+            float cos = Mathf.Cos((float)(i - shots / 2) / 7f);
 
             float newX = dir.x * cos - dir.y * sin;
             float newY = dir.x * sin + dir.y * cos;

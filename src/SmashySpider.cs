@@ -137,6 +137,7 @@ public class SmashySpider : MonoBehaviour, IAbility
     IEnumerator shoot(Vector3 v2)
     {
         CancelInvoke();
+        brick = null;
         RaycastHit2D[] cast = Physics2D.RaycastAll(transform.position, (v2 - transform.position).normalized * 30);
         bool couldnotfind = false;
         for (int i = 0; i < cast.Length; i++)
@@ -212,6 +213,7 @@ public class SmashySpider : MonoBehaviour, IAbility
     IEnumerator megaShoot(Vector3 v2)
     {
         CancelInvoke();
+        brick = null;
 
         Shake.instance.shake(2, 2);
         line.SetWidth(0, 0);
