@@ -317,7 +317,7 @@ public class GUIManager : MonoBehaviour {
 
 	public void subtractCoin(int coins)
 	{
-		GameManager.subtractCoin();
+		GameManager.addCoin(-coins);
 		int number = GameManager.coins;
 		coin.text = "" + number;
 		coinAnim.Play ();

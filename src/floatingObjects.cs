@@ -25,7 +25,7 @@ public class floatingObjects : MonoBehaviour {
 	}
 
 	void enableTrophies() {
-		Debug.Log("====>floatingObjects.enableTrophies===="+allAchievments.transform.position);
+		Debug.Log("====>floatingObjects.enableTrophies===="+(allAchievments != null ? allAchievments.transform.position.ToString() : ""));
 		if(allChallenges != null) {
 			// Shown only when no challenges remain active.
 			allChallenges.SetActive(GameManager.activeChallenges.Length == 0 ? true : false);
@@ -41,10 +41,10 @@ public class floatingObjects : MonoBehaviour {
 			Trophy270.SetActive(false);
 		}
 		else if(GameManager.totalStars() >= 270 && Trophy270 != null) {
-			Trophy360.SetActive(false);
+			if(Trophy360 != null) Trophy360.SetActive(false);
 			Trophy270.SetActive(true);
 		} else {
-			Trophy360.SetActive(false);
+			if(Trophy360 != null) Trophy360.SetActive(false);
 			Trophy270.SetActive(false);
 		}
 	}

@@ -212,6 +212,23 @@ public class FrontTests : GameTest {
 		NoErrors();
 	}
 
+	// The floating trophies: with 270 stars the 270 trophy shows even where the scene leaves the
+	// all-achievements or the 360 trophy unassigned.
+	[Theory]
+	[InlineData("allAchievments")]
+	[InlineData("Trophy360")]
+	public void Worlds_The270TrophyShowsWithATrophyFieldUnassigned(string field) {
+		for (int l = 0; l < 90; l++)
+			GameManager.stars[l / 30, l % 30] = 3;
+		GameManager.Save();
+		Host.LoadScene("worlds");
+		floatingObjects fo = Find<floatingObjects>();
+		typeof(floatingObjects).GetField(field).SetValue(fo, null);
+		Host.Run(0.5f);
+		Assert.True(fo.Trophy270.activeSelf);
+		NoErrors();
+	}
+
 	// --- 4 settings ------------------------------------------------------------------------------
 
 	[Fact]

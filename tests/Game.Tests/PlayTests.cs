@@ -220,6 +220,17 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
+	// Coins taken through the level's GUI go by the count given, and the counter shows the rest.
+	[Fact]
+	public void Coins_SubtractedByTheCountGiven() {
+		GameManager.coins = 100;
+		Play("level_1_2");
+		GUIManager.instance.subtractCoin(25);
+		Assert.Equal(75, GameManager.coins);
+		Assert.Equal("75", GUIManager.instance.coin.text);
+		NoErrors();
+	}
+
 	// The ace survives bounces before the first brick and bounces that broke one; a bounce that
 	// broke nothing after that loses it.
 	[Fact]
