@@ -750,7 +750,7 @@ Debug.Log("====>ChooseSmashy.chageCenterObject22222=====");
         channel2.CallStatic("RemoveBuyAllSkin");
 		if(!locked)
 		{
-			if(GameManager.smashyhearts[GameManager.currentSmashy] > 0)
+			if(GameManager.smashyhearts[mysmashy] > 0)
 				GameManager.currentSmashy = mysmashy;
 			else
 				GameManager.currentSmashy = 0;

@@ -129,6 +129,7 @@ public class ChooseWorld : MonoBehaviour {
 		able = false;
 		float lerp = 0;
 		MeshRenderer[] meshRenderers = transform.FindChild ("Objects").GetChild (unlock).GetComponentsInChildren<MeshRenderer>();
+		Material whiten = new Material(greyout);
 		Shake.instance.shake (15, 1);
 		while (lerp<1) {
 			lerp += Time.deltaTime * 2;
@@ -136,7 +137,7 @@ public class ChooseWorld : MonoBehaviour {
 				Material[] materials = new Material[meshRenderers [i].sharedMaterials.Length];
 				for (int j=0; j<meshRenderers[i].sharedMaterials.Length; j++) {
 					if(!meshRenderers[i].CompareTag("metal")){
-					materials [j] = new Material(greyout);
+					materials [j] = whiten;
 					materials[j].color = Color.Lerp(greyout.color, Color.white, lerp);
 					meshRenderers [i].materials = materials;
 					}

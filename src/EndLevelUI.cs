@@ -100,7 +100,7 @@ public class EndLevelUI : MonoBehaviour
 		dials [0].transform.localPosition = new Vector3 (-1.75f + 0, 0.32f, 0);
 		dials [1].transform.localPosition = new Vector3 (-1.75f + 3.5f*((float)(LevelManager.instance.twoStars)/(float)(LevelManager.instance.threeStars)), 0.32f, 0);
 	  	try {
-	  		firsttime = (GameManager.unlockedlevels[world, level+1]);
+	  		firsttime = (GameManager.highscores[world, level] == 0);
 		} catch {
 		}
 		print("First time?"+firsttime);
@@ -176,7 +176,7 @@ public class EndLevelUI : MonoBehaviour
       Shake.instance.shake(1,1);
 			clutch.transform.parent.gameObject.SetActive (true);
 			clutch.text = "CLUTCH +"+points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars);
-			points = points + (points_per_tram*2);
+			points = points + points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars);
 			MYmath.text = ""+points;
 			Achievements.addToAchievement (3, 1);
 			addScore (30); // Fake above floor.
@@ -219,7 +219,7 @@ public class EndLevelUI : MonoBehaviour
 			AudioManager.instance.playSound (0);
 			ace.text = "ACE +"+(points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars)+1);
 			ace.transform.parent.gameObject.SetActive(true);
-			points = points  + (points_per_tram*2) + 1;
+			points = points  + points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars) + 1;
 			MYmath.text = ""+points;
 			Achievements.addToAchievement (2, 1);
 			addScore (30); // Fake above floor.
@@ -234,7 +234,7 @@ public class EndLevelUI : MonoBehaviour
 		}
 
 		// Newfangled star system implementation.
-    GameManager.highscores [world, level] = points;
+    GameManager.highscores [world, level] = Mathf.Max (GameManager.highscores [world, level], points);
 		challengecomplete = checkChallenge (STARS);
 
 		evaluateStars (STARS);
@@ -472,7 +472,6 @@ public class EndLevelUI : MonoBehaviour
 			GameManager.smashyMAXhearts [GameManager.currentSmashy]=10;
 		} 
     GameObject bar = null;
-    bars++;
     twobar = 2;
 		if (type == BarType.Pachinko) 
 		{
@@ -645,8 +644,9 @@ public class EndLevelUI : MonoBehaviour
 			{
 				bar.transform.localPosition = new Vector3(-12, ypos, 0);
 			}
+      bars++;
+      banners.Add(type, bar);
 		}
-    banners.Add(type, bar);
   }
 
   private void replaceBar(BarType oldbar, BarType newbar)
@@ -771,7 +771,7 @@ public class EndLevelUI : MonoBehaviour
 				{ "WatchedAdsPct", GameManager.adPressedPct(world)},
 				{ "Stars", GameManager.totalStars()},
 				{ "Coins", GameManager.coins},
-				{ "AchievementsUnlocked", GameManager.coins}
+				{ "AchievementsUnlocked", Achievements.achievements.Count - Achievements.inProgressAchievements.Count}
 			});
 		}
 		string TRIES = string.Empty + tries + " 次试炼";
@@ -975,7 +975,7 @@ public class EndLevelUI : MonoBehaviour
 
 	public void tapHeart()
 	{
-		if (!outro) 
+		if (!outro && banners.ContainsKey(BarType.Heart)) 
 		{
 			GameManager.smashyMAXhearts [GameManager.currentSmashy]++;
 			GameManager.smashyhearts [GameManager.currentSmashy] = GameManager.smashyMAXhearts [GameManager.currentSmashy];
@@ -1122,6 +1122,9 @@ public class EndLevelUI : MonoBehaviour
 	{
 		if(re.Equals("addcoins"))
 		{
+			GameManager.watched_ad [world,level] = true;
+			watched_the_ad = true;
+			Destroy (banners[BarType.Advert].GetComponentInChildren<Button> ());
 			if (GUIManager.instance != null) 
 			{
 				GUIManager.instance.addCoin(AD_MONEY);
@@ -1133,6 +1136,10 @@ public class EndLevelUI : MonoBehaviour
 			if (GameManager.coins >= PACHINKO_MONEY && !GameManager.areAllSmashiesUnlocked() && !showpachinko)
 			{
 				replaceBar (BarType.Advert, BarType.Pachinko);
+			}
+			else
+			{
+				removeBar (BarType.Advert);
 			}
 			AudioManager.instance.playSound (chaching);
 			treasure.SetActive(true);

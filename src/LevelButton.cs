@@ -61,6 +61,7 @@ public class LevelButton : MonoBehaviour
     }
     public void unTouch()
     {
+        StopAllCoroutines();
         text.text = "" + levelnum;
         image.color = myColor;
         transform.localScale = new Vector3(1, 1, 1);

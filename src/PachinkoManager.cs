@@ -171,7 +171,7 @@ public class PachinkoManager : MonoBehaviour
     public void slot(string s)
     {
 
-        if (s.Equals("Smashy"))
+        if (s.Equals("Smashy") && !got_the_smashy)
         {
             string analytic = "PachinkoWin" + GameManager.howManySmashiesUnlocked();
             var options = new Dictionary<string, object>();

@@ -95,6 +95,11 @@ public class bonusWheel : MonoBehaviour {
 		for (int i = transform.childCount; i >= 1; i--) {
 			DestroyImmediate(transform.GetChild(0).gameObject);
 		}
+		if(wedgeMeshes != null) {
+			foreach(Mesh m in wedgeMeshes) {
+				DestroyImmediate(m);
+			}
+		}
 	}
 
 	// returns angle in degrees from an angle eg (x, y, ...)

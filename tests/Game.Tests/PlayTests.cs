@@ -390,6 +390,17 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
+	// A win below the level's highscore keeps the highscore.
+	[Fact]
+	public void WinScreen_ALowerScoreKeepsTheHighscore() {
+		GameManager.highscores[0, 1] = 9000;
+		Play("level_1_2");
+		Win();
+		GameManager.Load();
+		Assert.Equal(9000, GameManager.highscores[0, 1]);
+		NoErrors();
+	}
+
 	// No trampoline left at the win gives the clutch bonus (two trampolines' worth) and no ace.
 	[Fact]
 	public void WinScreen_NoTrampolinesLeft_ClutchBonusWithoutAce() {
