@@ -220,6 +220,17 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
+	// Coins taken through the level's GUI go by the count given, and the counter shows the rest.
+	[Fact]
+	public void Coins_SubtractedByTheCountGiven() {
+		GameManager.coins = 100;
+		Play("level_1_2");
+		GUIManager.instance.subtractCoin(25);
+		Assert.Equal(75, GameManager.coins);
+		Assert.Equal("75", GUIManager.instance.coin.text);
+		NoErrors();
+	}
+
 	// The ace survives bounces before the first brick and bounces that broke one; a bounce that
 	// broke nothing after that loses it.
 	[Fact]
@@ -391,6 +402,17 @@ public class PlayTests : GameTest {
 		Assert.Equal(8101, GameManager.highscores[0, 1]);
 		Assert.Equal(3, GameManager.stars[0, 1]);
 		Assert.True(GameManager.unlockedlevels[0, 2]);
+		NoErrors();
+	}
+
+	// A win below the level's highscore keeps the highscore.
+	[Fact]
+	public void WinScreen_ALowerScoreKeepsTheHighscore() {
+		GameManager.highscores[0, 1] = 9000;
+		Play("level_1_2");
+		Win();
+		GameManager.Load();
+		Assert.Equal(9000, GameManager.highscores[0, 1]);
 		NoErrors();
 	}
 
