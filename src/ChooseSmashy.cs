@@ -363,7 +363,7 @@ public class ChooseSmashy : MonoBehaviour
 				MarketItem m = ((PurchaseWithMarket)StoreInfo.GetPurchasableItemWithProductId(SmashyAssets.product(i)).PurchaseType).MarketItem;
 				if(m != null)
 				{
-					if(m.MarketPriceAndCurrency != null && ! price.text.Equals(string.Empty))
+					if(m.MarketPriceAndCurrency != null && ! string.IsNullOrEmpty(m.MarketCurrencyCode))
 					{
 						print("Price and code");
 						price.text = (m.Price.ToString("n2")+ " " + m.MarketCurrencyCode);
