@@ -165,6 +165,9 @@ public class EndLevelUI : MonoBehaviour
 		MYmath.text = ""+points;
     
 
+		// The clutch and ace bonus: two trampolines' worth, or fewer where the star thresholds are closer.
+		int bonus = points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars);
+
 		// Add up score, clutch squatch
 		if (trams_num_left == 0)
 		{
@@ -175,8 +178,8 @@ public class EndLevelUI : MonoBehaviour
 			AudioManager.instance.playSound (0);
       Shake.instance.shake(1,1);
 			clutch.transform.parent.gameObject.SetActive (true);
-			clutch.text = "CLUTCH +"+points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars);
-			points = points + points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars);
+			clutch.text = "CLUTCH +"+bonus;
+			points = points + bonus;
 			MYmath.text = ""+points;
 			Achievements.addToAchievement (3, 1);
 			addScore (30); // Fake above floor.
@@ -217,9 +220,9 @@ public class EndLevelUI : MonoBehaviour
 				yield return new WaitForSeconds (0.5F); 
 			}
 			AudioManager.instance.playSound (0);
-			ace.text = "ACE +"+(points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars)+1);
+			ace.text = "ACE +"+(bonus+1);
 			ace.transform.parent.gameObject.SetActive(true);
-			points = points  + points_per_tram*Mathf.Min(2, LevelManager.instance.threeStars-LevelManager.instance.twoStars) + 1;
+			points = points  + bonus + 1;
 			MYmath.text = ""+points;
 			Achievements.addToAchievement (2, 1);
 			addScore (30); // Fake above floor.
