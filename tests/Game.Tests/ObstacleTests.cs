@@ -523,10 +523,11 @@ public class ObstacleTests : GameTest {
 	[Fact]
 	public void Touch_force_touch_refused_above_the_line_neither_grows_nor_releases_the_pad() {
 		Play(null, "level_1_16");
-		Vector3 size = Find<TouchForceManager>().transform.localScale;
+		Transform pad = Find<TouchForceManager>().transform;
+		Vector3 size = pad.localScale;
 		Drag(new Vector2(360, 800), new Vector2(460, 800), 1);
 		Host.Run(0.5f);
-		Assert.Equal(size, Find<TouchForceManager>().transform.localScale);
+		Assert.Equal(size, pad.localScale);
 		Drag(new Vector2(360, 480), new Vector2(360, 480), 0);
 		Host.Run(3 / 60f);
 		Assert.True(LevelManager.instance.start);
