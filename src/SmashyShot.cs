@@ -98,7 +98,7 @@ public class SmashyShot : MonoBehaviour, IAbility
 
             r.velocity = new Vector2(newX, newY).normalized * 40f;
         }
-        Instantiate(muzzleflash, transform.position, Quaternion.Euler(0, 0, 57.29578f * Mathf.Atan2(dir.y, dir.x) - 90f));
+        Instantiate(muzzleflash, transform.position, Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan2(dir.y, dir.x) - 90f));
     }
     void undrag()
     {

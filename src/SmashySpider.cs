@@ -54,7 +54,7 @@ public class SmashySpider : MonoBehaviour, IAbility
         if (joint.enabled)
         {
             spiderend.transform.position = point + new Vector3(0, 0, -0.3f);
-            spiderend.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(transform.position.y - point.y, transform.position.x - point.x) * 57.29578f);
+            spiderend.transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(transform.position.y - point.y, transform.position.x - point.x) * Mathf.Rad2Deg);
             if (brick != null && brick.transform.position != lastpos)
             {
                 if (Vector3.Distance(brick.transform.position,lastpos)>0.5f)

@@ -36,7 +36,7 @@ public class SmashySpooly : MonoBehaviour, IAbility {
         if (b.special == 2)
         {
             b.rigid.velocity = ((Vector2)b.transform.up * 10f + b.rigid.velocity * 5f)/6f;
-            b.transform.rotation = Quaternion.Lerp(b.transform.rotation, Quaternion.Euler(0, 0, 57.29578f * Mathf.Atan2(b.touch_event.v.y - transform.position.y, b.touch_event.v.x - transform.position.x) - 90f), 0.1f);
+            b.transform.rotation = Quaternion.Lerp(b.transform.rotation, Quaternion.Euler(0, 0, Mathf.Rad2Deg * Mathf.Atan2(b.touch_event.v.y - transform.position.y, b.touch_event.v.x - transform.position.x) - 90f), 0.1f);
         }
         
         if (b.rigid.velocity.y < 0 && !collide.enabled)

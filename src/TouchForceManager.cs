@@ -98,7 +98,7 @@ public class TouchForceManager : MonoBehaviour {
 			Debug.Log(angle, gameObject);
 
 			//Convert angle to radian for trig functions
-			angle = angle * 0.0174532924F;
+			angle = angle * Mathf.Deg2Rad;
 
 			//Calculate the direction of the force
 			Vector2 force_out = new Vector2(Mathf.Cos(angle) * (strength_out), Mathf.Abs(Mathf.Sin(angle) * (strength_out)));
