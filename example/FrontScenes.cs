@@ -13,7 +13,7 @@ public static class FrontScenes {
 
 	public static void Register() {
 		TitleMusic = CommonPrefabs.Clip("title music");
-		WorldMusic = CommonPrefabs.Clips("world music", 4);
+		WorldMusic = CommonPrefabs.Clips("world music", GameManager.WORLDS);
 		Host.AddScene("pretitle", Pretitle);
 		Host.AddScene("title", Title);
 		Host.AddScene("worlds", Worlds);
@@ -63,7 +63,7 @@ public static class FrontScenes {
 	// The prefab's instance under that name, unless one lives on from an earlier scene.
 	public static void Ensure(string name, GameObject prefab) {
 		if (GameObject.Find(name) == null) {
-			GameObject g = (GameObject)Object.Instantiate(prefab);
+			GameObject g = Object.Instantiate(prefab);
 			g.name = name;
 		}
 	}
@@ -110,7 +110,7 @@ public static class FrontScenes {
 		Persist(bricks);
 		for (int row = 0; row < 3; row++) {
 			for (int col = 0; col < 6; col++) {
-				GameObject b = (GameObject)Object.Instantiate(CommonPrefabs.Brick);
+				GameObject b = Object.Instantiate(CommonPrefabs.Brick);
 				b.name = "Brick";
 				b.transform.SetParent(bricks.transform, false);
 				b.transform.localPosition = new Vector3(-2.5f + col, -2 - row * 0.5f, 0);

@@ -46,7 +46,7 @@ public static partial class LevelParts {
 
 	// A brick of a prefab, as the level rows hold it.
 	public static DestroyBrick Brick(GameObject prefab, float x, float y, GameObject parent = null) {
-		GameObject b = (GameObject)Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
+		GameObject b = Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
 		b.name = prefab.name;
 		if (parent != null)
 			b.transform.SetParent(parent.transform, true);
@@ -210,7 +210,7 @@ public static partial class LevelParts {
 	// The cactus brick: Cacty's ball without his power, held over the brick and still (kinematic),
 	// bursting into spikes of its own.
 	static void Cactus(GameObject brick) {
-		GameObject go = (GameObject)Object.Instantiate(CommonPrefabs.Smashies[5]);
+		GameObject go = Object.Instantiate(CommonPrefabs.Smashies[5]);
 		SmashyCactus power = go.GetComponent<SmashyCactus>();
 		CactusBrick cb = go.AddComponent<CactusBrick>();
 		cb.shrapnel = CommonPrefabs.CactusSpike;

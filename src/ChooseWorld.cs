@@ -36,7 +36,7 @@ public class ChooseWorld : MonoBehaviour {
 
 	void Start () {
 		if(GameObject.Find ("AudioManager") == null){
-			GameObject audioManagerinstance = (GameObject)Instantiate (audioManager);
+			GameObject audioManagerinstance = Instantiate (audioManager);
 			audioManagerinstance.name = "AudioManager";
 		}
 		if(GameObject.Find("Title")!=null){

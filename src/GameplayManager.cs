@@ -346,13 +346,13 @@ public class GameplayManager : MonoBehaviour {
 	}
 	public void spawnCoin(Vector3 pos, Vector3 ballpos)
 	{
-		GameObject go = GameObject.Instantiate(coin) as GameObject;
+		GameObject go = GameObject.Instantiate(coin);
 		go.transform.position = pos + new Vector3(0,0,-.1f);
 		go.GetComponent<Rigidbody2D>().AddForce((pos - ballpos).normalized * 500);
 	}
 	public void spawnCoin(Vector3 pos)
 	{
-		GameObject go = GameObject.Instantiate(coin) as GameObject;
+		GameObject go = GameObject.Instantiate(coin);
 		go.transform.position = pos + new Vector3(0,.2f,-.1f);
 		go.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.value-.5f,Random.value).normalized * 500);
 	}

@@ -48,14 +48,14 @@ public class LevelManager : MonoBehaviour
 		GameManager.Save ();
 		if(GameObject.Find("AudioManager") == null)
 		{
-			GameObject am =(GameObject)Instantiate(audioManager);
+			GameObject am =Instantiate(audioManager);
 			am.name = "AudioManager";
 		}
 		AudioManager.comboenabled = GameManager.settings[3];
 		if(GameObject.Find("ParticleManager") == null)
 		{
-			GameObject am =(GameObject)Instantiate(particleManager);
-			am.name = "ParticleManager";
+			GameObject pm =Instantiate(particleManager);
+			pm.name = "ParticleManager";
 		}
 		reason = "Fall";
 		loadTrampolineData();	
@@ -236,7 +236,7 @@ public class LevelManager : MonoBehaviour
 		finishLevelEitherWay();
 		GameplayManager.instance.multiplierText.enabled = false;
 		active = false;
-		GameObject go =(GameObject)Instantiate(winlui);
+		GameObject go =Instantiate(winlui);
 		go.transform.FindChild("Canvas").FindChild("Main").GetComponent<Animator>().SetTrigger("endlevel");
 	}
 	void LoseLevelUI()
@@ -288,7 +288,7 @@ public class LevelManager : MonoBehaviour
 			{
 				RELAY_DEAD[GameManager.currentSmashy] = true;
 			}
-			GameObject go =(GameObject)Instantiate(loselui);
+			GameObject go =Instantiate(loselui);
 			go.GetComponent<Animator>().SetTrigger("endlevel");
 			Everyplay.StopRecording ();
 					Achievements.Initialize();

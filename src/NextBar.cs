@@ -18,7 +18,7 @@ public class NextBar : MonoBehaviour {
 			}
 		}else{
 			if(LevelManager.instance.level%5 == 0 && !GameManager.beatbonuslevel[GameManager.currentworld, (LevelManager.instance.level-1)/5]){
-				GameManager.totalStarsInGroup(((int)LevelManager.instance.level)/5);
+				GameManager.totalStarsInGroup(LevelManager.instance.level/5);
 								
 			}
 		}
@@ -86,7 +86,7 @@ public class NextBar : MonoBehaviour {
 					Application.LoadLevel("worlds");
 				}
 			}else{
-				if(((int)LevelManager.instance.level)%5 == 0 && !GameManager.beatbonuslevel[GameManager.currentworld, (LevelManager.instance.level-1)/5]){
+				if(LevelManager.instance.level%5 == 0 && !GameManager.beatbonuslevel[GameManager.currentworld, (LevelManager.instance.level-1)/5]){
 					Application.LoadLevel("menu");	
 					
 				}else{
