@@ -66,16 +66,16 @@ public class Achievements : MonoBehaviour
 	{
 		inProgressAchievements.Clear ();
 		completeAchievements.Clear ();
-		foreach (Cheevo i in achievements.Values) {
+		foreach (Cheevo ach in achievements.Values) {
 		
-			int o = GameManager.achievements [i.index];
+			int count = GameManager.achievements [ach.index];
 			// Redeemed entries land in neither collection. E.g. requirement 50 with count 30 stays
 			// in progress, while 55 is queued as complete.
-			if (o == -1) {
-			} else if (o < i.requirement) {
-				inProgressAchievements.Add (i);
-			} else if (o >= i.requirement) {
-				completeAchievements.Enqueue (i);
+			if (count == -1) {
+			} else if (count < ach.requirement) {
+				inProgressAchievements.Add (ach);
+			} else if (count >= ach.requirement) {
+				completeAchievements.Enqueue (ach);
 			}
 		
 		}

@@ -287,15 +287,15 @@ public class Ball : MonoBehaviour
 					{
 						if(ability.GetType() == typeof(SmashyBreakout))
 						{
-							SmashyBreakout bob = (SmashyBreakout)ability;
-							AudioManager.instance.playSound(bob.deathFX[Random.Range(0, bob.deathFX.Length)]);
+							SmashyBreakout breakout = (SmashyBreakout)ability;
+							AudioManager.instance.playSound(breakout.deathFX[Random.Range(0, breakout.deathFX.Length)]);
 						}
 						else if(ability.GetType() == typeof(SmashyDunky))
 						{
-							SmashyDunky bob = (SmashyDunky)ability;
-							if(bob.deathFX.Length > 0)
+							SmashyDunky dunky = (SmashyDunky)ability;
+							if(dunky.deathFX.Length > 0)
 							{
-								AudioManager.instance.playSound(bob.deathFX[Random.Range(0, bob.deathFX.Length)]);
+								AudioManager.instance.playSound(dunky.deathFX[Random.Range(0, dunky.deathFX.Length)]);
 							}
 						}
 						else
@@ -345,38 +345,38 @@ public class Ball : MonoBehaviour
 
         if (ability.GetType() == typeof(SmashyTwo))
         {
-            SmashyTwo bob = (SmashyTwo)ability;
-            bob.spring.enabled = false;
+            SmashyTwo smashyTwo = (SmashyTwo)ability;
+            smashyTwo.spring.enabled = false;
         }
 
         // Every material slot on every mesh is replaced with ParticleManager's mats[8], keeping
         // the slot count.
-        var rederers = transform.GetComponentsInChildren<MeshRenderer>();
+        var renderers = transform.GetComponentsInChildren<MeshRenderer>();
 
-        if (rederers.Length > 0)
-            for (int i = 0; i < rederers.Length; i++)
+        if (renderers.Length > 0)
+            for (int i = 0; i < renderers.Length; i++)
             {
-                int len = rederers[i].materials.Length;
+                int len = renderers[i].materials.Length;
                 Material[] mats = new Material[len];
                 for (int k = 0; k < len; k++)
                     mats[k] = ParticleManager.instance.mats[8];
 
-                rederers[i].materials = mats;
+                renderers[i].materials = mats;
             }
 
-        var rederers2 = root.GetComponentsInChildren<SkinnedMeshRenderer>();
+        var skinnedRenderers = root.GetComponentsInChildren<SkinnedMeshRenderer>();
 
         print (transform.root.name);
-        print (rederers2.Length);
-        if (rederers2.Length > 0)
-            for (int i = 0; i < rederers2.Length; i++)
+        print (skinnedRenderers.Length);
+        if (skinnedRenderers.Length > 0)
+            for (int i = 0; i < skinnedRenderers.Length; i++)
             {
-                int len = rederers2[i].materials.Length;
+                int len = skinnedRenderers[i].materials.Length;
                 Material[] mats = new Material[len];
                 for (int k = 0; k < len; k++)
                     mats[k] = ParticleManager.instance.mats[8];
 
-                rederers2[i].materials = mats;
+                skinnedRenderers[i].materials = mats;
             }
 
         Instantiate(Resources.Load("LavaSizzle"), transform.position, Quaternion.identity);
@@ -434,14 +434,14 @@ public class Ball : MonoBehaviour
 
                 if(ability.GetType() == typeof(SmashyBreakout))
                 {
-                    SmashyBreakout bob = (SmashyBreakout)ability;
-                    AudioManager.instance.playSound(bob.deathFX[Random.Range(0,bob.deathFX.Length)]);
+                    SmashyBreakout breakout = (SmashyBreakout)ability;
+                    AudioManager.instance.playSound(breakout.deathFX[Random.Range(0,breakout.deathFX.Length)]);
                 }
                 else if(ability.GetType() == typeof(SmashyDunky))
                 {
-                    SmashyDunky bob = (SmashyDunky)ability;
-                    if(bob.deathFX.Length > 0)
-                        AudioManager.instance.playSound(bob.deathFX[Random.Range(0,bob.deathFX.Length)]);
+                    SmashyDunky dunky = (SmashyDunky)ability;
+                    if(dunky.deathFX.Length > 0)
+                        AudioManager.instance.playSound(dunky.deathFX[Random.Range(0,dunky.deathFX.Length)]);
                 }
                 else AudioManager.instance.playSound(dieFX);
 			}
@@ -472,7 +472,7 @@ public class Ball : MonoBehaviour
 			// (0,4) gains an x between -4 and 4.
 			if(rigid.velocity.magnitude <= 5f)
 			{
-				rigid.velocity += new Vector2(rigid.velocity.y*((float)Random.value - 0.5F), rigid.velocity.x*((float)Random.value - 0.5F)) * 2;
+				rigid.velocity += new Vector2(rigid.velocity.y*(Random.value - 0.5F), rigid.velocity.x*(Random.value - 0.5F)) * 2;
 			}
 
 			AudioManager.instance.playSound(8);
@@ -582,8 +582,8 @@ public class Ball : MonoBehaviour
 
             if (cube != null) cube.angularVelocity = Random.onUnitSphere * 3;
 
-            var anim2 = transform.root.GetComponentsInChildren<Animator>();
-            foreach (var anim in anim2) anim.SetTrigger("jump");
+            var animators = transform.root.GetComponentsInChildren<Animator>();
+            foreach (var anim in animators) anim.SetTrigger("jump");
 
             jumpSound();
 
@@ -614,8 +614,8 @@ public class Ball : MonoBehaviour
 				return FindObjectOfType<SmashyBunny>().b.powerBall();
 			}
 			
-			GameObject i = Instantiate(Resources.Load("PowerParticle")) as GameObject;
-			power = i.GetComponent<ParticleSystem>();
+			GameObject go = Instantiate(Resources.Load("PowerParticle")) as GameObject;
+			power = go.GetComponent<ParticleSystem>();
 			power.transform.SetParent(transform);
 			power.transform.localPosition = new Vector3(0,0,0);
 			power.transform.GetChild (0).GetComponent<ParticleSystem> ().Emit (15);

@@ -8,10 +8,10 @@ public class ChooseLevel : MonoBehaviour {
 	float prevpoint;
 	public Text text;
 	public Material greyout;
-	public string[] names= new string[31];
-	public string[] names2 = new string[31];
-	public string[] names3 = new string[31];
-	public string[] names4 = new string[31];
+	public string[] names= new string[GameManager.LEVELS];
+	public string[] names2 = new string[GameManager.LEVELS];
+	public string[] names3 = new string[GameManager.LEVELS];
+	public string[] names4 = new string[GameManager.LEVELS];
 	public Color[] color;
 	public GameObject[] worlds;
 	public Transform worldSpot;
@@ -155,13 +155,13 @@ public class ChooseLevel : MonoBehaviour {
 			bossbutton.name = string.Empty+(j+1);
 			bossbutton.transform.parent = slider;
 			bossbutton.transform.localPosition = new Vector3(0,28.9f,0);
-			LevelButton a = bossbutton.GetComponent<LevelButton>();
+			LevelButton levelButton = bossbutton.GetComponent<LevelButton>();
 			if (GameManager.highscores [2, 29]<=1) {
-				a.locked = true;
-				a.text2.text = "未解锁";
-				a.stars[0].enabled = false;
-				a.stars[1].enabled = false;
-				a.stars[2].enabled = false;
+				levelButton.locked = true;
+				levelButton.text2.text = "未解锁";
+				levelButton.stars[0].enabled = false;
+				levelButton.stars[1].enabled = false;
+				levelButton.stars[2].enabled = false;
 			}
 		}
 		newLevels = false;
@@ -208,30 +208,30 @@ public class ChooseLevel : MonoBehaviour {
 		if (newLevels && !GameManager.beatbonuslevel[GameManager.currentworld,j/5]) {
 			button.AddComponent<LevelButtonFall> ();
 		}
-		LevelButton a = button.GetComponent<LevelButton>();
+		LevelButton levelButton = button.GetComponent<LevelButton>();
 		if (j ==0 || GameManager.unlockedlevels [GameManager.currentworld, j]) {
 			if (this.names [j+1] != null){
 				Debug.Log ("====>ChooseLevel.names====" + this.names [j+1]);
-				a.text2.text = this.names [j+1];
-				a.image.color = color [GameManager.currentworld] * (0.93f + Random.Range (0, 3) * 0.15f) + new Color (0, 0, 0, 1);
-				a.image.GetComponent<Shadow> ().effectColor = a.image.color*0.6f;
+				levelButton.text2.text = this.names [j+1];
+				levelButton.image.color = color [GameManager.currentworld] * (0.93f + Random.Range (0, 3) * 0.15f) + new Color (0, 0, 0, 1);
+				levelButton.image.GetComponent<Shadow> ().effectColor = levelButton.image.color*0.6f;
 
 			}
 			else{
-				a.locked = true;
-				a.text2.text = "未解锁";
-				a.image.color = Color.gray*(0.75f+Random.Range(0, 3)*0.12f)+new Color(0,0,0,1);
-				a.stars[0].enabled = false;
-				a.stars[1].enabled = false;
-				a.stars[2].enabled = false;
+				levelButton.locked = true;
+				levelButton.text2.text = "未解锁";
+				levelButton.image.color = Color.gray*(0.75f+Random.Range(0, 3)*0.12f)+new Color(0,0,0,1);
+				levelButton.stars[0].enabled = false;
+				levelButton.stars[1].enabled = false;
+				levelButton.stars[2].enabled = false;
 			}
 		} else {
-			a.locked = true;
-			a.text2.text = "未解锁";
-			a.image.color = Color.gray*(0.75f+Random.Range(0, 3)*0.12f)+new Color(0,0,0,1);
-			a.stars[0].enabled = false;
-			a.stars[1].enabled = false;
-			a.stars[2].enabled = false;
+			levelButton.locked = true;
+			levelButton.text2.text = "未解锁";
+			levelButton.image.color = Color.gray*(0.75f+Random.Range(0, 3)*0.12f)+new Color(0,0,0,1);
+			levelButton.stars[0].enabled = false;
+			levelButton.stars[1].enabled = false;
+			levelButton.stars[2].enabled = false;
 		}
 
 	}

@@ -282,7 +282,7 @@ public class ChooseSmashy : MonoBehaviour
 	{
 		Transform myChild = slider.GetChild(GameManager.smashysort[GameManager.currentSmashy]);
 
-		GameObject go = GameObject.Instantiate(GameManager.smashyResourceLoader(GameManager.currentSmashy)) as GameObject;
+		GameObject go = GameObject.Instantiate(GameManager.smashyResourceLoader(GameManager.currentSmashy));
 		go.name = gameObject.name; //Just get rid of the "(Clone)" name
 		go.transform.SetParent(myChild.parent);
 		go.transform.localPosition = myChild.localPosition;
@@ -396,37 +396,37 @@ Debug.Log("====>ChooseSmashy.chageCenterObject==="+GameManager.smashies[i]);
 
                 
 
-                string dddssss = "";
+                string displayName = "";
 				//取值
 				if(GameManager.smashies[i].Equals("Flamey")){
-					dddssss="火焰";
+					displayName="火焰";
 				}else if(GameManager.smashies[i].Equals("Bomby")){
-					dddssss="炸弹";
+					displayName="炸弹";
 				}else if(GameManager.smashies[i].Equals("Puffy")){
-					dddssss="小飞猪";
+					displayName="小飞猪";
 				}else if(GameManager.smashies[i].Equals("Shotty")){
-					dddssss="菠萝";
+					displayName="菠萝";
 				}else if(GameManager.smashies[i].Equals("Zip Zappy")){
-					dddssss="两兄弟";
+					displayName="两兄弟";
 				}else if(GameManager.smashies[i].Equals("Cacty")){
-					dddssss="多刺";
+					displayName="多刺";
 				}else if(GameManager.smashies[i].Equals("Spidey")){
-					dddssss="蜘蛛侠";
+					displayName="蜘蛛侠";
 				}else if(GameManager.smashies[i].Equals("Steve")){
-					dddssss="发财猪";
+					displayName="发财猪";
 				}else if(GameManager.smashies[i].Equals("Bunny")){
-					dddssss="兔子";
+					displayName="兔子";
 				}else if(GameManager.smashies[i].Equals("Greedy")){
-					dddssss="黑锅";
+					displayName="黑锅";
 				}else if(GameManager.smashies[i].Equals("Spooky")){
-					dddssss="面具";
+					displayName="面具";
 				}else if(GameManager.smashies[i].Equals("Bully")){
-					dddssss="莽撞牛";
+					displayName="莽撞牛";
 				}else if(GameManager.smashies[i].Equals("Dunkey")){
-					dddssss="驴";
+					displayName="驴";
 				}
 
-				text.text = dddssss;
+				text.text = displayName;
 
 				flavor.text = flavorText[i];
 			}
@@ -438,36 +438,36 @@ Debug.Log("====>ChooseSmashy.chageCenterObject22222=====");
 				text.text = "心跳停止";
 
 
-				string dddssss = "";
+				string displayName = "";
 				//取值
 				if(GameManager.smashies[i].Equals("Flamey")){
-					dddssss="火焰";
+					displayName="火焰";
 				}else if(GameManager.smashies[i].Equals("Bomby")){
-					dddssss="炸弹";
+					displayName="炸弹";
 				}else if(GameManager.smashies[i].Equals("Puffy")){
-					dddssss="小飞猪";
+					displayName="小飞猪";
 				}else if(GameManager.smashies[i].Equals("Shotty")){
-					dddssss="菠萝";
+					displayName="菠萝";
 				}else if(GameManager.smashies[i].Equals("Zip Zappy")){
-					dddssss="两兄弟";
+					displayName="两兄弟";
 				}else if(GameManager.smashies[i].Equals("Cacty")){
-					dddssss="多刺";
+					displayName="多刺";
 				}else if(GameManager.smashies[i].Equals("Spidey")){
-					dddssss="蜘蛛侠";
+					displayName="蜘蛛侠";
 				}else if(GameManager.smashies[i].Equals("Steve")){
-					dddssss="发财猪";
+					displayName="发财猪";
 				}else if(GameManager.smashies[i].Equals("Bunny")){
-					dddssss="兔子";
+					displayName="兔子";
 				}else if(GameManager.smashies[i].Equals("Greedy")){
-					dddssss="黑锅";
+					displayName="黑锅";
 				}else if(GameManager.smashies[i].Equals("Spooky")){
-					dddssss="面具";
+					displayName="面具";
 				}else if(GameManager.smashies[i].Equals("Bully")){
-					dddssss="莽撞牛";
+					displayName="莽撞牛";
 				}else if(GameManager.smashies[i].Equals("Dunkey")){
-					dddssss="驴";
+					displayName="驴";
 				}
-				flavor.text = "使用金币复活 "+dddssss;
+				flavor.text = "使用金币复活 "+displayName;
 			}
 			else
 			{
@@ -478,36 +478,36 @@ Debug.Log("====>ChooseSmashy.chageCenterObject22222=====");
 				else if(i == 12) 
 					flavor.text = ("这是心爱的家伙!喜欢!.");
 				else{
-					string dddssss = "";
+					string displayName = "";
 					//取值
 					if(GameManager.smashies[i].Equals("Flamey")){
-						dddssss="火焰";
+						displayName="火焰";
 					}else if(GameManager.smashies[i].Equals("Bomby")){
-						dddssss="炸弹";
+						displayName="炸弹";
 					}else if(GameManager.smashies[i].Equals("Puffy")){
-						dddssss="小飞猪";
+						displayName="小飞猪";
 					}else if(GameManager.smashies[i].Equals("Shotty")){
-						dddssss="菠萝";
+						displayName="菠萝";
 					}else if(GameManager.smashies[i].Equals("Zip Zappy")){
-						dddssss="两兄弟";
+						displayName="两兄弟";
 					}else if(GameManager.smashies[i].Equals("Cacty")){
-						dddssss="多刺";
+						displayName="多刺";
 					}else if(GameManager.smashies[i].Equals("Spidey")){
-						dddssss="蜘蛛侠";
+						displayName="蜘蛛侠";
 					}else if(GameManager.smashies[i].Equals("Steve")){
-						dddssss="发财猪";
+						displayName="发财猪";
 					}else if(GameManager.smashies[i].Equals("Bunny")){
-						dddssss="兔子";
+						displayName="兔子";
 					}else if(GameManager.smashies[i].Equals("Greedy")){
-						dddssss="黑锅";
+						displayName="黑锅";
 					}else if(GameManager.smashies[i].Equals("Spooky")){
-						dddssss="面具";
+						displayName="面具";
 					}else if(GameManager.smashies[i].Equals("Bully")){
-						dddssss="莽撞牛";
+						displayName="莽撞牛";
 					}else if(GameManager.smashies[i].Equals("Dunkey")){
-						dddssss="驴";
+						displayName="驴";
 					}
-					flavor.text = "尝试游戏中解锁"+dddssss;
+					flavor.text = "尝试游戏中解锁"+displayName;
 				}
 			}
 
@@ -545,38 +545,38 @@ Debug.Log("====>ChooseSmashy.chageCenterObject22222=====");
 				adbutton.GetComponent<Animator>().SetTrigger("popup");
 			}
 			//提示语句
-			string dddssss1 = "";
+			string reviveName = "";
 				//取值
 				if(GameManager.smashies[i].Equals("Flamey")){
-					dddssss1="火焰";
+					reviveName="火焰";
 				}else if(GameManager.smashies[i].Equals("Bomby")){
-					dddssss1="炸弹";
+					reviveName="炸弹";
 				}else if(GameManager.smashies[i].Equals("Puffy")){
-					dddssss1="小飞猪";
+					reviveName="小飞猪";
 				}else if(GameManager.smashies[i].Equals("Shotty")){
-					dddssss1="菠萝";
+					reviveName="菠萝";
 				}else if(GameManager.smashies[i].Equals("Zip Zappy")){
-					dddssss1="两兄弟";
+					reviveName="两兄弟";
 				}else if(GameManager.smashies[i].Equals("Cacty")){
-					dddssss1="多刺";
+					reviveName="多刺";
 				}else if(GameManager.smashies[i].Equals("Spidey")){
-					dddssss1="蜘蛛侠";
+					reviveName="蜘蛛侠";
 				}else if(GameManager.smashies[i].Equals("Steve")){
-					dddssss1="发财猪";
+					reviveName="发财猪";
 				}else if(GameManager.smashies[i].Equals("Bunny")){
-					dddssss1="兔子";
+					reviveName="兔子";
 				}else if(GameManager.smashies[i].Equals("Greedy")){
-					dddssss1="黑锅";
+					reviveName="黑锅";
 				}else if(GameManager.smashies[i].Equals("Spooky")){
-					dddssss1="面具";
+					reviveName="面具";
 				}else if(GameManager.smashies[i].Equals("Bully")){
-					dddssss1="莽撞牛";
+					reviveName="莽撞牛";
 				}else if(GameManager.smashies[i].Equals("Dunkey")){
-					dddssss1="驴";
+					reviveName="驴";
 				}
-			revivetext.text = "复活 "+dddssss1;
+			revivetext.text = "复活 "+reviveName;
 
-			revivealltext.text = "复活 "+dddssss1;
+			revivealltext.text = "复活 "+reviveName;
 
 			sharebutton.SetActive(false);
             if (i==7 && !GameManager.unlockedsmashies[7])

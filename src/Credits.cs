@@ -43,10 +43,10 @@ public class Credits : MonoBehaviour
             GameObject b = Instantiate(objs[i]) as GameObject;
             b.transform.parent = transform;
             b.transform.localPosition = new Vector3(-2 + 4 * (i % 2), -12 - i * 1.5f, 0);
-            GameObject caca = Instantiate(name);
-            caca.transform.parent = transform;
-            caca.transform.localPosition = new Vector3(0.5f- i%2, -12-i*1.5f, 0);
-            caca.GetComponent<Text>().text = smashycredits[i];
+            GameObject label = Instantiate(name);
+            label.transform.parent = transform;
+            label.transform.localPosition = new Vector3(0.5f- i%2, -12-i*1.5f, 0);
+            label.GetComponent<Text>().text = smashycredits[i];
         }
     }
 }

@@ -53,8 +53,8 @@ public class IxroliaSpawn : MonoBehaviour {
 		firstball = LineSpawn.instance.firstball;
 		linestart = v3;
 		lineend = v3;
-		Vector3 v4 = Vector3.Lerp(linestart,lineend,0.5f);
-		float angle4 = Mathf.Atan2(lineend.y-linestart.y,lineend.x-linestart.x);
+		Vector3 middle = Vector3.Lerp(linestart,lineend,0.5f);
+		float angle = Mathf.Atan2(lineend.y-linestart.y,lineend.x-linestart.x);
 		Time.timeScale = slow;
 		
 		//spawns a tramp/controller, sets it's direction, sets the trampoline component
@@ -69,8 +69,8 @@ public class IxroliaSpawn : MonoBehaviour {
 		if (lineend.y > dottedline.position.y){
 			lineend = new Vector2(lineend.x , dottedline.position.y);
 		}
-		Vector3 v4 = Vector3.Lerp(linestart,lineend,0.5f);
-		float angle4 = Mathf.Atan2(lineend.y-linestart.y,lineend.x-linestart.x);
+		Vector3 middle = Vector3.Lerp(linestart,lineend,0.5f);
+		float angle = Mathf.Atan2(lineend.y-linestart.y,lineend.x-linestart.x);
 		dist = Vector3.Distance(linestart, lineend);
 
 		source.pitch = 0.3f + dist/5;
@@ -78,8 +78,8 @@ public class IxroliaSpawn : MonoBehaviour {
 		if (currentTram != null){
 			currentTram.transform.localScale = new Vector3(dist * 0.8f , 1, 1);
 			fire.localScale = new Vector3(.7f/(dist+0.5f),0.2f,0.2f);
-			currentTram.transform.position = v4;
-			currentTram.transform.rotation = Quaternion.Euler(0 , 0 , angle4*(180/Mathf.PI));
+			currentTram.transform.position = middle;
+			currentTram.transform.rotation = Quaternion.Euler(0 , 0 , angle*(180/Mathf.PI));
 
 			tramComponent.linestart = linestart;
 			tramComponent.lineend = lineend;

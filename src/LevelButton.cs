@@ -93,10 +93,10 @@ public class LevelButton : MonoBehaviour
         while (chosenLevel == -1)
         {
             t += Time.deltaTime * 7;
-            // Sin stays within -1..1, so xx runs 0.16..0.24 and scale swings 0.96..1.04; adding
+            // Sin stays within -1..1, so pulse runs 0.16..0.24 and scale swings 0.96..1.04; adding
             // levelnum offsets each button's phase.
-            float xx = (Mathf.Sin(t+levelnum)+5)/25;
-            transform.localScale = new Vector3(.8f + xx, .8f + xx, .8f + xx);
+            float pulse = (Mathf.Sin(t+levelnum)+5)/25;
+            transform.localScale = new Vector3(.8f + pulse, .8f + pulse, .8f + pulse);
             yield return null;
         }
     }

@@ -17,10 +17,10 @@ public class LoveParticle : MonoBehaviour
 
     void Update()
     {
-        int num = particle.particleCount;
-        if (num > numberOfParticles)
+        int count = particle.particleCount;
+        if (count > numberOfParticles)
             AudioManager.instance.playSound(OnBirthSound[Random.Range(0, OnBirthSound.Length)]);
-        numberOfParticles = num;
+        numberOfParticles = count;
         if (LevelManager.instance.start && !LevelManager.instance.end && !kill)
         
         {

@@ -107,9 +107,9 @@ public class PachinkoManager : MonoBehaviour
      void showTutorialWindow2()
     {
         AudioManager.instance.playSound(notifySFX);
-        GameObject obtj = (GameObject)Instantiate(tutorialWindow);
-        obtj.transform.localScale = new Vector3(0.6f, 0.6f, 1);
-        obtj.GetComponent<TutorialWindow>().pachinko();
+        GameObject tutorial = Instantiate(tutorialWindow);
+        tutorial.transform.localScale = new Vector3(0.6f, 0.6f, 1);
+        tutorial.GetComponent<TutorialWindow>().pachinko();
     }
 
     // Update is called once per frame
@@ -271,7 +271,7 @@ public class PachinkoManager : MonoBehaviour
 
     public void setSlots()
     {
-        List<int> unlockedSmashies = new List<int>();
+        List<int> lockedSmashies = new List<int>();
         int pIndex = 1;
         smashyChoice = 1;
 
@@ -280,14 +280,14 @@ public class PachinkoManager : MonoBehaviour
             for (int i = 1; i < GameManager.smashies.Length; i++)
             {
                 if (!GameManager.unlockedsmashies[i] && !GameManager.smashies[i].Equals("Steve") && !GameManager.smashies[i].Equals("Greedy") && !GameManager.smashies[i].Equals("Dunkey"))
-                    unlockedSmashies.Add(i);
+                    lockedSmashies.Add(i);
             }
 
             bool canChoose = false;
-            while (unlockedSmashies.Count > 0 && !canChoose)
+            while (lockedSmashies.Count > 0 && !canChoose)
             {
-                pIndex = Random.Range(0, unlockedSmashies.Count);
-                smashyChoice = unlockedSmashies.ToArray()[pIndex];
+                pIndex = Random.Range(0, lockedSmashies.Count);
+                smashyChoice = lockedSmashies.ToArray()[pIndex];
 
                 if ((smashyChoice != 11 && smashyChoice != 4 && smashyChoice != 6) || GameManager.howManySmashiesUnlocked() > 4)
                 {

@@ -112,17 +112,16 @@ public class Settings : MonoBehaviour {
 	public IEnumerator spawnAchievements ()
 	{
 		Debug.Log ("====>Settings.spawnAchievements====");
-		object result = null;
 		bool[] seriesSpawned = new bool[5];
 		int indexx = 0;
 		int seriesCounter = 0;
 		
-		foreach(Cheevo i in Achievements.achievements.Values)
+		foreach(Cheevo entry in Achievements.achievements.Values)
 		{
-			int cheevo = i.index;
+			int cheevo = entry.index;
 			
 			int earned = GameManager.achievements[cheevo];
-			int group = i.group;
+			int group = entry.group;
 			
 			if (group == 0  || !seriesSpawned[group])
 			{
@@ -145,11 +144,9 @@ public class Settings : MonoBehaviour {
 				}
 			}
 			
-			result = null;
-			yield return result;
+			yield return null;
 			
 		}
-		result = null;
 		yield break;
 	}
 	

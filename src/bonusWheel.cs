@@ -88,7 +88,7 @@ public class bonusWheel : MonoBehaviour {
 	}
 
 	// destroy all children of object
-	void clearChidren() {
+	void clearChildren() {
 		// Always removes child 0, because DestroyImmediate detaches it at once and the next child
 		// moves to index 0; the count is read only once. Destroy is not allowed in edit mode, so
 		// the immediate form is needed.
@@ -191,7 +191,7 @@ public class bonusWheel : MonoBehaviour {
 	
 	// sets up the wedges with their original amounts
 	void setupWedges () {
-		clearChidren();
+		clearChildren();
 		viewMeshFilter = new MeshFilter [wedges.Count];
 		wedgeMeshes = new Mesh [wedges.Count];
 		// Render mesh for each wedge on Wheel

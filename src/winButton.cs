@@ -9,8 +9,8 @@ public class winButton : MonoBehaviour {
 	void Update () {
 		if(Input.GetKeyDown("q")) {
 			DestroyBrick[] allbricks = FindObjectsOfType<DestroyBrick>();
-			foreach(DestroyBrick i in allbricks) {
-				i.die();
+			foreach(DestroyBrick brick in allbricks) {
+				brick.die();
 			}
 		}
 	}
