@@ -293,7 +293,7 @@ public class EndLevelUI : MonoBehaviour
 			{
 				Destroy(circles[i]);
 			}
-			GameObject clone = Instantiate (GameManager.smashyResourceLoader (GameManager.currentSmashy)) as GameObject;
+			GameObject clone = Instantiate (GameManager.smashyResourceLoader (GameManager.currentSmashy));
 			clone.transform.position = new Vector3 (0, 4.0F, -1.5F);
 			clone.transform.Rotate (-5, -15, 3);
 			clone.transform.localScale = clone.transform.localScale * 1.8f;
@@ -673,11 +673,11 @@ public class EndLevelUI : MonoBehaviour
 
   private void removeBar(BarType bar)
   {
-    Transform along = banners[bar].transform;
+    Transform removed = banners[bar].transform;
     banners.Remove(bar);
     foreach (BarType type in banners.Keys)
     {
-      if (along != null && banners[type] != null && banners[type].transform.position.y < along.position.y)
+      if (removed != null && banners[type] != null && banners[type].transform.position.y < removed.position.y)
       {
         StartCoroutine(moveUp(banners[type].transform));
       }
@@ -709,8 +709,7 @@ public class EndLevelUI : MonoBehaviour
     {
 			Achievements.addToAchievement (0, 1);
 		}
-		int currentsmashy = GameManager.currentSmashy;
-		switch(currentsmashy)
+		switch(GameManager.currentSmashy)
 		{
 			case 0: 
 				if (world == 1 && GameManager.currentlevel [world] == 20 && points >= 30000)
@@ -767,8 +766,7 @@ public class EndLevelUI : MonoBehaviour
 	{
 		if (GameManager.currentlevel [world] == 29) 
 		{
-			string thisevent = "BeatWorld"+world;
-			Analytics.CustomEvent (thisevent, new Dictionary<string, object> 
+			Analytics.CustomEvent ("BeatWorld"+world, new Dictionary<string, object> 
 			{
 				{ "Smashies", GameManager.totalSmashies()},
 				{ "WatchedAdsPct", GameManager.adPressedPct(world)},
@@ -782,16 +780,15 @@ public class EndLevelUI : MonoBehaviour
 		{
 			TRIES = "4+ 次试炼";
 		}
-		string LOL = string.Empty + (GameManager.currentlevel [GameManager.currentworld] + 1);
+		string levelNumber = string.Empty + (GameManager.currentlevel [GameManager.currentworld] + 1);
 		if (GameManager.currentlevel [GameManager.currentworld] + 1 < 10) 
 		{
-			LOL =  "0" + LOL;
+			levelNumber =  "0" + levelNumber;
 		}
-		string thisevent2 = "BeatLevel";
-		Analytics.CustomEvent (thisevent2, new Dictionary<string, object> 
+		Analytics.CustomEvent ("BeatLevel", new Dictionary<string, object> 
 		    	{
 				{ "Tries", TRIES},
-				{ "Level", "Lv " + (GameManager.currentworld + 1) + "_" + LOL},
+				{ "Level", "Lv " + (GameManager.currentworld + 1) + "_" + levelNumber},
 				{ "Stars", starcount + " stars"},
 				{ "Smashy", string.Empty + GameManager.smashies[GameManager.currentSmashy]},
 				{ "FirstTime", firsttime}
@@ -1097,7 +1094,7 @@ public class EndLevelUI : MonoBehaviour
 		GameManager.watched_ad [world,level] = true;
 		watched_the_ad = true;
 
-		if (GameManager.coins + 50 >= PACHINKO_MONEY && !GameManager.areAllSmashiesUnlocked() && !showpachinko)
+		if (GameManager.coins + AD_MONEY >= PACHINKO_MONEY && !GameManager.areAllSmashiesUnlocked() && !showpachinko)
 		{
 			replaceBar (BarType.Advert, BarType.Pachinko);
 		}
