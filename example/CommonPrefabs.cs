@@ -738,7 +738,7 @@ public static class CommonPrefabs {
 	// --- resources ------------------------------------------------------------------------------
 
 	static void MakeResources() {
-		for (int i = 1; i <= 4; i++) {
+		for (int i = 1; i <= GameManager.WORLDS; i++) {
 			GameObject planet = Host.NewPrefab(i.ToString());
 			Mesh(planet, "planet " + i);
 			Host.AddResource("Planets/" + i, planet);

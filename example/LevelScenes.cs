@@ -12,14 +12,14 @@ public static class LevelScenes {
 	public const float DottedLine = -1.5f;
 
 	public static void Register() {
-		for (int w = 1; w <= 4; w++) {
+		for (int w = 1; w <= GameManager.WORLDS; w++) {
 			for (int l = 1; l <= 30; l++) {
 				int world = w, level = l;
 				Host.AddScene("level_" + w + "_" + l, () => Level(world, level));
 			}
 		}
 		Host.AddScene("level_3_31", () => Level(3, 31));
-		for (int w = 1; w <= 4; w++) {
+		for (int w = 1; w <= GameManager.WORLDS; w++) {
 			for (int g = 0; g <= 5; g++) {
 				int world = w, group = g;
 				Host.AddScene("level_" + w + "_9" + g, () => Bonus(world, group));

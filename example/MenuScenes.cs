@@ -35,8 +35,8 @@ public static class MenuScenes {
 		cl.color = new Color[] {
 			new Color(0.9f, 0.45f, 0.2f), new Color(0.4f, 0.7f, 1f), new Color(1f, 0.3f, 0.1f), new Color(0.8f, 0.7f, 0.3f)
 		};
-		cl.worlds = new GameObject[4];
-		for (int i = 0; i < 4; i++)
+		cl.worlds = new GameObject[GameManager.WORLDS];
+		for (int i = 0; i < GameManager.WORLDS; i++)
 			cl.worlds[i] = Make.Obj("World" + (i + 1), root);
 		cl.worldSpot = Make.Obj("WorldSpot", root).transform;
 		cl.item = LevelButtonPrefab("LevelButton");
@@ -47,8 +47,8 @@ public static class MenuScenes {
 		cl.left = Make.Add<SpriteRenderer>("Left", root);
 		cl.right = Make.Add<SpriteRenderer>("Right", root);
 		cl.bg = Make.Add<SpriteRenderer>("Background", root);
-		cl.backgrounds = new Sprite[4];
-		for (int i = 0; i < 4; i++)
+		cl.backgrounds = new Sprite[GameManager.WORLDS];
+		for (int i = 0; i < GameManager.WORLDS; i++)
 			cl.backgrounds[i] = Make.Sprite("background " + (i + 1));
 		cl.menuScrollSFX = CommonPrefabs.Clip("menu scroll");
 		cl.buttonFX = CommonPrefabs.Clip("button");
@@ -67,7 +67,7 @@ public static class MenuScenes {
 	}
 
 	static string[] Names(int world) {
-		string[] n = new string[31];
+		string[] n = new string[GameManager.LEVELS];
 		for (int i = 1; i <= 30; i++)
 			n[i] = world + "-" + i;
 		return n;
