@@ -4,7 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 17-23: pachinko, bonus level, bonus wheel, credits, cutscene, rewarded ads, replay sharing.
+// Pachinko, bonus level, bonus wheel, credits, cutscene, rewarded ads, replay sharing.
 public class ExtrasTests : GameTest {
 	static void Tap(Vector2 p) { Drag(p, p, 0); }
 
@@ -41,7 +41,7 @@ public class ExtrasTests : GameTest {
 
 	static int Toasts() { return AndroidJavaClass.calls.Count(c => c == "edu.Ka.toast(暂无广告)"); }
 
-	// --- 17 pachinko -------------------------------------------------------------------------------
+	// --- pachinko ----------------------------------------------------------------------------------
 
 	static PachinkoManager Pachinko(int coins) {
 		GameManager.coins = coins;
@@ -142,7 +142,7 @@ public class ExtrasTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 18 bonus level ----------------------------------------------------------------------------
+	// --- bonus level -------------------------------------------------------------------------------
 
 	[Fact]
 	public void BonusLevel_TimerFromFirstLaunch_CoinsCounted_BackToMenuOpensNextGroup() {
@@ -187,7 +187,7 @@ public class ExtrasTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 19 bonus wheel ----------------------------------------------------------------------------
+	// --- bonus wheel -------------------------------------------------------------------------------
 
 	[Fact]
 	public void BonusWheel_SwipeSpins_TheStoppedWedgePaysAndTheWinBarFollows() {
@@ -261,7 +261,7 @@ public class ExtrasTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 20 credits --------------------------------------------------------------------------------
+	// --- credits -----------------------------------------------------------------------------------
 
 	[Fact]
 	public void Credits_ListTheSmashiesWithTheirCredits_BackGoesToWorlds() {
@@ -298,7 +298,7 @@ public class ExtrasTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 21 cutscene -------------------------------------------------------------------------------
+	// --- cutscene ----------------------------------------------------------------------------------
 
 	[Fact]
 	public void Cutscene_EventsTypeMoveLightAndErupt_ThenTheBossLevel() {
@@ -356,7 +356,7 @@ public class ExtrasTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 22 rewarded ads ---------------------------------------------------------------------------
+	// --- rewarded ads ------------------------------------------------------------------------------
 
 	[Fact]
 	public void RewardedAds_WinScreenAdBarPaysFifty_AFailedVideoToasts() {
@@ -433,7 +433,7 @@ public class ExtrasTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 23 replay sharing -------------------------------------------------------------------------
+	// --- replay sharing ----------------------------------------------------------------------------
 
 	[Fact]
 	public void Replay_RecordingStartsWithPlay_MetadataAtTheWin_SharedOnRequest() {

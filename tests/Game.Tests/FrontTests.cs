@@ -7,8 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-6 of JOBS.md (boot, title, world select, settings, achievements, level select) and the
-// save and progress rules of GameManager they rest on (issue 3).
+// Boot, title, world select, settings, achievements and level select, and the save and progress
+// rules of GameManager they rest on.
 public class FrontTests : GameTest {
 
 	// --- helpers ---------------------------------------------------------------------------------
@@ -81,7 +81,7 @@ public class FrontTests : GameTest {
 		}
 	}
 
-	// --- 1 boot ----------------------------------------------------------------------------------
+	// --- boot ------------------------------------------------------------------------------------
 
 	[Theory]
 	[InlineData("PC", false)]
@@ -105,7 +105,7 @@ public class FrontTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 2 title ---------------------------------------------------------------------------------
+	// --- title -----------------------------------------------------------------------------------
 
 	[Theory]
 	[InlineData(true, false, false, true)]
@@ -132,7 +132,7 @@ public class FrontTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 3 world select --------------------------------------------------------------------------
+	// --- world select ----------------------------------------------------------------------------
 
 	[Fact]
 	public void Worlds_ShowTheCentredPlanetAndSwipeToTheNext() {
@@ -146,7 +146,7 @@ public class FrontTests : GameTest {
 		Assert.Equal("世界 1", Txt("ChooseWorld/Canvas/Header"));
 		Assert.Equal("30,000 分", Txt("ChooseWorld/Canvas/Points"));
 		Assert.NotNull(GameObject.Find("ChooseWorld/Canvas/Relay"));
-		for (int w = 0; w < 4; w++) {
+		for (int w = 0; w < GameManager.WORLDS; w++) {
 			Transform planet = Planet(w);
 			Assert.Equal(w >= 2, planet.Find("locked").gameObject.activeSelf);
 			Assert.Equal(w >= 2 ? "greyout" : "planet", planet.GetComponentInChildren<MeshRenderer>().sharedMaterial.name);
@@ -229,7 +229,7 @@ public class FrontTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 4 settings ------------------------------------------------------------------------------
+	// --- settings --------------------------------------------------------------------------------
 
 	[Fact]
 	public void Settings_TogglesAreAppliedAndSavedOnOk() {
@@ -313,7 +313,7 @@ public class FrontTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 5 achievements --------------------------------------------------------------------------
+	// --- achievements ----------------------------------------------------------------------------
 
 	// The trophy opens the list: one row an entry, done ones marked, and of each series only the
 	// first not yet done (with its progress).
@@ -382,7 +382,7 @@ public class FrontTests : GameTest {
 		Assert.Null(Achievements.showAchievement());
 	}
 
-	// --- 6 level select --------------------------------------------------------------------------
+	// --- level select ----------------------------------------------------------------------------
 
 	[Fact]
 	public void LevelSelect_ShowsTheLevelsAndLoadsTheTouchedOne() {
@@ -462,7 +462,7 @@ public class FrontTests : GameTest {
 		NoErrors();
 	}
 
-	// --- GameManager (issue 3) -------------------------------------------------------------------
+	// --- GameManager -----------------------------------------------------------------------------
 
 	// Every saved field comes back after Save, a restart (the PlayerPrefs file read afresh) and Load.
 	[Fact]

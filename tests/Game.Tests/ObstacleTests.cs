@@ -7,7 +7,7 @@ using Xunit;
 using Obj = UnityEngine.Object;
 using static LevelParts;
 
-// Jobs 24-30 of JOBS.md: switches and gates, moving obstacles, special bricks, fields and pushers,
+// Switches and gates, moving obstacles, special bricks, fields and pushers,
 // other controls, debug keys, sound and music. The level parts stand in world 1's levels 10 to 17
 // (LevelParts); what else a test needs is added before the level's first frame. The level's bricks
 // fill y 1.3 to 2.9; the ball waits at (0, -0.75) without gravity until the launch.
@@ -67,7 +67,7 @@ public class ObstacleTests : GameTest {
 		return bar.activeSelf && bar.GetComponent<BoxCollider2D>().enabled;
 	}
 
-	// --- 24 switches and gates -------------------------------------------------------------------
+	// --- switches and gates ----------------------------------------------------------------------
 
 	// Level 1-10: switches at (-2.7, 0.2) and (2.7, 0.2); the gate at (0, 4.3) in the shelf, the
 	// vault's gold brick at (0, 5.6) behind the lid; the turner under the gate.
@@ -122,7 +122,7 @@ public class ObstacleTests : GameTest {
 		Angle(turned - 45, turner);
 	}
 
-	// --- 25 moving obstacles ---------------------------------------------------------------------
+	// --- moving obstacles ------------------------------------------------------------------------
 
 	// Level 1-11: the moving obstacles, each on its own (Find<T>); the scale and seesaw hold a
 	// brick on each pan, a loose brick floats at (-1.5, 5.5).
@@ -249,7 +249,7 @@ public class ObstacleTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 26 special bricks -----------------------------------------------------------------------
+	// --- special bricks --------------------------------------------------------------------------
 
 	// Level 3-10's bricks: gold at (-2.4, 1.5), (-1.2, 2.1), (0, 2.7); exploding (-2.4, 2.1);
 	// tough (2.4, 2.7); one-sided (-2.4, 2.7); mirage (2.4, 1.5); the rest plain.
@@ -308,7 +308,7 @@ public class ObstacleTests : GameTest {
 		Assert.Equal(boom, BrickAt(1.2f, 3.6f) == null);
 	}
 
-	// --- 27 fields and pushers -------------------------------------------------------------------
+	// --- fields and pushers ----------------------------------------------------------------------
 
 	// Level 1-13: gravity fields pulling at (-2.4, -0.9) and pushing out at (2.4, -0.9), radius
 	// 0.6; the blizzard band, y -0.4 to 0.6; the pocket at y 3.4; a tap trampoline at (-2.4, -4.2),
@@ -418,7 +418,7 @@ public class ObstacleTests : GameTest {
 		Assert.InRange(max, 2, 2.7f);
 	}
 
-	// --- 28 other controls -----------------------------------------------------------------------
+	// --- other controls --------------------------------------------------------------------------
 
 	[Fact]
 	public void Steve_paddle_launches_the_ball_down_follows_the_finger_and_bounces_the_ball() {
@@ -572,7 +572,7 @@ public class ObstacleTests : GameTest {
 		Assert.Equal(Enumerable.Range(0, mesh.vertices.Length), mesh.triangles.Distinct().OrderBy(v => v));
 	}
 
-	// --- 29 debug keys ---------------------------------------------------------------------------
+	// --- debug keys ------------------------------------------------------------------------------
 
 	[Fact]
 	public void Debug_keys_reload_and_win_and_the_frame_rate_shows() {
@@ -597,7 +597,7 @@ public class ObstacleTests : GameTest {
 		NoErrors();
 	}
 
-	// --- 30 sound and music ----------------------------------------------------------------------
+	// --- sound and music -------------------------------------------------------------------------
 
 	[Theory]
 	[InlineData(true)]

@@ -5,10 +5,10 @@ using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 7-10, 14 and 15 of JOBS.md (play a level, pause/restart/quit, win and lose screens, trial
-// character, tutorials) and the trampoline and brick rules they rest on (issue 4). Level 1-2 (ten
-// trampolines, three stars at 8 left, two at 5; fifteen bricks, a gold one straight above the
-// ball) is the usual ground: the ball waits at (0, -0.75), the dotted line is at y = -1.5.
+// Playing a level, pause/restart/quit, the win and lose screens, the trial character and the
+// tutorials, and the trampoline and brick rules they rest on. Level 1-2 (ten trampolines, three
+// stars at 8 left, two at 5; fifteen bricks, a gold one straight above the ball) is the usual
+// ground: the ball waits at (0, -0.75), the dotted line is at y = -1.5.
 public class PlayTests : GameTest {
 
 	// --- helpers ---------------------------------------------------------------------------------
@@ -65,7 +65,7 @@ public class PlayTests : GameTest {
 		return Find<TutorialWindow>();
 	}
 
-	// --- job 7: play a level ---------------------------------------------------------------------
+	// --- play a level ----------------------------------------------------------------------------
 
 	[Fact]
 	public void PlayALevel_DrawLaunchBounceBreakFallAndWin() {
@@ -102,7 +102,7 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
-	// --- issue 4: trampolines ----------------------------------------------------------------------
+	// --- trampolines -------------------------------------------------------------------------------
 
 	// Centred, off-centre and tilted trampolines under the falling ball: it leaves along the
 	// trampoline's normal, the bounce is spent and the combo closed, the ratio tells how near the
@@ -171,7 +171,7 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
-	// --- issue 4: bricks -----------------------------------------------------------------------------
+	// --- bricks --------------------------------------------------------------------------------------
 
 	// Hits score with the rising combo (100, 125, ... capped at 300), each brick dies once, a
 	// brick that does not count toward the win is left standing when the last one that does ends
@@ -181,7 +181,7 @@ public class PlayTests : GameTest {
 		GameManager.tutorials[1] = true;
 		GameManager.Save();
 		Host.LoadScene("level_1_2");
-		GameObject extra = (GameObject)UnityEngine.Object.Instantiate(CommonPrefabs.Brick);
+		GameObject extra = UnityEngine.Object.Instantiate(CommonPrefabs.Brick);
 		extra.GetComponent<DestroyBrick>().destroyMe = false;
 		Host.Run(1);
 		Assert.Equal(15, GM.totalbricks);
@@ -247,9 +247,8 @@ public class PlayTests : GameTest {
 
 	// --- falling and losing ----------------------------------------------------------------------
 
-	// job 10: the last bounce spent, the ball falls to the bottom and is lost: the lose screen
-	// shows, the try is counted (level open, no star yet), the reason logged, and its buttons lead
-	// on.
+	// The last bounce spent, the ball falls to the bottom and is lost: the lose screen shows, the
+	// try is counted (level open, no star yet), the reason logged, and its buttons lead on.
 	[Theory]
 	[InlineData("Next", "level_1_3")]
 	[InlineData("Menu", "menu")]
@@ -305,7 +304,7 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
-	// --- job 8: pause, restart, quit -------------------------------------------------------------
+	// --- pause, restart, quit --------------------------------------------------------------------
 
 	[Fact]
 	public void Pause_StopsTimeAndResumes() {
@@ -373,7 +372,7 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
-	// --- job 9: win screen -----------------------------------------------------------------------
+	// --- win screen ------------------------------------------------------------------------------
 
 	// All fifteen bricks in one combo (3600), ten trampolines left (375 each) and the ace (751):
 	// the points count up to 8101, three stars, and the save keeps them and opens the next level.
@@ -489,7 +488,7 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
-	// --- job 14: trial character -----------------------------------------------------------------
+	// --- trial character -------------------------------------------------------------------------
 
 	// A level from 1-7 on, started at a time whose seed draws the 1-in-50 chance, lends a locked
 	// smashy; the win screen's trial bar gives back the one chosen before.
@@ -534,7 +533,7 @@ public class PlayTests : GameTest {
 		NoErrors();
 	}
 
-	// --- job 15: tutorials -----------------------------------------------------------------------
+	// --- tutorials -------------------------------------------------------------------------------
 
 	// Levels 1-1 to 1-3 and the pachinko machine show their window the first time only; closing it
 	// is saved and lets the level start.

@@ -4,14 +4,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 11-13 and 16 in level 1-4 (no tutorial window, no trial smashy): the character window
+// In level 1-4 (no tutorial window, no trial smashy): the character window
 // (ChooseSmashy), hearts (EnergySystem), unlocking and buying smashies, and the smashies' powers
 // (Cacty waiting on a brick: level 1-12).
 public class SmashyTests : GameTest {
 	const int Flamey = 0, Bomby = 1, Puffy = 2, Shotty = 3, Bunny = 8, Greedy = 9, Dunkey = 12;
 	const string Window = "ChooseSmashy(Clone)/Canvas/";
 
-	// --- job 11: the character window ---------------------------------------------------------
+	// --- the character window -----------------------------------------------------------------
 
 	[Fact]
 	public void CharacterWindow_ShowsTheSmashies_AndUseRespawnsTheBallWithTheChosenOne() {
@@ -82,7 +82,7 @@ public class SmashyTests : GameTest {
 		NoErrors();
 	}
 
-	// --- job 12: hearts -------------------------------------------------------------------------
+	// --- hearts ---------------------------------------------------------------------------------
 
 	[Theory]
 	[InlineData(false)]
@@ -195,7 +195,7 @@ public class SmashyTests : GameTest {
 		NoErrors();
 	}
 
-	// --- job 13: unlocking and buying -----------------------------------------------------------
+	// --- unlocking and buying -------------------------------------------------------------------
 
 	[Fact]
 	public void Dunkey_IsFree() {
@@ -262,7 +262,7 @@ public class SmashyTests : GameTest {
 		NoErrors();
 	}
 
-	// --- job 16: powers -------------------------------------------------------------------------
+	// --- powers ---------------------------------------------------------------------------------
 
 	// A bounce (outside the sweet spot) fires the smashy's power; Steve bounces on his paddle instead.
 	[Theory]
