@@ -82,8 +82,8 @@ public class ChooseWorld : MonoBehaviour {
 			}
 		}
 
-		for (int i2=0; i2 < GameManager.WORLDS; i2++) {
-			GameManager.currentlevel [i2] = 0;
+		for (int w=0; w < GameManager.WORLDS; w++) {
+			GameManager.currentlevel [w] = 0;
 		}
 
 		if (unlock > 0) {
