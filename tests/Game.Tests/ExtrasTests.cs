@@ -471,9 +471,7 @@ public class ExtrasTests : GameTest {
 
 	[Fact]
 	public void Replay_270ClubRecordsFiveSeconds_ThenSharesOnce() {
-		for (int l = 0; l < 90; l++)
-			GameManager.stars[l / 30, l % 30] = 3;
-		GameManager.Save();
+		Save270Stars();
 		Load("worlds", 1); // 270 stars open the club in place of the worlds screen, once
 		Settings settings = Find<Settings>();
 		Assert.False(settings.everything.activeSelf);

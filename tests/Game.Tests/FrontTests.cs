@@ -218,9 +218,7 @@ public class FrontTests : GameTest {
 	[InlineData("allAchievments")]
 	[InlineData("Trophy360")]
 	public void Worlds_The270TrophyShowsWithATrophyFieldUnassigned(string field) {
-		for (int l = 0; l < 90; l++)
-			GameManager.stars[l / 30, l % 30] = 3;
-		GameManager.Save();
+		Save270Stars();
 		Host.LoadScene("worlds");
 		floatingObjects fo = Find<floatingObjects>();
 		typeof(floatingObjects).GetField(field).SetValue(fo, null);

@@ -44,6 +44,13 @@ public abstract class GameTest : IDisposable {
 		Host.Run(seconds);
 	}
 
+	// Three stars on every level of the first three worlds, 270 in all, saved.
+	protected static void Save270Stars() {
+		for (int l = 0; l < 90; l++)
+			GameManager.stars[l / 30, l % 30] = 3;
+		GameManager.Save();
+	}
+
 	protected static T Find<T>() where T : UnityEngine.Object {
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
